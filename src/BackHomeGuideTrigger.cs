@@ -1,0 +1,43 @@
+/// <summary>
+/// Fires when the education scene is showing with no popup open.
+/// </summary>
+public class BackHomeGuideTrigger : GuideTrigger
+{
+
+    private const string BackHomeGuideTriggerKey = "BackHomeGuideTrigger";
+
+    public BackHomeGuideTrigger()
+    {
+        // Registered under a string key; ClearNotification must remove it with the same name and
+        // key.
+        GameLib.NotificationCenter.NotificationCenter.Default.Register("BackHomeGuideCheckNotification", "BackHomeGuideTrigger", new GameLib.NotificationCenter.NotificationDelegate(this.BackHomeEvent));
+    }
+
+    private void BackHomeEvent(GameLib.NotificationCenter.NotificationMessage msg)
+    {
+        this.CheckCanOperation();
+    }
+
+    protected override void ClearNotification()
+    {
+        GameLib.NotificationCenter.NotificationCenter.Default.RemoveRegister("BackHomeGuideCheckNotification", "BackHomeGuideTrigger", new GameLib.NotificationCenter.NotificationDelegate(this.BackHomeEvent));
+    }
+
+    protected override void CheckTrigger()
+    {
+        this.Triggered = false;
+        bool flag = EducationUI.EducationNode.Instance == null;
+        if (!flag)
+        {
+            bool flag2 = !Global.Instance.IsEduScene();
+            if (!flag2)
+            {
+                bool flag3 = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
+                if (!flag3)
+                {
+                    this.Triggered = true;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Controller常量
+/// </summary>
+public sealed class ControllerDefine
+{
+    /*通用定义*/
+    public static string None = "none";
+    public static string Normal = "normal";
+
+    public static string YES = "yes";
+    public static string NO = "no";
+
+    public static string Show = "show";
+    public static string Hide = "hide";
+
+    public static string Max = "max";
+
+}

@@ -1,0 +1,38 @@
+using FairyGUI;
+using FairyGUI.Utils;
+
+namespace EducationUI
+{
+    /// <summary>
+    /// Same shape as EventNode0: five houses expected at children 0 to 4.
+    /// </summary>
+    public class EventNode2 : GComponent
+    {
+        public HouseNode houseNode1;
+        public HouseNode houseNode2;
+        public HouseNode houseNode3;
+        public HouseNode houseNode4;
+        public HouseNode houseNode5;
+
+        public const string URL = "ui://i5c3g3lsmow2tadj4x";
+
+        public static EventNode2 CreateInstance()
+        {
+            return (EventNode2)UIPackage.CreateObject("EducationUI", "EventNode2");
+        }
+
+        /// <summary>
+        /// Base construction builds the children before they are looked up by index.
+        /// </summary>
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+
+            houseNode1 = (HouseNode)GetChildAt(0);
+            houseNode2 = (HouseNode)GetChildAt(1);
+            houseNode3 = (HouseNode)GetChildAt(2);
+            houseNode4 = (HouseNode)GetChildAt(3);
+            houseNode5 = (HouseNode)GetChildAt(4);
+        }
+    }
+}

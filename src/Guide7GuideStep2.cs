@@ -1,0 +1,34 @@
+using UnityEngine;
+using EducationUI;
+
+
+public class Guide7GuideStep2 : NPCGuideStep {
+	public override void Start() {
+        base.Start();
+	}
+
+	public override void StepProcess ()
+	{
+		base.StepProcess ();
+
+		EducationNode education = EducationNode.Instance;
+		// Already on tab 2, so the tap is not needed.
+		if ( education.bottonNode.currentMenuIndex == 2 ) {
+			this.StepComplete();
+			return;
+		}
+		EducationUI.TabBtn btn = education.bottonNode.tabBtn2;
+		Vector2 point = btn.parent.TransformPoint(btn.xy + btn.size * 0.5f, education);
+		float wh = btn.size.x * 1.5f;
+		education.guideNode.size = new Vector2(wh, wh);
+		education.guideNode.xy = point - education.guideNode.size * 0.5f;
+		base.SetGestures (btn, btn, education.guideNode, null);
+	}
+
+	/// <summary>
+	/// A touch does not finish this step.
+	/// </summary>
+	public override bool CanTouchEvent () {
+		return false;
+	}
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using EducationUI;
+
+public class Guide9GuideStep3 : NPCGuideStep {
+	public override void Start() {
+        base.Start();
+	}
+
+	public override void StepProcess ()
+	{
+		base.StepProcess ();
+
+		EducationNode education = EducationNode.Instance;
+		// Ends the guide early when the DisasterCount cell is absent.
+		MenuCellNode node = education.bottonNode.getCellNode(MenuCellNodeType.DisasterCount);
+		if (node == null) {
+			this.StepEnd();
+			return;
+		}
+		FairyGUI.GLoader iconNode = node.node.iconNode;
+		Vector2 point = iconNode.parent.TransformPoint (iconNode.xy + iconNode.size * 0.5f, education);
+		float wh = iconNode.size.x * 1.5f;
+		education.guideNode.size = new Vector2(wh, wh);
+		education.guideNode.xy = point - education.guideNode.size * 0.5f;
+		base.SetGestures (iconNode, iconNode, education.guideNode, null);
+
+		// Tops up only the shortfall: a cost of 500 with 320 gold adds 180, leaving exactly the
+		// cost.
+		DisasterData data = education.mainData.disasterDatas [1];
+		if (data.countData.cost > education.mainData.getTotalGold) {
+			education.mainData.addGold(data.countData.cost - education.mainData.getTotalGold, false, true);
+		}
+	}
+
+	public override bool CanTouchEvent ()
+	{
+		return false;
+	}
+
+	/// <summary>
+	/// Reports the end of guide 9 on both the normal and the early ending.
+	/// </summary>
+	public override void StepEnd ()
+	{
+		GameSDK.ChannelManager.Instance.TrackingScene(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, "guide9_end");
+		base.StepEnd();
+	}
+}

@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using UnityEngine;
+using FairyGUI;
+
+public class HumanRule : Rule
+{
+    /// <summary>
+    /// Border boxes stored as x, y, width, height, keyed 0 to 3.
+    /// </summary>
+    protected Dictionary<int, Vector4> _boxs;
+    protected virtual float space
+    {
+        get { return 50; }
+    }
+
+    public HumanRule(Dictionary<string, object> parameters) : base(parameters)
+    {
+    }
+    
+    public override void startGame()
+    {
+        base.startGame();
+
+        var left = mainNode.x - space;
+        var top = mainNode.y - space;
+        var right = mainNode.x + mainNode.actualWidth + space;
+        var botttom = mainNode.y + mainNode.actualHeight + space;;
+        
+        _boxs = new Dictionary<int, Vector4>();
+        
+        // Boxes 0 and 1 lie on the top and left edges; boxes 2 and 3 take their y and x from the
+        // node size alone.
+        _boxs[0] = new Vector4(left, top, right - left, space);
+        _boxs[1] = new Vector4(left, top, space, botttom - top);
+        _boxs[2] = new Vector4(left, mainNode.actualHeight, right - left, space);
+        _boxs[3] = new Vector4(mainNode.actualWidth, top, space, botttom - top);
+
+        // Both handlers run once here so the rule starts from the current values before any
+        // upgrade event.
+        onUpgradeHumanSpeedEvent();
+        onUpgradeHumanAppearLevelEvent();
+        // Removed again in stopGame, so the two calls must stay paired.
+        mainData.upgradeHumanSpeedEvent += onUpgradeHumanSpeedEvent;
+    }
+
+    public override void progressUpdate(float dt)
+    {
+        base.progressUpdate(dt);
+
+        updateHuman(dt);
+    }
+
+    public override void stopGame()
+    {
+        mainData.upgradeHumanSpeedEvent -= onUpgradeHumanSpeedEvent;
+        base.stopGame();
+    }
+
+    protected virtual void updateHuman(float dt)
+    {
+        
+    }
+
+    public virtual void getStartAndTargetXY(out Vector2 sp, out Vector2 tp)
+    {
+        int rewardHumanIndex = IntConvert.toCCRandomIndex(4);
+        int targetIndex = IntConvert.toCCRandomIndex(3);
+        // Shifting values at or above the start makes the target one of the other three boxes,
+        // chosen evenly.
+        if (targetIndex >= rewardHumanIndex)
+        {
+            targetIndex++;
+        }
+
+        sp = getXY(rewardHumanIndex);
+        tp = getXY(targetIndex);
+    }
+    
+    protected Vector2 getXY(int id)
+    {
+        var v = _boxs[id];
+        // A uniform random point inside the box.
+        var x = FloatConvert.toCCRandom01(v.z) + v.x;
+        var y = FloatConvert.toCCRandom01(v.w) + v.y;
+        
+        return new Vector2(x, y);
+    }
+    
+    protected virtual void onUpgradeHumanSpeedEvent()
+    {
+        
+    }
+
+    protected virtual void onUpgradeHumanAppearLevelEvent()
+    {
+        
+    }
+}

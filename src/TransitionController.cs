@@ -1,0 +1,22 @@
+using DG.Tweening;
+using GameLib;
+using UnityEngine;
+
+/// <summary>
+/// Transition scene controller that has no behaviour yet.
+/// </summary>
+public class TransitionController : MonoBehaviour
+{
+    private void OnDestroy()
+    {
+    }
+
+    void Awake()
+    {
+       
+    }
+
+    void Start()
+    {
+    }
+}
