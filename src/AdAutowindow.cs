@@ -1,9 +1,6 @@
 using AdAutoUI;
-using Config;
 using FairyGUI;
-using GameLib.Alternative.Linq;
 using UnityEngine;
-using DateTimeFormatter;
 
 /// <summary>
 /// Popup granting the automatic house-tap boost through a reward video or gems. Its bars refresh

@@ -1,9 +1,6 @@
 using AdDisasterUI;
-using Config;
 using FairyGUI;
-using GameLib.Alternative.Linq;
 using UnityEngine;
-using DateTimeFormatter;
 
 /// <summary>
 /// Popup for one disaster. A reward video or gems triggers its ad effect, which is either a

@@ -1,10 +1,6 @@
 using EducationUI;
 using FairyGUI;
-using CallaRix.ConfigTable;
-using GameLib;
 using GameSDK;
-using CallaRix.Common.Adapter;
-using ShareEditor;
 
 // 广告升级内容界面
 public class AdFreeUpgradeWindow : PopupWindow<AdFreeUpgradePropUI.AdFreeUpgradeMainNode>

@@ -43,7 +43,7 @@ public class AdNetwork
     {
         get
         {
-            return placements.objectValue(AdsType.RewardVideo);
+            return placements.objectValue(AdsType.RewardedVideo);
         }
     }
 
@@ -82,7 +82,7 @@ public class AdNetwork
     /// Refuses while that placement is already showing, so the pending callback of the running ad
     /// is not overwritten.
     /// </summary>
-    public virtual bool ShowVideoAd(AdsType adsType = AdsType.RewardVideo, Action<bool> resultCallback = null)
+    public virtual bool ShowVideoAd(AdsType adsType = AdsType.RewardedVideo, Action<bool> resultCallback = null)
     {
         AdPlacement placement = placements.objectValue(adsType);
         if (placement == null || placement.playStatus == AdsPlayStatus.Show)
@@ -346,7 +346,7 @@ public class AdPlacement
         // player is marked as waiting, so it shows on load or times out.
         if (!HasVideoAd || !DoShowVideoAd())
         {
-            ScheduleRequestVideoAd(0f, type == AdsType.RewardVideo);
+            ScheduleRequestVideoAd(0f, type == AdsType.RewardedVideo);
             return false;
         }
 

@@ -31,7 +31,7 @@ public class AdTestNetwork : AdNetwork
 
         AdTestRewardVideo rewardedVideoAd = new AdTestRewardVideo();
         rewardedVideoAd.InitData(_rewardedVideoUnitId);
-        placements.Add(AdsType.RewardVideo, rewardedVideoAd);
+        placements.Add(AdsType.RewardedVideo, rewardedVideoAd);
         rewardedVideoAd.requestAdResultEvent += OnRequestAdResult;
         rewardedVideoAd.requestAdTimeoutEvent += OnRequestAdTimeout;
         rewardedVideoAd.playAdResultEvent += OnPlayAdResult;

@@ -9,7 +9,7 @@ public class AdTestRewardVideo : AdPlacement
     public override void InitData(string placementId)
     {
         base.InitData(placementId);
-        type = AdsType.RewardVideo;
+        type = AdsType.RewardedVideo;
     }
 
     public override void OnDestroy()

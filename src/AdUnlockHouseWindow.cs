@@ -1,7 +1,5 @@
 using EducationUI;
 using FairyGUI;
-using CallaRix.ConfigTable;
-using GameLib;
 using GameSDK;
 
 /// <summary>

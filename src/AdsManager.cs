@@ -183,7 +183,7 @@ public class AdsManager : SingletonData<AdsManager>
         AdNetwork curNet = currentNetwork;
         if (curNet != null)
         {
-            result = curNet.ShowVideoAd(AdsType.RewardVideo, resultCallback);
+            result = curNet.ShowVideoAd(AdsType.RewardedVideo, resultCallback);
         }
         AdsUtils.PlayAds = true;
         return result;

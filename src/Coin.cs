@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using FairyGUI;
 using EducationUI;
-using Stores;
 
 /// <summary>
 /// Coins are pooled. pause puts a coin in the manager's coin stack and resume reuses it with new

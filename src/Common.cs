@@ -12,6 +12,14 @@ public sealed class Common
     public const string AppLanguage = "AppLanguage";
     public const string SysLanguage = "SysLanguage";
 
+    /// <summary>
+    /// Ids of the local notifications the game schedules.
+    /// </summary>
+    public enum LocalNotificationType
+    {
+        Login,
+    }
+
     public const string HighlightLayer = "21";
     public const string AllHighlightLayer = "30";
 

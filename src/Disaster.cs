@@ -4,9 +4,7 @@ using FairyGUI;
 using Spine;
 using Spine.Unity;
 using Google.Protobuf.Collections;
-using EducationPB;
 using EducationUI;
-using Stores;
 
 public class Disaster : Unit
 {

@@ -1,7 +1,5 @@
 using EducationUI;
 using FairyGUI;
-using GameLib;
-using ShareEditor;
 using Spine.Unity;
 using UnityEngine;
 

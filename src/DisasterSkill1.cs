@@ -61,7 +61,7 @@ public class DisasterSkill1 : DisasterSkill
                 void final(float minDistance, Vector2 point, House target)
                 {
                     var p = disasterNode.xy;
-                    foreach (var value in unitMgr.houses)
+                    foreach (House value in unitMgr.houses)
                     {
                         if (value.houseData.status == 3)
                         {

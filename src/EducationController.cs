@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using FairyGUI;
-using GameLib;
 using System.Collections.Generic;
 
 public class EducationController : MonoBehaviour

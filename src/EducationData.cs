@@ -1342,7 +1342,7 @@ public class EducationData
         // Only one house may be unlocking at a time. If any is unlocking, nothing starts.
         foreach (HouseData data in houseDatas)
         {
-            if (data.status == HouseData.Status.Unlocking)
+            if (data.status == HouseStatus.Unlocking)
             {
                 return;
             }
@@ -1351,7 +1351,7 @@ public class EducationData
         foreach (HouseData data in houseDatas)
         {
             // The first locked house in array order is picked.
-            if (data.status == HouseData.Status.Lock)
+            if (data.status == HouseStatus.Lock)
             {
                 unlockingHouse(data);
                 break;
@@ -1561,7 +1561,7 @@ public class EducationData
         int houseAdd = 0;
         foreach (HouseData houseData in houseDatas)
         {
-            if (houseData.status == HouseData.Status.Unlock)
+            if (houseData.status == HouseStatus.Unlock)
             {
                 ++houseAdd;
             }
@@ -1702,7 +1702,7 @@ public class EducationData
 
         foreach (HouseData houseData in houseDatas)
         {
-            if (houseData.status == HouseData.Status.Unlock)
+            if (houseData.status == HouseStatus.Unlock)
             {
                 houseData.needProduceManyHuman = true;
             }
@@ -1839,7 +1839,7 @@ public class EducationData
         {
             // The four entries are created in startResource. These accessors throw if used before
             // it.
-            return _multipleDatas[(int)ResourceMultipleData.MultipleType.Gold];
+            return _multipleDatas[(int)ResourceMultipleData.MultipleType.Output];
         }
     }
 
@@ -1850,7 +1850,7 @@ public class EducationData
     {
         get
         {
-            return _multipleDatas[(int)ResourceMultipleData.MultipleType.Speed];
+            return _multipleDatas[(int)ResourceMultipleData.MultipleType.Speedup];
         }
     }
 
@@ -1913,7 +1913,7 @@ public class EducationData
         {
             ResourceMultipleData data = new ResourceMultipleData();
             data.module = "adProp";
-            data.type = (int)ResourceMultipleData.MultipleType.Gold;
+            data.type = (int)ResourceMultipleData.MultipleType.Output;
             data.setExpireTime(DataHandler<AdPropDataHandler>.Instance.goldMultipleExpiredTime);
             data.multiple = DataHandler<AdPropDataHandler>.Instance.goldMultiple;
             // The persisted gold buff and its multiplier are restored so an active buff survives a
@@ -1924,7 +1924,7 @@ public class EducationData
         {
             ResourceMultipleData data = new ResourceMultipleData();
             data.module = "adProp";
-            data.type = (int)ResourceMultipleData.MultipleType.Speed;
+            data.type = (int)ResourceMultipleData.MultipleType.Speedup;
             data.setExpireTime(DataHandler<AdPropDataHandler>.Instance.speedupMultipleExpiredTime);
             data.multiple = DataHandler<AdPropDataHandler>.Instance.speedupMultiple;
             _multipleDatas[data.type] = data;
@@ -1974,11 +1974,11 @@ public class EducationData
 
         foreach (var kv in _multipleDatas)
         {
-            if (kv.Value.type == (int)ResourceMultipleData.MultipleType.Gold)
+            if (kv.Value.type == (int)ResourceMultipleData.MultipleType.Output)
             {
                 multipleOutput = multipleOutput * kv.Value.multiple;
             }
-            else if (kv.Value.type == (int)ResourceMultipleData.MultipleType.Speed)
+            else if (kv.Value.type == (int)ResourceMultipleData.MultipleType.Speedup)
             {
                 multipleSpeed = multipleSpeed * kv.Value.multiple;
             }
@@ -2041,7 +2041,7 @@ public class EducationData
     {
         getTotalGold += count;
         
-        addCacheResourceEvent((int)ResourceMultipleData.MultipleType.Gold);
+        addCacheResourceEvent((int)ResourceMultipleData.MultipleType.Output);
     }
     
     /// <summary>
@@ -2083,7 +2083,7 @@ public class EducationData
             addUIGold(count);    
         }
         
-        saveResource((int)ResourceMultipleData.MultipleType.Gold);
+        saveResource((int)ResourceMultipleData.MultipleType.Output);
     }
 
     /// <summary>
@@ -2100,7 +2100,7 @@ public class EducationData
         // 减少UI数据
         getTotalGold = Mathd.Max(getTotalGold - count, 0);
         
-        saveResource((int)ResourceMultipleData.MultipleType.Gold);
+        saveResource((int)ResourceMultipleData.MultipleType.Output);
         
         // This always returns NO_ERROR even if the balance is short. Check with checkGoldEnough
         // first.
@@ -2242,12 +2242,12 @@ public class EducationData
         {
             if (data.module == "adProp")
             {
-                if (data.type == (int)ResourceMultipleData.MultipleType.Gold)
+                if (data.type == (int)ResourceMultipleData.MultipleType.Output)
                 {
                     DataHandler<AdPropDataHandler>.Instance.goldMultipleExpiredTime = data.expireTime;
                     DataHandler<AdPropDataHandler>.Instance.goldMultiple = data.multiple;
                 }
-                else if (data.type == (int)ResourceMultipleData.MultipleType.Speed)
+                else if (data.type == (int)ResourceMultipleData.MultipleType.Speedup)
                 {
                     DataHandler<AdPropDataHandler>.Instance.speedupMultipleExpiredTime = data.expireTime;
                     DataHandler<AdPropDataHandler>.Instance.speedupMultiple = data.multiple;

@@ -1,11 +1,7 @@
 using DG.Tweening;
 using EducationUI;
 using FairyGUI;
-using GameLib;
 using GameSDK;
-using GameSDK.Analytics;
-using CallaRix.ConfigTable;
-using ShareEditor;
 using Spine.Unity;
 using UnityEngine;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using XLua;
-using cfg.EventHandler;
 using UnityEngine;
 using FairyGUI;
-using GameLib.Tasks;
 
 /// <summary>
 /// Rebirth progress: how many rebirths happened and the accumulated human output multiplier.

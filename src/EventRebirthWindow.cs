@@ -1,8 +1,6 @@
 using ButtonUI;
 using EducationUI;
 using FairyGUI;
-using GameLib;
-using ShareEditor;
 
 /// <summary>
 /// Confirms a rebirth, enabled only while the current event meets its rebirth target.

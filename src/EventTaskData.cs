@@ -4,7 +4,6 @@ using XLua;
 
 using FairyGUI;
 using UnityEngine;
-using GameLib.Tasks;
 
 /// <summary>
 /// Progress of one timed event task, kept as time accumulated toward the configured target.

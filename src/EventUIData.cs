@@ -3,7 +3,6 @@ using XLua;
 
 using FairyGUI;
 using UnityEngine;
-using GameLib.Tasks;
 
 /// <summary>
 /// UI wrapper for an event. It links itself back onto eventData.uiData when constructed.

@@ -1,19 +1,14 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using Lorviro.NativeManager;
-using Lorviro.NativeLoading;
 using System;
 using GameLib.NotificationCenter;
-using GameLib.CrossPlatform;
-using UIParticle;
 using Spine.Unity;
 using GameHTTP;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using CommonUI;
 using GuideUI;
-using Security;
 using FairyGUI;
 using GameSDK;
 using NetworkLoadingUI;
@@ -382,7 +377,7 @@ public class Global
     /// </summary>
     public bool IsEduScene()
     {
-        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)(SceneName.EduScene);
+        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)(SceneName.Education);
     }
 
     public bool IsInEduScene()

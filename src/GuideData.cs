@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using XLua;
-using cfg.GuideHandler;
 using FairyGUI;
 using UnityEngine;
 using GameLib.NotificationCenter;

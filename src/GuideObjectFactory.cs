@@ -1,7 +1,6 @@
 using System;
 
 using XLua;
-using cfg.GuideHandler;
 using UnityEngine;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using FairyGUI;
 using EducationUI;
-using Stores;
 
 /// <summary>
 /// Houses do not own their node. It is taken from config, so deleteNode only drops the reference

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GamePool;
-using GameStat;
 
 /// <summary>
 /// House state is cleared on rebirth. Every configured house always gets a data entry, even when

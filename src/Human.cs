@@ -4,9 +4,7 @@ using FairyGUI;
 using Spine;
 using Spine.Unity;
 using Google.Protobuf.Collections;
-using EducationPB;
 using EducationUI;
-using Stores;
 
 /// <summary>
 /// Humans are pooled like coins. pause also lowers the manager's active count, which the manager's

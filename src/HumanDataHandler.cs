@@ -1,6 +1,4 @@
 using UnityEngine;
-using PathologicalGames;
-using GameStat;
 
 /// <summary>
 /// Holds the single player character; its data is cleared on rebirth.

@@ -1,9 +1,7 @@
 using ButtonUI;
 using EducationUI;
 using FairyGUI;
-using GameLib;
-using CallaRix.SPojo;
-using ShareEditor;
+using GameSDK;
 
 // 过关弹窗
 public class LevelUpWindow : PopupWindow<LevelUpUI.LevelUpRewardMainNode>

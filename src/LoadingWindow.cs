@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using GameLib;
 using FairyGUI;
 using LoadingUI;
 using GameLib.NotificationCenter;

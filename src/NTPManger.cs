@@ -1,6 +1,5 @@
 using System;		
 using UnityEngine;
-using GameLib;
 using GameLib.NotificationCenter;
 
 public class NTPNotification {

@@ -198,7 +198,7 @@ public sealed class ObjectDataHandler : ConfigHandler<ObjectDataHandler>
             {
 				result = false;
                 var config = GetObjectConfig(item.Key);
-                if (config.Type == ObjectTypeResource && config.Fid == ResourceType.GOLD)
+                if (config.Type == ObjectTypeResource && config.Fid == ResourceData.ResourceGold)
                 {
                     code = ServerErrorCode.GOLD_NOT_ENOUGH;
                 }

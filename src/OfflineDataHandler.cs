@@ -1,8 +1,4 @@
 using UnityEngine;
-using GamePool;
-using GameStat;
-using cynolor.pojo.staticdata.config;
-using cynolor.pojo.user;
 
 /// <summary>
 /// Holds the offline-earnings config; this handler keeps no user data of its own.

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using EducationUI;
 using GameLib.NotificationCenter;
-using GameLib;
 
 /// <summary>
 /// Pays out offline gold times _rate, which is 1 by default, the ad rate, or the gem rate.

@@ -1,10 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GamePool;
-using Config;
-using GameStat;
-using cynolor.pojo.user;
-using cynolor.pojo.staticdata.config;
 
 /// <summary>
 /// Keeps one ResourceData for every key under "config"; ids are the integer form of those string

@@ -5,11 +5,14 @@ using DG.Tweening;
 /// </summary>
 public class ResourceMultipleData
 {
-    public const int None = 0;
-    public const int Output = 1;
-    public const int Speedup = 2;
-    public const int HumanExplosion = 3;
-    public const int SpaceSkill = 4;
+    public enum MultipleType
+    {
+        None = 0,
+        Output = 1,
+        Speedup = 2,
+        HumanExplosion = 3,
+        SpaceSkill = 4,
+    }
     
     public float multiple
     {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using GameLib;
 
 using UnityEngine;
 
@@ -13,7 +12,6 @@ using FairyGUI;
 using GameHTTP;
 
 using UnityEngine.SceneManagement;
-using GameLib.Analytics;
 using Item = Google.Protobuf.Collections.RepeatedField<string>;
 
 public sealed class SettingManager : SingletonData<SettingManager>

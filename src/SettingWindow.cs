@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 using FairyGUI;
 using SettingUI;
 using CommonUI;

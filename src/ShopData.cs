@@ -1,4 +1,3 @@
-using GameStat;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,9 +3,7 @@ using FairyGUI;
 using Spine;
 using Spine.Unity;
 using Google.Protobuf.Collections;
-using EducationPB;
 using EducationUI;
-using Stores;
 using DG.Tweening;
 
 /// <summary>

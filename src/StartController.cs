@@ -1,5 +1,4 @@
 using FairyGUI;
-using GameLib;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

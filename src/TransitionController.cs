@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameLib;
 using UnityEngine;
 
 /// <summary>

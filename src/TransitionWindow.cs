@@ -1,6 +1,5 @@
 using DG.Tweening;
 using FairyGUI;
-using GameLib;
 using GameLib.NotificationCenter;
 using TransitionUI;
 using UnityEngine;

@@ -231,7 +231,7 @@ public class Unit : NSObject
         _otherInfo.Remove(key);
     }
 
-    public void triggerSkillInterval(string t, string tag, bool needReset, Dictionary<string, object> parameters
+    public void triggerSkillInterval(string t, string tag, bool needReset, Dictionary<string, object> parameters = null
         , bool needRemove = false)
     {
         skillManager.triggerSkillInterval(t, tag, needReset, parameters, 0, needRemove);

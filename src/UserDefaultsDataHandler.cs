@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameLib;
 using UnityEngine;
 
 /// <summary>

@@ -40,8 +40,8 @@ namespace EducationUI {
 			cellList.itemRenderer = cellItemRenderer;
 
 			cellList.onClickItem.Add (cellClickItemEvent);
-			tabBtn1.setTitleLabel (EducationUI.Common.LocalizedStringForKey ("tabTitle1"));
-			tabBtn2.setTitleLabel (EducationUI.Common.LocalizedStringForKey ("tabTitle2"));
+			tabBtn1.setTitleLabel (Common.LocalizedStringForKey ("tabTitle1"));
+			tabBtn2.setTitleLabel (Common.LocalizedStringForKey ("tabTitle2"));
 			tabBtn1.onClick.Add (tabBtn1Event);
 			tabBtn2.onClick.Add (tabBtn2Event);
 			tabBtn3.onClick.Add (tabBtn3Event);
@@ -59,7 +59,7 @@ namespace EducationUI {
 			// tabBtn6.
 			int index = 3;
 			foreach (DisasterData item in this.mainData.disasterDatas) {
-				((TabBtn)GetChild (string.Format ("tabBtn{0}", index))).setTitleLabel (EducationUI.Common.LocalizedStringForKey (item.objectConfig.Title));
+				((TabBtn)GetChild (string.Format ("tabBtn{0}", index))).setTitleLabel (Common.LocalizedStringForKey (item.objectConfig.Title));
 				index++;
 			}
 			this.mainData.changeResourceEvent += changeResourceEvent;
@@ -129,7 +129,7 @@ namespace EducationUI {
 				}
 			}
 			string showCountString = "menuShowCount";
-			int showCount = EducationUI.Common.IntegerFromUserDefaults (showCountString);
+			int showCount = Common.IntegerFromUserDefaults (showCountString);
 			// On the very first open the menu starts on the worker tab; later opens start on
 			// events. The counter is saved after the choice.
 			if (showCount == 0) {
@@ -138,7 +138,7 @@ namespace EducationUI {
 			} else {
 				tabBtn1Event ();
 			}
-			EducationUI.Common.SetIntegerToUserDefaults (showCount + 1, showCountString);
+			Common.SetIntegerToUserDefaults (showCount + 1, showCountString);
 			statusOnChangedEvent ();
 		}
 
@@ -290,7 +290,7 @@ namespace EducationUI {
 				return;
 			}
 			foreach (EventData item in mainData.allEventDataList) {
-				if (item.status != MyEventProto.Types.Status.Complete) {
+				if (item.status != EventStatus.Unlock) {
 					int userLevel = mainData.userData.userLevel;	
 					// Events following an earlier one use the user level stored for that earlier
 					// event instead of the current level.

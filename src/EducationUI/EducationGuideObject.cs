@@ -1,7 +1,4 @@
-using EventData_Json;
-using GameLib.Analytics;
 using GameLib.NotificationCenter;
-using Security;
 
 namespace EducationUI {
 	/// <summary>

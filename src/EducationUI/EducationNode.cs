@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using FairyGUI;
 using FairyGUI.Utils;
 using UnityEngine;
-using GameFramework;
 using DG.Tweening;
 using GameLib.NotificationCenter;
 using Spine.Unity;
@@ -39,7 +38,7 @@ namespace EducationUI
         void onRequestAdTimeout(AdsType type)
         {
             // Only rewarded-ad timeouts tell the player. Other ad types time out silently.
-            if(type != AdsType.Rewarded) return;
+            if(type != AdsType.RewardedVideo) return;
 
             showNoticeInformationNodeByErrorCode(ServerErrorCode.ADS_NOT_PLAY);
         }
@@ -200,7 +199,7 @@ namespace EducationUI
         {
             // Success codes show nothing. Other codes become a localization key such as
             // "ServerErrorKey" followed by the numeric code.
-            if (errorCode == ServerErrorCode.SUCCEED) return;
+            if (errorCode == ServerErrorCode.NO_ERROR) return;
             string title = "ServerErrorKey" +
                            ObjectConvert.toInt(errorCode);
             showNoticeInformationNodeByString(Common.LocalizedStringForKey(title), post);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using FairyGUI;
-using UnityEngine.Purchasing;
 using GameSDK;
 using GamePurchasing;
 
@@ -506,13 +505,13 @@ namespace EducationUI
                 // The ad boost needs at least one disaster and canPlayAd.
                 this.touchable = _uiData.disasterData.count > 0 && _uiData.disasterData.canPlayAd;
                 this.node.nameLabel.text = string.Format(Common.LocalizedStringForKey("DisasterAll"), Common.LocalizedStringForKey(_uiData.disasterData.objectConfig.Title));
-                if (_uiData.disasterData.ad.type == DisasterAdData.DisasterAdDataType.DisasterSpeedUp)
+                if (_uiData.disasterData.ad.type == DisasterAdType.Speedup)
                 {
                     this.node.levelLabel.text = Common.LocalizedStringForKey("DisasterAdSpeedupName");
                     this.node.descLabel.text = Common.LocalizedStringForKey("DisasterAdDesc") + DateTimeFormatter.Default.GetFormatString((int)_uiData.disasterData.ad.duration);
                     this.node.iconNode.url = "ui://EducationUI/AdSpeedUpIcon";
                 }
-                else if (_uiData.disasterData.ad.type == DisasterAdData.DisasterAdDataType.DisasterSkill)
+                else if (_uiData.disasterData.ad.type == DisasterAdType.Skill)
                 {
                     this.node.levelLabel.text = Common.LocalizedStringForKey("DisasterAdSkillName");
                     this.node.descLabel.text = Common.LocalizedStringForKey("DisasterAdDesc") + DateTimeFormatter.Default.GetFormatString((int)_uiData.disasterData.ad.duration);
@@ -590,11 +589,11 @@ namespace EducationUI
                 // back to true when the ad callback runs, rewarded or not.
                 EducationNode.Instance.playRewardedVideoAd(triggerDisasterAd);
 
-                if (_uiData.disasterData.ad.type == DisasterAdData.DisasterAdDataType.DisasterSpeedUp)
+                if (_uiData.disasterData.ad.type == DisasterAdType.Speedup)
                 {
                     ChannelManager.Instance.TrackingClickButton(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, "ad_disaster_speedup_click", EducationNode.Instance.mainData.currentEventData.id);
                 }
-                else if (_uiData.disasterData.ad.type == DisasterAdData.DisasterAdDataType.DisasterSkill)
+                else if (_uiData.disasterData.ad.type == DisasterAdType.Skill)
                 {
                     ChannelManager.Instance.TrackingClickButton(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, "ad_disaster_skill_click", EducationNode.Instance.mainData.currentEventData.id);
                 }
@@ -690,11 +689,11 @@ namespace EducationUI
         {
             if (rewarded)
             {
-                if (_uiData.disasterData.ad.type == DisasterAdData.DisasterAdDataType.DisasterSpeedUp)
+                if (_uiData.disasterData.ad.type == DisasterAdType.Speedup)
                 {
                     AdsManager.TrackingAds(EducationNode.Instance.mainData.currentEventData.id, "disasterspeedup");
                 }
-                else if (_uiData.disasterData.ad.type == DisasterAdData.DisasterAdDataType.DisasterSkill)
+                else if (_uiData.disasterData.ad.type == DisasterAdType.Skill)
                 {
                     AdsManager.TrackingAds(EducationNode.Instance.mainData.currentEventData.id, "disasterskill");
                 }

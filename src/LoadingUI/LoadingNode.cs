@@ -310,7 +310,7 @@ namespace LoadingUI
 
 		private void ReplaceGameScene()
 		{
-            Global.Instance.LoadNewScene(SceneName.CITY_SCENE);
+            Global.Instance.LoadNewScene(SceneName.Education);
         }
 
 		private void Update(object param)

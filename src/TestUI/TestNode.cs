@@ -4,7 +4,6 @@ using FairyGUI;
 using UnityEngine;
 using ShopProductUI;
 
-using UnityEngine.Purchasing;
 using SettingUI;
 using EducationUI;
 using GameHTTP;

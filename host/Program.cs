@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+// The Unity player's part: set up, load scene 0, run frames in real time, and take the touch
+// screen and back key from standard input.
+string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "idlegame");
+for (int i = 0; i + 1 < args.Length; i++)
+{
+    if (args[i] == "--data")
+        dataPath = args[i + 1];
+}
+GameHost.Setup(dataPath);
+
+var lines = new ConcurrentQueue<string>();
+bool inputEnded = false;
+new Thread(() =>
+{
+    string line;
+    while ((line = Console.ReadLine()) != null)
+        lines.Enqueue(line);
+    inputEnded = true;
+}) { IsBackground = true }.Start();
+
+var clock = Stopwatch.StartNew();
+double last = 0, next = 0;
+while (true)
+{
+    while (lines.TryDequeue(out string line))
+        Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+    if (inputEnded && lines.IsEmpty)
+        Application.Quit();
+
+    double now = clock.Elapsed.TotalSeconds;
+    GameHost.Step((float)(now - last));
+    last = now;
+    if (Application.isQuitting)
+        break;
+
+    int fps = Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
+    next = Math.Max(next + 1.0 / fps, clock.Elapsed.TotalSeconds - 1.0 / fps);
+    double wait = next - clock.Elapsed.TotalSeconds;
+    if (wait > 0)
+        Thread.Sleep(TimeSpan.FromSeconds(wait));
+}
+// The last Step sent OnApplicationQuit and destroyed the objects.
+
+static void Command(string[] words)
+{
+    if (words.Length == 0)
+        return;
+    switch (words[0])
+    {
+        case "key":
+            if (words.Length > 1 && Enum.TryParse(words[1], true, out KeyCode key))
+                Input.SetKeyDown(key);
+            else
+                Console.WriteLine("unknown key");
+            break;
+        case "pause":
+        case "resume":
+            Engine.SendMessageToAll("OnApplicationPause", words[0] == "pause");
+            break;
+        case "focus":
+            Engine.SendMessageToAll("OnApplicationFocus", words.Length > 1 && words[1] == "on");
+            break;
+        case "quit":
+            Application.Quit();
+            break;
+        case "click":
+        case "show":
+            // TODO(lead): wire to the FairyGUI replacement (touch on a GRoot path / screen dump).
+            Console.WriteLine("not yet");
+            break;
+        default:
+            Console.WriteLine("commands: click <path> [x y], key <KeyCode>, pause, resume, focus on|off, show, quit");
+            break;
+    }
+}

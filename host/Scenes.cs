@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The build's scenes and prefabs, as the controllers imply them (no scene files exist).
+/// </summary>
+public static partial class GameHost
+{
+    static void RegisterScenes()
+    {
+        SceneManager.RegisterScene(0, "Start", () =>
+        {
+            new GameObject("StartController").AddComponent<StartController>();
+        });
+        SceneManager.RegisterScene((int)SceneName.Loading, "Loading", () =>
+        {
+            new GameObject("LoadingController").AddComponent<LoadingController>();
+        });
+        SceneManager.RegisterScene((int)SceneName.Education, "Education", () =>
+        {
+            new GameObject("TouchObject").AddComponent<TrailRenderer>();
+            new GameObject("TouchParticle").AddComponent<ParticleSystem>();
+            var root = new GameObject("EducationController");
+            root.AddComponent<FairyGUI.UIPanel>();
+            root.AddComponent<EducationController>();
+            root.AddComponent<PretreatEducationController>();
+        });
+        // TODO(lead): register the Transition scene (TransitionController) once SceneName gives its index.
+
+        Resources.RegisterPrefab("TrashManObject.prefab", () =>
+        {
+            var go = new GameObject("TrashManObject");
+            go.AddComponent<TrashMan>();
+            return go;
+        });
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kinds of ad placement.
+/// </summary>
+public enum AdsType
+{
+    InterstitialAd,
+    RewardedVideo,
+}

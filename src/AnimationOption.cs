@@ -1,0 +1,7 @@
+/// <summary>
+/// Animations queued on the popup manager.
+/// </summary>
+public enum AnimationOption
+{
+    GuideUnlockSystem,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Phases of DisasterSkill5. Values start at 1, so a new object's zero value is no phase and its
+/// first assignment runs the setter.
+/// </summary>
+public enum DisasterSkill5Status
+{
+    Prepare = 1,
+    Stay,
+    Over,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How a person's walk target is given: a position or a heading.
+/// </summary>
+public enum HumanLocusDataType
+{
+    Postion,
+    Radian,
+}

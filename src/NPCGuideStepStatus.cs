@@ -1,0 +1,14 @@
+/// <summary>
+/// Phases of a guide step's speech bubble (NPCGuideStep), in the order they run.
+/// </summary>
+public enum NPCGuideStepStatus
+{
+    None,
+    ShowInPrepare,
+    ShowIn,
+    ShowTextPrepare,
+    ShowText,
+    ShowTextEnd,
+    ShowOutPrepare,
+    ShowOut,
+}

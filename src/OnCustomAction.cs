@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when a feature (the ad tap house or the disaster ads) unlocks.
+/// </summary>
+public delegate void OnCustomAction();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when an ad prop offer went away.
+/// </summary>
+public delegate void OnDisappearAdProp(AdPropConfig config);

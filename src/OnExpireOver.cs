@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when a multiplier runs out.
+/// </summary>
+public delegate void OnExpireOver(ResourceMultipleData data);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when the output multiplier changed.
+/// </summary>
+public delegate void OnMultipleOutput();

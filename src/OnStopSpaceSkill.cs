@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when the space skill stops.
+/// </summary>
+public delegate void OnStopSpaceSkill();

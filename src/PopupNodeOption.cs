@@ -1,0 +1,9 @@
+/// <summary>
+/// Popups queued on the popup manager.
+/// </summary>
+public enum PopupNodeOption
+{
+    OfflineRewardNode,
+    LevelupShow,
+    DisasterGetNew,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Which keys an unlock condition uses.
+/// </summary>
+public enum UnlockConditionType
+{
+    FoodId,
+    Level,
+    LevelAndExp,
+}

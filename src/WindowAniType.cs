@@ -1,0 +1,7 @@
+/// <summary>
+/// How a popup window animates.
+/// </summary>
+public enum WindowAniType
+{
+    Normal,
+}

@@ -1,0 +1,85 @@
+// Stand-in for FairyGUI's Controller: named pages of a component with a selected page and change events.
+using System;
+using System.Collections.Generic;
+using FairyGUI.Utils;
+
+namespace FairyGUI
+{
+	public class Controller : EventDispatcher
+	{
+		public string name;
+		internal GComponent parent;
+		List<string> _pageNames = new List<string>();
+		int _selectedIndex = -1;
+		int _previousIndex = -1;
+		EventListener _onChanged;
+
+		public EventListener onChanged
+		{
+			get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); }
+		}
+
+		internal void Setup(XML xml)
+		{
+			name = xml.GetAttribute("name");
+			string[] pages = xml.GetAttributeArray("pages");
+			if (pages != null)
+				_pageNames.AddRange(pages);
+			if (_pageNames.Count > 0)
+				_selectedIndex = xml.GetAttributeInt("selected", 0);
+		}
+
+		public int selectedIndex
+		{
+			get { return _selectedIndex; }
+			set
+			{
+				if (_selectedIndex != value)
+				{
+					if (value < -1 || value >= _pageNames.Count)
+						throw new IndexOutOfRangeException("Controller " + name + " has no page " + value);
+					_previousIndex = _selectedIndex;
+					_selectedIndex = value;
+					if (_onChanged != null)
+						_onChanged.Call();
+				}
+			}
+		}
+
+		public string selectedPage
+		{
+			get { return _selectedIndex >= 0 ? _pageNames[_selectedIndex] : null; }
+			set
+			{
+				int i = _pageNames.IndexOf(value);
+				if (i != -1)
+					selectedIndex = i;
+			}
+		}
+
+		public int previsousIndex
+		{
+			get { return _previousIndex; }
+		}
+
+		public string previousPage
+		{
+			get { return _previousIndex >= 0 ? _pageNames[_previousIndex] : null; }
+		}
+
+		public int pageCount
+		{
+			get { return _pageNames.Count; }
+		}
+
+		public string GetPageName(int index)
+		{
+			return _pageNames[index];
+		}
+
+		public bool HasPage(string aName)
+		{
+			return _pageNames.Contains(aName);
+		}
+	}
+}
