@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using FairyGUI;
 using UnityEngine;
 
 // The Unity player's part: set up, load scene 0, run frames in real time, and take the touch
@@ -71,12 +72,29 @@ static void Command(string[] words)
             Application.Quit();
             break;
         case "click":
+            Click(words);
+            break;
         case "show":
-            // TODO(lead): wire to the FairyGUI replacement (touch on a GRoot path / screen dump).
-            Console.WriteLine("not yet");
+            Console.Write(GRoot.inst.Dump());
             break;
         default:
             Console.WriteLine("commands: click <path> [x y], key <KeyCode>, pause, resume, focus on|off, show, quit");
             break;
     }
+}
+
+// A touch on the object at a path of names from GRoot: at stage point x,y, or at its centre.
+static void Click(string[] words)
+{
+    GObject target = words.Length > 1 ? GRoot.inst.FindByPath(words[1]) : null;
+    if (target == null)
+    {
+        Console.WriteLine("no object at that path");
+        return;
+    }
+    Vector2 point = words.Length > 3
+        ? new Vector2(float.Parse(words[2]), float.Parse(words[3]))
+        : target.LocalToGlobal(new Vector2(target.width / 2, target.height / 2));
+    Stage.inst.TouchBegin(point.x, point.y);
+    Stage.inst.TouchEnd(point.x, point.y);
 }

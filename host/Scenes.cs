@@ -8,7 +8,7 @@ public static partial class GameHost
 {
     static void RegisterScenes()
     {
-        SceneManager.RegisterScene(0, "Start", () =>
+        SceneManager.RegisterScene((int)SceneName.Start, "Start", () =>
         {
             new GameObject("StartController").AddComponent<StartController>();
         });
@@ -25,7 +25,10 @@ public static partial class GameHost
             root.AddComponent<EducationController>();
             root.AddComponent<PretreatEducationController>();
         });
-        // TODO(lead): register the Transition scene (TransitionController) once SceneName gives its index.
+        SceneManager.RegisterScene((int)SceneName.Transition, "Transition", () =>
+        {
+            new GameObject("TransitionController").AddComponent<TransitionController>();
+        });
 
         Resources.RegisterPrefab("TrashManObject.prefab", () =>
         {
