@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using FairyGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -22,5 +23,17 @@ public static partial class GameHost
     public static void Step(float deltaTime)
     {
         Engine.Step(deltaTime);
+    }
+
+    /// <summary>A touch (begin, end, click) on the object at a path of names from GRoot: at stage point x,y, or at its centre.</summary>
+    public static bool Click(string path, float x = float.NaN, float y = float.NaN)
+    {
+        GObject target = GRoot.inst.FindByPath(path);
+        if (target == null)
+            return false;
+        Vector2 point = float.IsNaN(x) ? target.LocalToGlobal(new Vector2(target.width / 2, target.height / 2)) : new Vector2(x, y);
+        Stage.inst.TouchBegin(point.x, point.y);
+        Stage.inst.TouchEnd(point.x, point.y);
+        return true;
     }
 }

@@ -72,7 +72,10 @@ static void Command(string[] words)
             Application.Quit();
             break;
         case "click":
-            Click(words);
+            if (words.Length < 2 || !(words.Length > 3
+                    ? GameHost.Click(words[1], float.Parse(words[2]), float.Parse(words[3]))
+                    : GameHost.Click(words[1])))
+                Console.WriteLine("no object at that path");
             break;
         case "show":
             Console.Write(GRoot.inst.Dump());
@@ -83,18 +86,3 @@ static void Command(string[] words)
     }
 }
 
-// A touch on the object at a path of names from GRoot: at stage point x,y, or at its centre.
-static void Click(string[] words)
-{
-    GObject target = words.Length > 1 ? GRoot.inst.FindByPath(words[1]) : null;
-    if (target == null)
-    {
-        Console.WriteLine("no object at that path");
-        return;
-    }
-    Vector2 point = words.Length > 3
-        ? new Vector2(float.Parse(words[2]), float.Parse(words[3]))
-        : target.LocalToGlobal(new Vector2(target.width / 2, target.height / 2));
-    Stage.inst.TouchBegin(point.x, point.y);
-    Stage.inst.TouchEnd(point.x, point.y);
-}

@@ -21,9 +21,9 @@ public static partial class GameHost
             new GameObject("TouchObject").AddComponent<TrailRenderer>();
             new GameObject("TouchParticle").AddComponent<ParticleSystem>();
             var root = new GameObject("EducationController");
+            root.AddComponent<PretreatEducationController>();
             root.AddComponent<FairyGUI.UIPanel>();
             root.AddComponent<EducationController>();
-            root.AddComponent<PretreatEducationController>();
         });
         SceneManager.RegisterScene((int)SceneName.Transition, "Transition", () =>
         {

@@ -182,9 +182,15 @@ public class PopupWindow<T> : Window, IPopupWindow where T : GComponent
         if (_triggerGuide)
             NotificationCenter.Default.Post("PopupWindowWillHideNotification", this, ResourceName);
         if (isShowing)
+        {
             Hide();
+        }
         else
+        {
+            // Never on the stage, so OnHide will not run to take it off the manager's list.
+            SingletonData<PopupManager>.Instance.RemoveWindow(this, _triggerPopupOption);
             CloseAndDispose();
+        }
     }
 
     public void CloseAndDispose()

@@ -312,6 +312,7 @@ namespace EducationUI
 
         void levelupBtnEvent()
         {
+            GuideDataHandler.PostNotification(EducationNotification.TouchLevelBtnNotification);
             levelupEvent();
         }
         

@@ -88,6 +88,12 @@ namespace GuideUI
 			float xMax = Mathf.Clamp(rect.xMax, xMin, width);
 			float yMin = Mathf.Clamp(rect.yMin, 0, height);
 			float yMax = Mathf.Clamp(rect.yMax, yMin, height);
+			// A closed mask: the top part covers everything.
+			if (xMax <= xMin || yMax <= yMin)
+			{
+				xMin = xMax = 0;
+				yMin = yMax = height;
+			}
 			maskTop.SetXY(0, 0);
 			maskTop.SetSize(width, yMin);
 			maskBottom.SetXY(0, yMax);
@@ -96,11 +102,6 @@ namespace GuideUI
 			maskLeft.SetSize(xMin, yMax - yMin);
 			maskRight.SetXY(xMax, yMin);
 			maskRight.SetSize(width - xMax, yMax - yMin);
-			// A closed mask: the top part covers everything.
-			if (xMax <= xMin || yMax <= yMin)
-			{
-				maskTop.SetSize(width, height);
-			}
 		}
 
 		private Rect RectInLayer(GObject obj)
@@ -169,7 +170,7 @@ namespace GuideUI
 
 		public void ReloadNPCDialogText(string text, string location, bool hasInput)
 		{
-			SetLocation(location);
+			npcLocation.selectedPage = location;
 			npcTextLabel.text = Common.LocalizedStringForKey(text);
 			_hasInput = hasInput;
 			npcArrow.visible = npcTextLabel.visible && _hasInput;
@@ -180,7 +181,7 @@ namespace GuideUI
 		/// </summary>
 		public void NPCDialogAnimationPrepare(string location)
 		{
-			SetLocation(location);
+			npcLocation.selectedPage = location;
 			npcTextLabel.visible = false;
 			npcArrow.visible = false;
 		}
@@ -195,7 +196,7 @@ namespace GuideUI
 
 		public void PlayShowOutAnimation(string location, PlayCompleteCallback callback)
 		{
-			SetLocation(location);
+			npcLocation.selectedPage = location;
 			showOut.Play(() =>
 			{
 				npcTextLabel.visible = false;
@@ -205,14 +206,6 @@ namespace GuideUI
 					callback();
 				}
 			});
-		}
-
-		private void SetLocation(string location)
-		{
-			if (location != null && npcLocation.HasPage(location))
-			{
-				npcLocation.selectedPage = location;
-			}
 		}
 		// === END OF YOUR CODE AREA === //
 

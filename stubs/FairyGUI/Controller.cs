@@ -11,7 +11,6 @@ namespace FairyGUI
 		internal GComponent parent;
 		List<string> _pageNames = new List<string>();
 		int _selectedIndex = -1;
-		int _previousIndex = -1;
 		EventListener _onChanged;
 
 		public EventListener onChanged
@@ -38,7 +37,6 @@ namespace FairyGUI
 				{
 					if (value < -1 || value >= _pageNames.Count)
 						throw new IndexOutOfRangeException("Controller " + name + " has no page " + value);
-					_previousIndex = _selectedIndex;
 					_selectedIndex = value;
 					if (_onChanged != null)
 						_onChanged.Call();
@@ -57,24 +55,9 @@ namespace FairyGUI
 			}
 		}
 
-		public int previsousIndex
-		{
-			get { return _previousIndex; }
-		}
-
-		public string previousPage
-		{
-			get { return _previousIndex >= 0 ? _pageNames[_previousIndex] : null; }
-		}
-
 		public int pageCount
 		{
 			get { return _pageNames.Count; }
-		}
-
-		public string GetPageName(int index)
-		{
-			return _pageNames[index];
 		}
 
 		public bool HasPage(string aName)

@@ -151,16 +151,6 @@ namespace FairyGUI
 		{
 			get { return _nativeTexture; }
 		}
-
-		public int width
-		{
-			get { return _nativeTexture != null ? _nativeTexture.width : 0; }
-		}
-
-		public int height
-		{
-			get { return _nativeTexture != null ? _nativeTexture.height : 0; }
-		}
 	}
 
 	public class NAudioClip

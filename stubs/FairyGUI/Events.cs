@@ -16,7 +16,6 @@ namespace FairyGUI
 	{
 		public float x;
 		public float y;
-		public int touchId;
 
 		public Vector2 position
 		{
@@ -39,10 +38,6 @@ namespace FairyGUI
 			_stopsPropagation = true;
 		}
 
-		public bool isPropagationStopped
-		{
-			get { return _stopsPropagation; }
-		}
 	}
 
 	public class EventListener
@@ -56,21 +51,6 @@ namespace FairyGUI
 		{
 			_owner = owner;
 			_type = type;
-		}
-
-		public string type
-		{
-			get { return _type; }
-		}
-
-		public EventDispatcher owner
-		{
-			get { return _owner; }
-		}
-
-		public bool isEmpty
-		{
-			get { return _callbacks.Count == 0 && _captures.Count == 0; }
 		}
 
 		public void Add(EventCallback0 callback)
@@ -128,12 +108,12 @@ namespace FairyGUI
 				_callbacks.Add(callback);
 		}
 
-		public bool Call()
+		public void Call()
 		{
-			return Call(null);
+			Call(null);
 		}
 
-		public bool Call(object data)
+		public void Call(object data)
 		{
 			EventContext context = new EventContext();
 			context.sender = _owner;
@@ -142,7 +122,6 @@ namespace FairyGUI
 			context.data = data;
 			context.inputEvent = Stage.inst.inputEvent;
 			InvokeBubble(context);
-			return context._stopsPropagation;
 		}
 
 		internal void InvokeCapture(EventContext context)

@@ -28,11 +28,6 @@ namespace FairyGUI
 			get { return _scrollPane; }
 		}
 
-		public List<Controller> Controllers
-		{
-			get { return _controllers; }
-		}
-
 		internal Vector2 contentOffset
 		{
 			get { return _scrollPane != null ? new Vector2(_scrollPane.posX, _scrollPane.posY) : Vector2.zero; }
@@ -171,7 +166,7 @@ namespace FairyGUI
 			return _controllers[index];
 		}
 
-		public void AddController(Controller controller)
+		internal void AddController(Controller controller)
 		{
 			controller.parent = this;
 			_controllers.Add(controller);
@@ -206,7 +201,7 @@ namespace FairyGUI
 				SetPivot(ParseFloat(arr[0]), ParseFloat(arr[1]), xml.GetAttributeBool("anchor"));
 			opaque = xml.GetAttributeBool("opaque", true);
 			if (xml.GetAttribute("overflow") == "scroll")
-				_scrollPane = new ScrollPane(this);
+				_scrollPane = new ScrollPane();
 
 			foreach (XML cxml in xml.Elements())
 			{
@@ -218,7 +213,7 @@ namespace FairyGUI
 						AddController(controller);
 						break;
 					case "transition":
-						Transition transition = new Transition(this);
+						Transition transition = new Transition();
 						transition.name = cxml.GetAttribute("name");
 						_transitions.Add(transition);
 						break;
@@ -231,6 +226,20 @@ namespace FairyGUI
 						AddChild(child);
 						break;
 				}
+			}
+
+			int childIndex = 0;
+			foreach (XML cxml in xml.Elements("child"))
+			{
+				string gear = cxml.GetAttribute("gear");
+				if (gear != null)
+				{
+					GObject child = _children[childIndex];
+					int colon = gear.IndexOf(':');
+					child._gearController = GetController(gear.Substring(0, colon));
+					child._gearPages = gear.Substring(colon + 1).Split(',');
+				}
+				childIndex++;
 			}
 
 			ConstructExtension(xml);
@@ -262,7 +271,7 @@ namespace FairyGUI
 			for (int i = 0; i < _children.Count; i++)
 			{
 				GComponent com = _children[i] as GComponent;
-				if (com != null && com.visible)
+				if (com != null && com.shown)
 					com.CallOnUpdate();
 			}
 		}
@@ -272,7 +281,7 @@ namespace FairyGUI
 			for (int i = _children.Count - 1; i >= 0; i--)
 			{
 				GObject child = _children[i];
-				if (!child.visible || !child.touchable)
+				if (!child.shown || !child.touchable)
 					continue;
 				child.HitTestSelf(child.ParentToLocal(pt), ref result);
 				if (result != null)

@@ -10,30 +10,13 @@ namespace FairyGUI
 
 	public class ScrollPane : EventDispatcher
 	{
-		GComponent _owner;
-
 		public float posX;
 		public float posY;
 		public bool touchEffect = true;
 
-		public ScrollPane(GComponent owner)
-		{
-			_owner = owner;
-		}
-
-		public GComponent owner
-		{
-			get { return _owner; }
-		}
-
 		public void SetPosX(float value, bool ani)
 		{
 			posX = value;
-		}
-
-		public void SetPosY(float value, bool ani)
-		{
-			posY = value;
 		}
 	}
 
@@ -49,13 +32,12 @@ namespace FairyGUI
 		float _lineGap;
 		float _columnGap;
 		bool _selectable = true;
-		bool _virtual;
 		bool _building;
 		EventListener _onClickItem;
 
 		public GList()
 		{
-			_scrollPane = new ScrollPane(this);
+			_scrollPane = new ScrollPane();
 		}
 
 		public EventListener onClickItem
@@ -152,23 +134,13 @@ namespace FairyGUI
 			return child;
 		}
 
+		/// <summary>Items are all real children here, so a virtual list is an ordinary one.</summary>
 		public void SetVirtual()
 		{
-			_virtual = true;
-		}
-
-		public bool isVirtual
-		{
-			get { return _virtual; }
 		}
 
 		/// <summary>Every item is a real child here, so item and child indexes are the same.</summary>
 		public int ChildIndexToItemIndex(int index)
-		{
-			return index;
-		}
-
-		public int ItemIndexToChildIndex(int index)
 		{
 			return index;
 		}
@@ -249,7 +221,7 @@ namespace FairyGUI
 			for (int i = 0; i < numChildren; i++)
 			{
 				GObject child = GetChildAt(i);
-				if (!child.visible)
+				if (!child.shown)
 					continue;
 				switch (_layout)
 				{

@@ -267,6 +267,16 @@ namespace FairyGUI
 			set { _visible = value; }
 		}
 
+		/// <summary>Set from a descriptor's gear="controller:page1,page2": shown only on those pages of the parent's controller.</summary>
+		internal Controller _gearController;
+		internal string[] _gearPages;
+
+		/// <summary>visible, and on one of its gear pages if it has a gear.</summary>
+		internal bool shown
+		{
+			get { return _visible && (_gearController == null || System.Array.IndexOf(_gearPages, _gearController.selectedPage) != -1); }
+		}
+
 		public bool touchable
 		{
 			get { return _touchable; }
@@ -319,17 +329,8 @@ namespace FairyGUI
 
 		public GComponent asCom { get { return this as GComponent; } }
 		public GButton asButton { get { return this as GButton; } }
-		public GLabel asLabel { get { return this as GLabel; } }
 		public GGraph asGraph { get { return this as GGraph; } }
-		public GImage asImage { get { return this as GImage; } }
-		public GTextField asTextField { get { return this as GTextField; } }
-		public GTextInput asTextInput { get { return this as GTextInput; } }
-		public GLoader asLoader { get { return this as GLoader; } }
 		public GList asList { get { return this as GList; } }
-		public GMovieClip asMovieClip { get { return this as GMovieClip; } }
-		public GProgressBar asProgress { get { return this as GProgressBar; } }
-		public GComboBox asComboBox { get { return this as GComboBox; } }
-		public GGroup asGroup { get { return this as GGroup; } }
 
 		protected virtual void HandlePositionChanged()
 		{
@@ -415,11 +416,6 @@ namespace FairyGUI
 		public Vector2 LocalToRoot(Vector2 pt, GRoot r)
 		{
 			return LocalToGlobal(pt);
-		}
-
-		public Vector2 RootToLocal(Vector2 pt, GRoot r)
-		{
-			return GlobalToLocal(pt);
 		}
 
 		public Vector2 TransformPoint(Vector2 pt, GObject targetSpace)

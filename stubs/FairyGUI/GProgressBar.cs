@@ -1,19 +1,12 @@
-// Stand-in for FairyGUI's GProgressBar: min/max/value with a value tween.
+// Stand-in for FairyGUI's GProgressBar: value and max with a value tween.
 using FairyGUI.Utils;
 
 namespace FairyGUI
 {
 	public class GProgressBar : GComponent
 	{
-		double _min;
 		double _max = 100;
 		double _value;
-
-		public double min
-		{
-			get { return _min; }
-			set { _min = value; }
-		}
 
 		public double max
 		{

@@ -53,16 +53,6 @@ namespace FairyGUI
 			}
 		}
 
-		public bool hasModalWindow
-		{
-			get { return _modalLayer != null && _modalLayer.parent != null; }
-		}
-
-		public bool soundEnabled
-		{
-			get { return _soundEnabled; }
-		}
-
 		public void EnableSound()
 		{
 			_soundEnabled = true;
@@ -101,12 +91,6 @@ namespace FairyGUI
 				RemoveChild(win, dispose);
 			else if (dispose)
 				win.Dispose();
-			AdjustModalLayer();
-		}
-
-		public void BringToFront(Window win)
-		{
-			SetChildIndex(win, numChildren - 1);
 			AdjustModalLayer();
 		}
 
@@ -155,11 +139,6 @@ namespace FairyGUI
 				RemoveChild(popup);
 		}
 
-		public bool hasAnyPopup
-		{
-			get { return _popups.Count > 0; }
-		}
-
 		internal void ClosePopups(GObject touchTarget)
 		{
 			foreach (GObject popup in _popups.ToArray())
@@ -175,7 +154,7 @@ namespace FairyGUI
 		/// <summary>
 		/// Resolves a '/'-separated path of object names from GRoot. A window whose own name does not
 		/// match is looked through, so its contentPane is reached by the contentPane's name. Among
-		/// children of the same name the topmost visible one wins.
+		/// children of the same name the topmost shown one wins.
 		/// </summary>
 		public GObject FindByPath(string path)
 		{
@@ -203,7 +182,7 @@ namespace FairyGUI
 					match = FindChild((Window)child, childName);
 				if (match != null)
 				{
-					if (match.visible)
+					if (match.shown)
 						return match;
 					if (found == null)
 						found = match;
@@ -222,7 +201,7 @@ namespace FairyGUI
 
 		static void DumpObject(StringBuilder sb, GObject obj, int depth)
 		{
-			if (!obj.visible)
+			if (!obj.shown)
 				return;
 			sb.Append(' ', depth * 2);
 			sb.Append(obj.name.Length > 0 ? obj.name : "-");
@@ -239,7 +218,7 @@ namespace FairyGUI
 			GComponent com = obj as GComponent;
 			if (com != null)
 			{
-				foreach (Controller c in com.Controllers)
+				foreach (Controller c in com._controllers)
 					sb.Append(" [").Append(c.name).Append("=").Append(c.selectedPage).Append("]");
 			}
 			sb.Append('\n');

@@ -15,15 +15,6 @@ namespace FairyGUI
 	public class TextFormat
 	{
 		public int size;
-		public string font;
-		public Color color;
-
-		public void CopyFrom(TextFormat source)
-		{
-			size = source.size;
-			font = source.font;
-			color = source.color;
-		}
 	}
 
 	public class RichTextField : Container
@@ -78,7 +69,7 @@ namespace FairyGUI
 		public TextFormat textFormat
 		{
 			get { return _textFormat; }
-			set { _textFormat.CopyFrom(value); }
+			set { _textFormat.size = value.size; }
 		}
 	}
 

@@ -37,11 +37,6 @@ namespace FairyGUI
 			}
 		}
 
-		public static bool IsTweening(object target)
-		{
-			return _active.Exists(t => t.target == target && !t.killed);
-		}
-
 		static void Update(object param)
 		{
 			float dt = Time.deltaTime;

@@ -39,11 +39,6 @@ namespace FairyGUI
 			get { return inputEvent.position; }
 		}
 
-		public bool isTouching
-		{
-			get { return _touching; }
-		}
-
 		public GObject focus
 		{
 			get { return _focus; }
@@ -222,8 +217,6 @@ namespace FairyGUI
 		EventListener _onMove;
 		EventListener _onEnd;
 
-		public Vector2 position;
-		public Vector2 delta;
 
 		public SwipeGesture(GObject host)
 		{
@@ -250,17 +243,12 @@ namespace FairyGUI
 		void __touchBegin(EventContext context)
 		{
 			_started = false;
-			position = context.inputEvent.position;
-			delta = Vector2.zero;
 			Stage.inst.onTouchMove.Add(__touchMove);
 			Stage.inst.onTouchEnd.Add(__touchEnd);
 		}
 
 		void __touchMove(EventContext context)
 		{
-			Vector2 pos = context.inputEvent.position;
-			delta = pos - position;
-			position = pos;
 			if (!_started)
 			{
 				_started = true;

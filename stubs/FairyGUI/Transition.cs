@@ -11,7 +11,6 @@ namespace FairyGUI
 		public string name;
 		public bool invalidateBatchingEveryFrame;
 
-		GComponent _owner;
 		List<string> _hookLabels = new List<string>();
 		Dictionary<string, TransitionHook> _hooks = new Dictionary<string, TransitionHook>();
 		Dictionary<string, object[]> _values = new Dictionary<string, object[]>();
@@ -21,15 +20,9 @@ namespace FairyGUI
 		PlayCompleteCallback _onComplete;
 		TimerCallback _tick;
 
-		public Transition(GComponent owner)
+		public Transition()
 		{
-			_owner = owner;
 			_tick = Tick;
-		}
-
-		public GComponent owner
-		{
-			get { return _owner; }
 		}
 
 		public bool playing

@@ -10,12 +10,15 @@
 //       <child kind="graph|image|text|richtext|textinput|loader|movieclip|group|list|component|button|label|progressbar|combobox"
 //              name="bg" src="itemId or ui://url (component children)" x= y= width= height= pivot="x,y" anchor="true"
 //              scale="x,y" rotation= alpha= visible="false" touchable="false" grayed="true" text= icon= url= value= max=
-//              selected="true" defaultItem="ui://url" (lists) layout="column|row|flow" lineGap= columnGap= overflow="visible"/>
+//              gear="controllerName:page1,page2" (shown only on those pages of this component's controller)
+//              selected="true" (buttons)  defaultItem="ui://url" layout="column|row|flow" lineGap= columnGap=
+//              selectionMode="none" overflow="visible" (lists)/>
 //       <transition name="ani"/>
 //     </component>
 //     <image id="..." name="..." width= height=/>   <movieclip id="..." name="..." width= height=/>
 //   </package>
 // Controllers, children and transitions are created in file order; GetChildAt/GetControllerAt/GetTransitionAt index them.
+// A button's "button" controller shows "down" while selected, "up" otherwise; a combo box's dropdown holds a list named "list".
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -67,19 +67,9 @@ namespace FairyGUI
 			get { return parent != null; }
 		}
 
-		public bool isTop
-		{
-			get { return parent != null && parent.GetChildIndex(this) == parent.numChildren - 1; }
-		}
-
 		public void Show()
 		{
 			GRoot.inst.ShowWindow(this);
-		}
-
-		public void ShowOn(GRoot r)
-		{
-			r.ShowWindow(this);
 		}
 
 		public void Hide()
@@ -91,11 +81,6 @@ namespace FairyGUI
 		public void HideImmediately()
 		{
 			root.HideWindowImmediately(this);
-		}
-
-		public void BringToFront()
-		{
-			root.BringToFront(this);
 		}
 
 		/// <summary>Loads the UI sources that are not loaded yet, then runs OnInit.</summary>

@@ -30,31 +30,31 @@ public class AdBUD : AdStandInNetwork
 
 /// <summary>
 /// A request is left unanswered, so a waiting player meets the game's own timeout and its "ad not
-/// available" path. After FillForTest(), pending and later requests load, and a show completes as a
-/// rewarded view 3 seconds later.
+/// available" path. Each FillForTest call loads one ad, and a show of it completes as a rewarded
+/// view 3 seconds later.
 /// </summary>
 public class AdStandInPlacement : AdPlacement
 {
-    private static bool _fillForTest;
     private static readonly List<AdStandInPlacement> _pending = new List<AdStandInPlacement>();
+    // Fills a test asked for before any request of that type was waiting.
+    private static readonly List<AdsType> _fillsForTest = new List<AdsType>();
 
     public AdStandInPlacement(AdsType type)
     {
         this.type = type;
     }
 
-    // Test use only; a test turns filling off again with false.
-    public static void FillForTest(bool fill = true)
+    // Test use only: answers one waiting request of that type with an ad, or the next one.
+    public static void FillForTest(AdsType type = AdsType.RewardedVideo)
     {
-        _fillForTest = fill;
-        if (!fill)
-            return;
-        var pending = new List<AdStandInPlacement>(_pending);
-        _pending.Clear();
-        foreach (var placement in pending)
+        AdStandInPlacement placement = _pending.Find(p => p.type == type);
+        if (placement == null)
         {
-            placement.RequestAdWithResult(true);
+            _fillsForTest.Add(type);
+            return;
         }
+        _pending.Remove(placement);
+        placement.RequestAdWithResult(true);
     }
 
     public override void OnDestroy()
@@ -66,7 +66,7 @@ public class AdStandInPlacement : AdPlacement
 
     protected override void DoRequestVideoAd()
     {
-        if (_fillForTest)
+        if (_fillsForTest.Remove(type))
             RequestAdWithResult(true);
         else
             _pending.Add(this);

@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime's skeleton model (no skeleton data: bones are made on demand by name, slots are empty).
+// Stand-in for the Spine runtime's skeleton model (no skeleton data: bones are made on demand by name at placeholder positions, slots are empty).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,13 +10,15 @@ namespace Spine
 
         public ExposedList<Slot> DrawOrder { get; } = new ExposedList<Slot>();
 
-        /// <summary>Without skeleton data every name is a bone; it is made at the origin the first time it is asked for.</summary>
+        /// <summary>Without skeleton data every name is a bone, made the first time it is asked for; in place of art, a name ending in 1 sits at (-100, 0), in 2 at (100, 200), any other at (0, 100), so box1/box2, size1/size2 and touch1/touch2 span a 200 x 200 box standing on the root.</summary>
         public Bone FindBone(string boneName)
         {
             Bone bone;
             if (!_bones.TryGetValue(boneName, out bone))
             {
                 bone = new Bone(boneName);
+                bone.WorldX = boneName.EndsWith("1") ? -100 : boneName.EndsWith("2") ? 100 : 0;
+                bone.WorldY = boneName.EndsWith("1") ? 0 : boneName.EndsWith("2") ? 200 : 100;
                 _bones[boneName] = bone;
             }
             return bone;

@@ -1,0 +1,88 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game as the host starts it: booted once per test run in a temporary data folder and stepped
+/// with a fixed delta time; or, for jobs that span a restart, the host program itself.
+/// </summary>
+public static class GameRun
+{
+    public const float Dt = 1f / 30;
+    static bool booted;
+
+    public static string DataPath { get; private set; }
+
+    public static void Boot()
+    {
+        if (booted)
+            return;
+        booted = true;
+        DataPath = NewDataPath();
+        GameHost.Setup(DataPath);
+        if (!Until(() => SceneManager.GetActiveScene().buildIndex == (int)SceneName.Education
+                && EducationUI.EducationNode.Instance != null, 60))
+            throw new Exception("the education scene did not start");
+    }
+
+    public static string NewDataPath()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    }
+
+    public static void Seconds(float seconds)
+    {
+        for (float t = 0; t < seconds; t += Dt)
+            GameHost.Step(Dt);
+    }
+
+    public static bool Until(Func<bool> done, float maxSeconds)
+    {
+        for (float t = 0; t < maxSeconds; t += Dt)
+        {
+            if (done())
+                return true;
+            GameHost.Step(Dt);
+        }
+        return done();
+    }
+
+    /// <summary>Clicks the object at a path of names from GRoot, then lets a few frames run.</summary>
+    public static void Click(string path)
+    {
+        if (!GameHost.Click(path))
+            throw new Exception("no object at " + path);
+        Seconds(0.2f);
+    }
+
+    /// <summary>Runs the host program over a data folder with input lines; "wait N" pauses N seconds.</summary>
+    public static string RunHost(string dataPath, params string[] script)
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --data \"" + dataPath + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        using (Process host = Process.Start(info))
+        {
+            var output = host.StandardOutput.ReadToEndAsync();
+            foreach (string line in script)
+            {
+                if (line.StartsWith("wait "))
+                    Thread.Sleep(TimeSpan.FromSeconds(double.Parse(line.Substring(5))));
+                else
+                    host.StandardInput.WriteLine(line);
+            }
+            host.StandardInput.Close();
+            if (!host.WaitForExit(60000))
+                host.Kill();
+            return output.Result;
+        }
+    }
+}
