@@ -14,7 +14,9 @@ public class CorePlayTests
     public void Probe()
     {
         GameRun.Boot();
+        DataHandler<GuideDataHandler>.Instance.TestCompleteAllGuide();
         GameRun.Seconds(2);
+        o.WriteLine($"guiding {DataHandler<GuideDataHandler>.Instance.IsGuiding} layer {Global.Instance.GuideLayer.visible}");
         var units = EducationNode.Instance.unitMgr;
         foreach (House h in units.houses)
             o.WriteLine($"house {h.houseData.id} status {h.houseData.status} box {h.contactBox} node {h.node.xy} {h.node.size}");
