@@ -101,8 +101,7 @@ public class AdFreeUpgradeDataHandler : DataHandler<AdFreeUpgradeDataHandler> {
 		} else {
 			foreach (var kvp in userMoreOtherList) {
 				AdFreeUpgradeOtherData d = new AdFreeUpgradeOtherData ();
-				// The whole key/value pair is handed on, not kvp.Value.
-				d.reloadDataByData (ObjectConvert.toDictionary (kvp, null), moreOther);
+				d.reloadDataByData (ObjectConvert.toDictionary (kvp.Value, null), moreOther);
 				_moreOtherList [d.id] = d;
 			}
 		}
@@ -111,9 +110,7 @@ public class AdFreeUpgradeDataHandler : DataHandler<AdFreeUpgradeDataHandler> {
 		foreach (var kvp in _moreOtherList) {
 			tempMoreList [kvp.Key] = kvp.Value.toDictionary ();
 		}
-		// Saved under "moreOther" while it is read from "moreOtherList", so the next load rebuilds
-		// from the config.
-		_userData ["moreOther"] = tempMoreList;
+		_userData ["moreOtherList"] = tempMoreList;
 	}
 
 	public override void SaveCacheData ()
