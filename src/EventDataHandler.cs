@@ -206,7 +206,7 @@ public sealed class EventDataHandler : DataHandler<EventDataHandler>
     /// <summary>
     /// Clears the event's data first, then sets the flag, then saves.
     /// </summary>
-    public void updateEventClearData(EventData eventData, bool clearData = true)
+    public void updateEventClearData(EventData eventData, bool clearData)
     {
         eventData.eventClearData();
         eventData.needClearData = clearData;

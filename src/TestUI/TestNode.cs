@@ -254,7 +254,7 @@ namespace TestUI{
             // The event's clear data is updated after the rebirth upgrade, then the scene is
             // reloaded using the current event's key.
             eduNode.mainData.upgradeEventRebirth();
-            DataHandler<EventDataHandler>.Instance.updateEventClearData(eduNode.mainData.currentEventData);
+            DataHandler<EventDataHandler>.Instance.updateEventClearData(eduNode.mainData.currentEventData, true);
             PopupManager.Instance.ReloadEducationScene(eduNode.mainData.currentEventData.config.Key);
         }
 
