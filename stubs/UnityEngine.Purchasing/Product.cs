@@ -12,6 +12,7 @@ namespace UnityEngine.Purchasing
     {
         PurchasingUnavailable,
         UserCancelled,
+        PaymentDeclined,
     }
 
     public class ProductMetadata

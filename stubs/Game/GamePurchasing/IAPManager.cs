@@ -32,11 +32,12 @@ namespace GamePurchasing
             return null;
         }
 
-        // The store answers on a later frame through the game's own failure path.
+        // The store answers unpaid on a later frame through the game's own failure path: a declined
+        // payment, for which the game shows its failure alert.
         public void PurchaseProduct(string productIdentifier)
         {
-            Debug.Log("IAPManager: purchase " + productIdentifier + " failed, purchasing unavailable");
-            Later(() => NotificationCenter.Default.Post("PurchaseFailed", new Product(new ProductMetadata(string.Empty)), PurchaseFailureReason.PurchasingUnavailable));
+            Debug.Log("IAPManager: purchase " + productIdentifier + " failed, payment declined");
+            Later(() => NotificationCenter.Default.Post("PurchaseFailed", new Product(new ProductMetadata(string.Empty)), PurchaseFailureReason.PaymentDeclined));
         }
 
         // Test use only: the store reports the product bought. As for any store purchase, the
@@ -68,9 +69,11 @@ namespace GamePurchasing
             _verifiedIAPData.Remove(data);
         }
 
+        // The store has no past purchases to give back, so there is nothing to restore: the game
+        // shows its no-subscription alert.
         public bool NeedRestoreButton()
         {
-            return true;
+            return false;
         }
 
         // The store has no past purchases to give back.
