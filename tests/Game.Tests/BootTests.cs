@@ -1,4 +1,5 @@
-using System.Text.RegularExpressions;
+using System.IO;
+using Newtonsoft.Json.Linq;
 using EducationUI;
 using FairyGUI;
 using UnityEngine.SceneManagement;
@@ -46,29 +47,26 @@ public class BootTests
     }
 
     [Fact]
-    public void J36_ARestartOverTheSameDataComesBackWithTheSavedGoldAndLevel()
+    public void J36_ARestartOverTheSavedDataComesBackWithTheSameUserGoldAndLevel()
     {
-        string data = GameRun.NewDataPath();
-        string first = GameRun.RunHost(data, "wait 25", "show", "quit");
-        string second = GameRun.RunHost(data, "wait 8", "show", "quit");
-        Assert.Equal(UserIdOf(first), UserIdOf(second));
-        Assert.True(GoldOf(first) > 0);
-        Assert.True(GoldOf(second) >= GoldOf(first));
-        Assert.Equal(LevelOf(first), LevelOf(second));
-    }
+        GameRun.Boot();
+        EducationData data = EducationNode.Instance.mainData;
+        Assert.Equal("main", SingletonData<SettingManager>.Instance.currentSceneName);
+        data.addGold(12345, data.currentGoldKey);
+        GameRun.Seconds(1);
+        double gold = data.getRealGold;
+        int level = DataHandler<UserDataHandler>.Instance.GameUserData.userLevel;
+        string userId = DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId;
 
-    static string UserIdOf(string log)
-    {
-        return Regex.Match(log, @"playing offline as (\S+)").Groups[1].Value;
-    }
+        string copy = GameRun.NewDataPath();
+        Directory.CreateDirectory(copy);
+        File.Copy(Path.Combine(GameRun.DataPath, "PlayerPrefs.json"), Path.Combine(copy, "PlayerPrefs.json"));
+        string log = GameRun.RunHost(copy, "wait 12", "quit");
 
-    static double GoldOf(string log)
-    {
-        return double.Parse(Regex.Match(log, @"goldNode \(GoldNode:GComponent\)\s+.*\s+.*\s+countLabel \(GTextField\) ""(\d+)").Groups[1].Value);
-    }
-
-    static string LevelOf(string log)
-    {
-        return Regex.Match(log, @"levelLabel \(GTextField\) ""([^""]+)""").Groups[1].Value;
+        Assert.Contains("SceneLoaded buildIndex Education", log);
+        Assert.Contains("playing offline as " + userId, log);
+        JObject prefs = JObject.Parse(File.ReadAllText(Path.Combine(copy, "PlayerPrefs.json")));
+        Assert.True((double)JObject.Parse((string)prefs["resource"])["main"][data.currentGoldKey.ToString()]["count"] >= gold);
+        Assert.Equal(level, (int)JObject.Parse((string)prefs["user"])["user"]["level"]);
     }
 }
