@@ -102,6 +102,8 @@ public class AdFreeUpgradeDataHandler : DataHandler<AdFreeUpgradeDataHandler> {
 			foreach (var kvp in userMoreOtherList) {
 				AdFreeUpgradeOtherData d = new AdFreeUpgradeOtherData ();
 				d.reloadDataByData (ObjectConvert.toDictionary (kvp.Value, null), moreOther);
+				// An offer that ran out saved id 0 (setOverStatus); the key it is saved under is its id.
+				d.id = ObjectConvert.toInt (kvp.Key, 0);
 				_moreOtherList [d.id] = d;
 			}
 		}
