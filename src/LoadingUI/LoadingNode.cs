@@ -111,6 +111,9 @@ namespace LoadingUI
                 return;
             }
 
+            // The tables load with the game scene, after this step; the guides are read now so the
+            // check below sees them.
+            DataHandler<GuideDataHandler>.Instance.ReloadUserData();
             bool skip = Common.BoolFromUserDefaults("SkipGuide");
 
             // The prompt is shown at most once: both choices set SkipGuide, and only the first

@@ -1,49 +1,324 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using EducationUI;
 using FairyGUI;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// J5-J8, the core play: houses make people on a tap and on their timer, disasters hunt them for
+/// gold and experience, disasters fire their skills on a tap and on their interval, and a swipe
+/// across the world reaches the people and the swipe hint.
+/// </summary>
 public class CorePlayTests
 {
-    readonly ITestOutputHelper o;
-    public CorePlayTests(ITestOutputHelper o) { this.o = o; }
+    static EducationNode Main { get { return EducationNode.Instance; } }
+    static UnitManager Units { get { return EducationNode.Instance.unitMgr; } }
 
-    [Fact]
-    public void Probe()
+    /// <summary>
+    /// The booted game with no guide left running by another test and a level-up window that the
+    /// earnings brought up closed by its own button, so no guide mask or window takes the touches.
+    /// </summary>
+    static void Start()
     {
         GameRun.Boot();
         DataHandler<GuideDataHandler>.Instance.TestCompleteAllGuide();
-        GameRun.Seconds(2);
-        o.WriteLine($"guiding {DataHandler<GuideDataHandler>.Instance.IsGuiding} layer {Global.Instance.GuideLayer.visible}");
-        var units = EducationNode.Instance.unitMgr;
-        foreach (House h in units.houses)
-            o.WriteLine($"house {h.houseData.id} status {h.houseData.status} box {h.contactBox} node {h.node.xy} {h.node.size}");
-        foreach (Disaster d in units.disasters)
-            o.WriteLine($"disaster {d.disasterData.id} xy {d.node.xy} size {d.node.size} box {d.contactBox} outside {d.outsideSpace} speed {d.moveSpeedVector}");
-        int n = 0;
-        foreach (Human h in units.humen) { if (n++ < 5) o.WriteLine($"human xy {h.node.xy} box {h.contactBox} enable {h.enable}"); }
-        o.WriteLine($"humans {units.humen.Length} active {units.activeHumanCount} guide1 {DataHandler<GuideDataHandler>.Instance.IsGuide1} gold {EducationNode.Instance.mainData.getRealGold}");
-        GameRun.Seconds(20);
-        foreach (Disaster d in units.disasters)
-            o.WriteLine($"disaster {d.disasterData.id} xy {d.node.xy} size {d.node.size} box {d.contactBox} outside {d.outsideSpace}");
-        o.WriteLine($"humans {units.humen.Length} active {units.activeHumanCount} gold {EducationNode.Instance.mainData.getRealGold}");
-        o.WriteLine("hit " + Stage.inst.HitTest(290, 550)?.name + " parent " + Stage.inst.HitTest(290, 550)?.parent?.name);
-        int a = units.activeHumanCount;
-        GameHost.Click("EducationAdapterNode/mainNode/worldNode", 290, 550);
-        o.WriteLine($"after click active {units.activeHumanCount} was {a}");
-        GameRun.Seconds(1);
-        o.WriteLine($"guide1 {DataHandler<GuideDataHandler>.Instance.IsGuide1}");
-        foreach (Disaster d in units.disasters)
-            o.WriteLine($"disaster {d.disasterData.id} xy {d.node.xy} size {d.node.size} box {d.contactBox} guiding {d.isGuiding}");
-        var c = d0(units).node.LocalToGlobal(d0(units).node.size/2);
-        o.WriteLine("dhit " + Stage.inst.HitTest(c.x, c.y)?.name);
-        Stage.inst.TouchBegin(c.x, c.y); Stage.inst.TouchEnd(c.x, c.y);
-        GameRun.Seconds(5);
-        o.WriteLine($"guide1 {DataHandler<GuideDataHandler>.Instance.IsGuide1} guiding {DataHandler<GuideDataHandler>.Instance.IsGuiding} gold {EducationNode.Instance.mainData.getRealGold}");
-        GameRun.Seconds(20);
-        o.WriteLine($"humans {units.humen.Length} active {units.activeHumanCount} gold {EducationNode.Instance.mainData.getRealGold}");
+        if (GameHost.Click("LevelUpRewardMainNode/adapterNode/closeButton1"))
+            GameRun.Seconds(0.5f);
     }
-    static Disaster d0(UnitManager u) { return (Disaster)u.disasters[0]; }
+
+    static void Touch(Vector2 p)
+    {
+        Stage.inst.TouchBegin(p.x, p.y);
+        Stage.inst.TouchEnd(p.x, p.y);
+    }
+
+    /// <summary>A person made at a world point by the game's own spawn call; speedRate 0 keeps them standing there.</summary>
+    static Human Place(Vector2 pos, bool prepare = false, float speedRate = 0)
+    {
+        HumanLocusData locus = Main.mainData.popHumanLocusData();
+        locus.type = HumanLocusDataType.Radian;
+        locus.prepare = prepare;
+        locus.speedRate = speedRate;
+        List<Unit> before = Units.humen.Where(h => ((Human)h).enable).ToList();
+        Units.createHuman(pos, locus);
+        return (Human)Units.humen.First(h => ((Human)h).enable && !before.Contains(h));
+    }
+
+    /// <summary>A person still waiting to walk: only a new one starts so, so the reuse pool is emptied first.</summary>
+    static Human PlaceWaiting(Vector2 pos)
+    {
+        while (Units.humanStack.Count > 0)
+            Place(new Vector2(540, 960), false, 1);
+        return Place(pos, true);
+    }
+
+    static string Clip(Human h)
+    {
+        return h.node.GetController("aniStatus").selectedPage;
+    }
+
+    static Disaster FirstDisaster(int id = 1)
+    {
+        return (Disaster)Units.disasters.First(d => ((Disaster)d).disasterData.id == id);
+    }
+
+    static Vector2 Centre(Disaster d)
+    {
+        return d.node.LocalToGlobal(d.node.size / 2);
+    }
+
+    /// <summary>True when a touch at the disaster's centre lands on it rather than on the UI over it.</summary>
+    static bool TouchReaches(Disaster d)
+    {
+        Vector2 c = Centre(d);
+        GObject hit = Stage.inst.HitTest(c.x, c.y);
+        while (hit != null && hit != d.node)
+            hit = hit.parent;
+        return hit != null;
+    }
+
+    static Vector2 Mid(Rect r)
+    {
+        return r.position + r.size / 2;
+    }
+
+    static double Heading(Vector2 v)
+    {
+        return Math.Atan2(v.y, v.x);
+    }
+
+    static string Animation(Disaster d)
+    {
+        return d.sa.AnimationState.GetCurrent(0)?.Animation.Name;
+    }
+
+    [Fact]
+    public void J5_TapOnAHouseSpawnsItsPeopleAndUnlockedHousesAlsoProduceOnTheirTimer()
+    {
+        Start();
+        House house = (House)Units.houses.First(h => ((House)h).houseData.status == 3);
+        HouseNode node = (HouseNode)house.node;
+        Vector2 hole = node.topHoleNode.parent.TransformPoint(node.topHoleNode.xy, Main.worldNode.humanNode);
+        Func<int> atHole = () => Units.humen.Count(h => ((Human)h).enable && h.node.xy == hole);
+        GameRun.Seconds(0.3f);
+
+        Touch(node.LocalToGlobal(node.size / 2));
+        Assert.True(atHole() >= house.houseData.config.produce.count);
+        Assert.False(Main.worldNode.tapTipsNode.visible);
+
+        int spawnFrames = 0;
+        for (float t = 0; t < 6; t += GameRun.Dt)
+        {
+            GameHost.Step(GameRun.Dt);
+            if (atHole() > 0)
+                spawnFrames++;
+        }
+        Assert.True(spawnFrames >= 1);
+        Assert.Equal(Main.mainData.userData.userLevel <= 5, Main.worldNode.tapTipsNode.visible);
+    }
+
+    [Fact]
+    public void J6_DisastersHuntPeopleForGoldAndExperienceThatTheTopBarCountsUp()
+    {
+        Start();
+        EducationData data = Main.mainData;
+        GTextField label = (GTextField)GRoot.inst.FindByPath("EducationAdapterNode/mainNode/topNode/goldNode/countLabel");
+        double gold = data.getRealGold;
+        double exp = data.userData.exp;
+        int level = data.userData.userLevel;
+
+        bool ok = GameRun.Until(() => data.getRealGold > gold, 30);
+        Assert.True(ok, "DIAG " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ev " + data.currentEventData.id + " ts " + Time.timeScale + " gold " + gold + " " + data.getRealGold + " disasters " + string.Join(";", Units.disasters.Select(d => ((Disaster)d).disasterData.id + " " + d.node.xy + " " + d.contactBox + " drag " + ((Disaster)d).dragging + " guiding " + ((Disaster)d).isGuiding + " v " + ((Disaster)d).moveSpeedVector + " out " + ((Disaster)d).outsideSpace)) + " humans " + Units.humen.Count(h => ((Human)h).enable) + " " + string.Join(",", Units.humen.Where(h => ((Human)h).enable).Take(10).Select(h => h.node.xy + Clip((Human)h))) + " mainNode " + (Main == EducationNode.Instance) + " windows " + string.Join(",", GRoot.inst.GetChildren().Select(c => c.name + c.GetType().Name)));
+        double earned = data.getRealGold;
+        string shown = label.text;
+        Assert.True(data.userData.exp > exp || data.userData.userLevel > level);
+        Assert.True(GameRun.Until(() => Main.topNode.GetChildren().Any(c => c is GoldDropNode), 2));
+        Assert.True(GameRun.Until(() => data.getTotalGold >= earned && label.text != shown, 3));
+    }
+
+    [Theory]
+    [InlineData(0f, false, true)]
+    [InlineData(1f, false, false)]
+    [InlineData(0f, true, false)]
+    public void ABoxKillsAWalkingPersonItOverlapsButNotOneItOnlyTouchesNorOneStillWaiting(float shift, bool waiting, bool killed)
+    {
+        Start();
+        Vector2 outside = new Vector2(-500, -500 - 10 * shift);
+        Human person = waiting ? PlaceWaiting(outside) : Place(outside);
+        Rect box = person.contactBox;
+        box.x += shift * box.width;
+
+        Units.checkContactByBoxWithDisaster(box, FirstDisaster(), false);
+        Assert.Equal(killed, Clip(person).EndsWith("dead"));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AKillPaysHumanOutputTimesTheMultipliersAndTheDisastersOutputWhenBySkill(bool bySkill)
+    {
+        Start();
+        EducationData data = Main.mainData;
+        Disaster disaster = FirstDisaster();
+        data.upgradeHumanOutput();
+        data.upgradeDisasterOutput(disaster.disasterData);
+        try
+        {
+            Human person = Place(new Vector2(-500, -700));
+            double expected = data.humanData.output * data.multipleOutput * data.disasterOutputAddition
+                * (bySkill ? disaster.disasterData.output : 1);
+            double exp = 0;
+            OnExpChange onExp = added => exp += added;
+            data.expChangeEvent += onExp;
+            double gold = data.getRealGold;
+
+            Units.checkContactByBoxWithDisaster(person.contactBox, disaster, bySkill);
+            data.expChangeEvent -= onExp;
+
+            Assert.True(Math.Abs(expected - (data.getRealGold - gold)) < 1e-4, "DIAG2 " + expected + " got " + (data.getRealGold - gold) + " gold " + gold + " ho " + data.humanData.output + " mo " + data.multipleOutput + " add " + data.disasterOutputAddition + " do " + disaster.disasterData.output + " clip " + Clip(person) + " ev " + data.currentEventData.id);
+            Assert.Equal(data.getGoldExp(expected), exp, 4);
+            Assert.EndsWith(bySkill ? "skilldead" : "maledead", Clip(person));
+        }
+        finally
+        {
+            data.customUpgradeHumanOutput(-1);
+            data.upgradeDisasterOutput(disaster.disasterData, -1);
+        }
+    }
+
+    [Fact]
+    public void J7_TapOnADisasterFiresItsSkillAndTheSkillAlsoFiresOnItsInterval()
+    {
+        Start();
+        Disaster disaster = FirstDisaster();
+        Assert.True(GameRun.Until(() => !disaster.isSkill && TouchReaches(disaster), 30));
+
+        Touch(Centre(disaster));
+        Assert.True(disaster.isSkill);
+
+        Assert.True(GameRun.Until(() => !disaster.isSkill, 10));
+        Assert.True(GameRun.Until(() => disaster.isSkill, disaster.disasterData.skillTriggerInterval + 1));
+    }
+
+    [Fact]
+    public void Skill1StandsStillToAppearThenChargesTheNearestHouseForItsDurationKillingBySkillThenHoldsAgain()
+    {
+        Start();
+        Disaster disaster = FirstDisaster();
+        Dictionary<string, string> names = DisasterNodeObject.SaAnimationKeys[1];
+        Assert.True(GameRun.Until(() => !disaster.isSkill && Animation(disaster) == names["hold"], 15));
+
+        disaster.skillManager.onClick();
+        Assert.Equal(names["appearSkill"], Animation(disaster));
+        Human person = Place(Mid(disaster.contactBox));
+        GameHost.Step(GameRun.Dt);
+        Assert.Equal(Vector2.zero, disaster.moveSpeedVector);
+        Assert.EndsWith("skilldead", Clip(person));
+
+        Assert.True(GameRun.Until(() => Animation(disaster) != names["appearSkill"], 2));
+        Assert.Equal(names["holdSkill"], Animation(disaster));
+        HouseNode house = (HouseNode)Units.houses.Cast<House>().Where(h => h.houseData.status == 3)
+            .OrderBy(h => Vector2.Distance(disaster.node.xy, h.node.xy)).First().node;
+        Vector2 hole = house.topHoleNode.parent.TransformPoint(house.topHoleNode.xy, disaster.node.parent);
+        Assert.InRange(Math.IEEERemainder(Heading(disaster.moveSpeedVector) - Heading(hole - disaster.node.xy), 2 * Math.PI), -0.01, 0.01);
+
+        float stay = 0;
+        while (disaster.isSkill && stay < 10)
+        {
+            GameHost.Step(GameRun.Dt);
+            stay += GameRun.Dt;
+        }
+        Assert.InRange(stay, disaster.disasterData.skillConfig.duration - 0.1f, disaster.disasterData.skillConfig.duration + 0.1f);
+        Assert.Equal(names["hold"], Animation(disaster));
+        Assert.False(disaster.ignoreHomingFollow);
+    }
+
+    [Theory]
+    [InlineData(2)]
+    [InlineData(3)]
+    public void TheOtherMainWorldSkillsRunToTheirEndKillingPeopleTheyTouchAndThenFireAgain(int id)
+    {
+        Start();
+        DisasterData data = Main.mainData.disasterDatas.First(d => d.id == id);
+        Vector2 at = new Vector2(440, 900);
+        Disaster disaster = (Disaster)Units.createUnit(UnitGroup.DisasterIndex, new Dictionary<string, object> { { "data", data }, { "pos", at } });
+        string hold = DisasterNodeObject.SaAnimationKeys[id]["hold"];
+        Func<int> copies = () => Main.worldNode.disasterNode.numChildren - Units.disasters.Length;
+        Func<bool> running = () => id == 2 ? copies() > 0 : disaster.isSkill || Animation(disaster) != hold;
+        try
+        {
+            Assert.True(GameRun.Until(() => !running(), 15));
+            disaster.skillManager.onClick();
+            GameHost.Step(GameRun.Dt);
+            Assert.True(running());
+
+            Vector2 centre = Mid(disaster.contactBox);
+            if (id == 2)
+            {
+                GObject copy = Main.worldNode.disasterNode.GetChildren().First(c => !Units.disasters.Any(d => d.node == c));
+                centre = copy.xy + copy.size / 2;
+            }
+            List<Human> people = new List<Human> { Place(centre) };
+            for (int i = 0; i < 12; i++)
+                people.Add(Place(centre + 250 * new Vector2(Mathf.Cos(i * Mathf.PI / 6), Mathf.Sin(i * Mathf.PI / 6))));
+
+            Assert.True(GameRun.Until(() => !running(), 10));
+            Assert.Contains(people, p => Clip(p).EndsWith("skilldead"));
+
+            Assert.True(GameRun.Until(() => { disaster.skillManager.onClick(); return running(); }, 3));
+            Assert.True(GameRun.Until(() => !running(), 10));
+        }
+        finally
+        {
+            disaster.deleteLater = true;
+            GameHost.Step(GameRun.Dt);
+        }
+    }
+
+    [Fact]
+    public void DraggingADisasterMovesItAndHoldsItsHuntUntilItIsLetGo()
+    {
+        Start();
+        Disaster disaster = FirstDisaster();
+        Assert.True(GameRun.Until(() => !disaster.isSkill && TouchReaches(disaster), 30));
+        Vector2 start = disaster.node.xy;
+        Vector2 p = Centre(disaster);
+        Vector2 by = new Vector2(p.x < 540 ? 130 : -130, p.y < 960 ? 60 : -60);
+
+        Stage.inst.TouchBegin(p.x, p.y);
+        Stage.inst.TouchMove(p.x + by.x / 4, p.y);
+        Stage.inst.TouchMove(p.x + by.x, p.y + by.y);
+        Assert.True(disaster.dragging);
+        Assert.True(Vector2.Distance(start + by, disaster.node.xy) < 0.01f);
+
+        Human person = Place(Mid(disaster.contactBox));
+        GameRun.Seconds(0.5f);
+        Assert.True(Vector2.Distance(start + by, disaster.node.xy) < 0.01f);
+        Assert.DoesNotContain("dead", Clip(person));
+
+        Stage.inst.TouchEnd(p.x + by.x, p.y + by.y);
+        Assert.False(disaster.dragging);
+        GameHost.Step(GameRun.Dt);
+        Assert.EndsWith("dead", Clip(person));
+    }
+
+    [Fact]
+    public void J8_ASwipeAcrossTheWorldStartsWaitingPeopleWalkingAndHidesTheSwipeHint()
+    {
+        Start();
+        EducationAdapterNode adapter = Main.parentNode;
+        adapter.guideNode.visible = true;
+        Human waiting = PlaceWaiting(new Vector2(300, 1000));
+        Assert.EndsWith("hold", Clip(waiting));
+        Vector2 from = Main.worldNode.LocalToGlobal(new Vector2(120, 1300));
+
+        Stage.inst.TouchBegin(from.x, from.y);
+        Stage.inst.TouchMove(from.x + 60, from.y);
+        Assert.EndsWith("run", Clip(waiting));
+        Assert.False(adapter.guideNode.visible);
+        Stage.inst.TouchMove(from.x + 300, from.y - 100);
+        Stage.inst.TouchEnd(from.x + 300, from.y - 100);
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using FairyGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -14,6 +15,7 @@ using UnityEngine.SceneManagement;
 public static class GameRun
 {
     public const float Dt = 1f / 30;
+    const string SkipGuideConfirm = "SimpleAlertMainNode/adapterNode/confirmButton";
     static bool booted;
 
     public static string DataPath { get; private set; }
@@ -25,6 +27,11 @@ public static class GameRun
         booted = true;
         DataPath = NewDataPath();
         GameHost.Setup(DataPath);
+        // The development build asks on a first start whether to skip the guides: yes, so the
+        // shared game starts with none; the guide tests set up their own.
+        Until(() => GRoot.inst.FindByPath(SkipGuideConfirm) != null || EducationUI.EducationNode.Instance != null, 60);
+        if (GRoot.inst.FindByPath(SkipGuideConfirm) != null)
+            Click(SkipGuideConfirm);
         if (!Until(() => SceneManager.GetActiveScene().buildIndex == (int)SceneName.Education
                 && EducationUI.EducationNode.Instance != null, 60))
             throw new Exception("the education scene did not start");

@@ -95,13 +95,14 @@ public class PlatformTests
         Assert.Null(Popups.GetTopWindow());
     }
 
-    /// <summary>A new data folder where the first guide is done, so its layer does not cover the screen in the host.</summary>
+    /// <summary>A new data folder where the first guide is done and the skip prompt answered, so nothing covers the screen in the host.</summary>
     static string DataPathWithTheFirstGuideDone()
     {
         string data = GameRun.NewDataPath();
         Directory.CreateDirectory(data);
         File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"),
-            "{\"guide\":\"{\\\"1\\\":{\\\"id\\\":1,\\\"triggerCount\\\":1,\\\"completeCount\\\":1,\\\"stepId\\\":7,\\\"complete\\\":true}}\"}");
+            "{\"guide\":\"{\\\"1\\\":{\\\"id\\\":1,\\\"triggerCount\\\":1,\\\"completeCount\\\":1,\\\"stepId\\\":7,\\\"complete\\\":true}}\","
+            + "\"userDefaults\":\"{\\\"SkipGuide\\\":true}\"}");
         return data;
     }
 
