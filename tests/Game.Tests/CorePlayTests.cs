@@ -17,15 +17,20 @@ public class CorePlayTests
     static UnitManager Units { get { return EducationNode.Instance.unitMgr; } }
 
     /// <summary>
-    /// The booted game with no guide left running by another test and a level-up window that the
-    /// earnings brought up closed by its own button, so no guide mask or window takes the touches.
+    /// The booted game with no guide running, a level-up window that the earnings brought up
+    /// closed by its own button and any other window left open closed, so no guide mask or window
+    /// takes the touches; the balance is spent, so the few gold of a kill show in it.
     /// </summary>
     static void Start()
     {
         GameRun.Boot();
         DataHandler<GuideDataHandler>.Instance.TestCompleteAllGuide();
-        if (GameHost.Click("LevelUpRewardMainNode/adapterNode/closeButton1"))
-            GameRun.Seconds(0.5f);
+        GameHost.Click("LevelUpRewardMainNode/adapterNode/closeButton1");
+        GameRun.Seconds(0.5f);
+        foreach (Window window in GRoot.inst.GetChildren().OfType<Window>().ToArray())
+            window.Hide();
+        GameRun.Seconds(0.5f);
+        Main.mainData.costGold(Main.mainData.getRealGold);
     }
 
     static void Touch(Vector2 p)
@@ -129,8 +134,7 @@ public class CorePlayTests
         double exp = data.userData.exp;
         int level = data.userData.userLevel;
 
-        bool ok = GameRun.Until(() => data.getRealGold > gold, 30);
-        Assert.True(ok, "DIAG " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ev " + data.currentEventData.id + " ts " + Time.timeScale + " gold " + gold + " " + data.getRealGold + " disasters " + string.Join(";", Units.disasters.Select(d => ((Disaster)d).disasterData.id + " " + d.node.xy + " " + d.contactBox + " drag " + ((Disaster)d).dragging + " guiding " + ((Disaster)d).isGuiding + " v " + ((Disaster)d).moveSpeedVector + " out " + ((Disaster)d).outsideSpace)) + " humans " + Units.humen.Count(h => ((Human)h).enable) + " " + string.Join(",", Units.humen.Where(h => ((Human)h).enable).Take(10).Select(h => h.node.xy + Clip((Human)h))) + " mainNode " + (Main == EducationNode.Instance) + " windows " + string.Join(",", GRoot.inst.GetChildren().Select(c => c.name + c.GetType().Name)));
+        Assert.True(GameRun.Until(() => data.getRealGold > gold, 30));
         double earned = data.getRealGold;
         string shown = label.text;
         Assert.True(data.userData.exp > exp || data.userData.userLevel > level);
@@ -177,7 +181,7 @@ public class CorePlayTests
             Units.checkContactByBoxWithDisaster(person.contactBox, disaster, bySkill);
             data.expChangeEvent -= onExp;
 
-            Assert.True(Math.Abs(expected - (data.getRealGold - gold)) < 1e-4, "DIAG2 " + expected + " got " + (data.getRealGold - gold) + " gold " + gold + " ho " + data.humanData.output + " mo " + data.multipleOutput + " add " + data.disasterOutputAddition + " do " + disaster.disasterData.output + " clip " + Clip(person) + " ev " + data.currentEventData.id);
+            Assert.Equal(expected, data.getRealGold - gold, 4);
             Assert.Equal(data.getGoldExp(expected), exp, 4);
             Assert.EndsWith(bySkill ? "skilldead" : "maledead", Clip(person));
         }
@@ -264,8 +268,13 @@ public class CorePlayTests
             for (int i = 0; i < 12; i++)
                 people.Add(Place(centre + 250 * new Vector2(Mathf.Cos(i * Mathf.PI / 6), Mathf.Sin(i * Mathf.PI / 6))));
 
-            Assert.True(GameRun.Until(() => !running(), 10));
-            Assert.Contains(people, p => Clip(p).EndsWith("skilldead"));
+            bool killedBySkill = false;
+            Assert.True(GameRun.Until(() =>
+            {
+                killedBySkill |= people.Any(p => Clip(p).EndsWith("skilldead"));
+                return !running();
+            }, 10));
+            Assert.True(killedBySkill);
 
             Assert.True(GameRun.Until(() => { disaster.skillManager.onClick(); return running(); }, 3));
             Assert.True(GameRun.Until(() => !running(), 10));
