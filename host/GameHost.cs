@@ -31,7 +31,10 @@ public static partial class GameHost
         GObject target = GRoot.inst.FindByPath(path);
         if (target == null)
             return false;
-        Vector2 point = float.IsNaN(x) ? target.LocalToGlobal(new Vector2(target.width / 2, target.height / 2)) : new Vector2(x, y);
+        // The local points of an object anchored at its pivot count from the pivot.
+        float anchor = target.pivotAsAnchor ? 1 : 0;
+        Vector2 centre = new Vector2(target.width * (0.5f - anchor * target.pivotX), target.height * (0.5f - anchor * target.pivotY));
+        Vector2 point = float.IsNaN(x) ? target.LocalToGlobal(centre) : new Vector2(x, y);
         Stage.inst.TouchBegin(point.x, point.y);
         Stage.inst.TouchEnd(point.x, point.y);
         return true;

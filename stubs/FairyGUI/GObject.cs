@@ -391,7 +391,35 @@ namespace FairyGUI
 			return new Vector2(pvx + dx, pvy + dy);
 		}
 
+		/// <summary>Local points of an object whose pivot is its anchor count from the pivot, as in FairyGUI.</summary>
 		public Vector2 LocalToGlobal(Vector2 pt)
+		{
+			return LocalToStage(pt + AnchorOffset);
+		}
+
+		public Vector2 GlobalToLocal(Vector2 pt)
+		{
+			return StageToLocal(pt) - AnchorOffset;
+		}
+
+		public Vector2 LocalToRoot(Vector2 pt, GRoot r)
+		{
+			return LocalToGlobal(pt);
+		}
+
+		/// <summary>As in FairyGUI, only this object's anchor is added; the target space's is not taken off.</summary>
+		public Vector2 TransformPoint(Vector2 pt, GObject targetSpace)
+		{
+			pt = LocalToGlobal(pt);
+			return targetSpace != null ? targetSpace.StageToLocal(pt) : pt;
+		}
+
+		Vector2 AnchorOffset
+		{
+			get { return _pivotAsAnchor ? new Vector2(_pivotX * _width, _pivotY * _height) : Vector2.zero; }
+		}
+
+		Vector2 LocalToStage(Vector2 pt)
 		{
 			GObject p = this;
 			while (p != null)
@@ -404,24 +432,13 @@ namespace FairyGUI
 			return pt;
 		}
 
-		public Vector2 GlobalToLocal(Vector2 pt)
+		Vector2 StageToLocal(Vector2 pt)
 		{
 			if (this is GRoot)
 				return pt;
 			if (_parent != null)
-				pt = _parent.GlobalToLocal(pt);
+				pt = _parent.StageToLocal(pt);
 			return ParentToLocal(pt);
-		}
-
-		public Vector2 LocalToRoot(Vector2 pt, GRoot r)
-		{
-			return LocalToGlobal(pt);
-		}
-
-		public Vector2 TransformPoint(Vector2 pt, GObject targetSpace)
-		{
-			pt = LocalToGlobal(pt);
-			return targetSpace != null ? targetSpace.GlobalToLocal(pt) : pt;
 		}
 
 		public void Center(bool restraint = false)

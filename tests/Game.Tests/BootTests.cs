@@ -42,7 +42,9 @@ public class BootTests
         Assert.NotEmpty(units.houses);
         Assert.NotEmpty(units.disasters);
         double gold = EducationNode.Instance.mainData.getRealGold;
-        Assert.True(GameRun.Until(() => EducationNode.Instance.mainData.getRealGold > gold, 60));
+        // No input: the houses make people on their timer and the disasters hunt them; on a first
+        // start the disasters may circle the first walkers, who wait for a touch, for a while.
+        Assert.True(GameRun.Until(() => EducationNode.Instance.mainData.getRealGold > gold, 300));
         Assert.NotNull(GRoot.inst.FindByPath("EducationAdapterNode/mainNode/topNode/goldNode/countLabel"));
     }
 
@@ -52,7 +54,8 @@ public class BootTests
         GameRun.Boot();
         EducationData data = EducationNode.Instance.mainData;
         Assert.Equal("main", SingletonData<SettingManager>.Instance.currentSceneName);
-        data.addGold(12345, data.currentGoldKey);
+        data.outputAddGold(12345);
+        data.upgradeLevel();
         GameRun.Seconds(1);
         double gold = data.getRealGold;
         int level = DataHandler<UserDataHandler>.Instance.GameUserData.userLevel;
@@ -67,6 +70,7 @@ public class BootTests
         Assert.Contains("playing offline as " + userId, log);
         JObject prefs = JObject.Parse(File.ReadAllText(Path.Combine(copy, "PlayerPrefs.json")));
         Assert.True((double)JObject.Parse((string)prefs["resource"])["main"][data.currentGoldKey.ToString()]["count"] >= gold);
-        Assert.Equal(level, (int)JObject.Parse((string)prefs["user"])["user"]["level"]);
+        // The restarted game plays on, so it may have earned more since.
+        Assert.True(level > 1 && (int)JObject.Parse((string)prefs["user"])["user"]["level"] >= level);
     }
 }

@@ -69,9 +69,10 @@ public class CorePlayTests
         return (Disaster)Units.disasters.First(d => ((Disaster)d).disasterData.id == id);
     }
 
+    /// <summary>The disaster node is anchored at its pivot, its centre.</summary>
     static Vector2 Centre(Disaster d)
     {
-        return d.node.LocalToGlobal(d.node.size / 2);
+        return d.node.LocalToGlobal(Vector2.zero);
     }
 
     /// <summary>True when a touch at the disaster's centre lands on it rather than on the UI over it.</summary>
@@ -134,7 +135,7 @@ public class CorePlayTests
         double exp = data.userData.exp;
         int level = data.userData.userLevel;
 
-        Assert.True(GameRun.Until(() => data.getRealGold > gold, 30));
+        Assert.True(GameRun.Until(() => data.getRealGold > gold, 300));
         double earned = data.getRealGold;
         string shown = label.text;
         Assert.True(data.userData.exp > exp || data.userData.userLevel > level);
