@@ -54,15 +54,5 @@ namespace FairyGUI
 					selectedIndex = i;
 			}
 		}
-
-		public int pageCount
-		{
-			get { return _pageNames.Count; }
-		}
-
-		public bool HasPage(string aName)
-		{
-			return _pageNames.Contains(aName);
-		}
 	}
 }

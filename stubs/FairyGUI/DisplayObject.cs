@@ -5,10 +5,6 @@ namespace FairyGUI
 {
 	public struct Margin
 	{
-		public int left;
-		public int right;
-		public int top;
-		public int bottom;
 	}
 
 	public class DisplayObject : EventDispatcher

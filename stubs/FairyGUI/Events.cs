@@ -30,14 +30,6 @@ namespace FairyGUI
 		public InputEvent inputEvent { get; internal set; }
 		public string type { get; internal set; }
 		public object data;
-
-		internal bool _stopsPropagation;
-
-		public void StopPropagation()
-		{
-			_stopsPropagation = true;
-		}
-
 	}
 
 	public class EventListener

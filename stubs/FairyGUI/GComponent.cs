@@ -172,16 +172,6 @@ namespace FairyGUI
 			_controllers.Add(controller);
 		}
 
-		public Transition GetTransition(string name)
-		{
-			foreach (Transition t in _transitions)
-			{
-				if (t.name == name)
-					return t;
-			}
-			return null;
-		}
-
 		public Transition GetTransitionAt(int index)
 		{
 			return _transitions[index];

@@ -96,12 +96,6 @@ namespace FairyGUI
 			return AddChild(GetFromPool(url));
 		}
 
-		public void RemoveChildToPool(GObject child)
-		{
-			RemoveChild(child);
-			ReturnToPool(child);
-		}
-
 		public void RemoveChildToPoolAt(int index)
 		{
 			ReturnToPool(RemoveChildAt(index));

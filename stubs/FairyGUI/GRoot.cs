@@ -75,11 +75,6 @@ namespace FairyGUI
 			AdjustModalLayer();
 		}
 
-		public void HideWindow(Window win)
-		{
-			win.Hide();
-		}
-
 		public void HideWindowImmediately(Window win)
 		{
 			HideWindowImmediately(win, false);

@@ -193,8 +193,6 @@ namespace FairyGUI
 					listener.InvokeBubble(context);
 				if (type == "onClick" && obj.parent is GList)
 					((GList)obj.parent).HandleItemClick(obj);
-				if (context._stopsPropagation)
-					return;
 			}
 			EventListener stageListener = null;
 			switch (type)

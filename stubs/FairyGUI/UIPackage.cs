@@ -145,13 +145,6 @@ namespace FairyGUI
 			return UIObjectFactory.CreateFromItem(item);
 		}
 
-		public static string GetItemURL(string pkgName, string resName)
-		{
-			UIPackage pkg = GetByName(pkgName);
-			PackageItem item = pkg != null ? pkg.GetItemByName(resName) : null;
-			return item != null ? "ui://" + pkg.id + item.id : null;
-		}
-
 		/// <summary>Accepts "ui://" + package id + item id or "ui://" + package name + "/" + item name.</summary>
 		public static PackageItem GetItemByURL(string url)
 		{

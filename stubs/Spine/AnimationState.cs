@@ -108,14 +108,6 @@ namespace Spine
             return entry;
         }
 
-        public void ClearTracks()
-        {
-            foreach (int trackIndex in new List<int>(_tracks.Keys))
-            {
-                ClearTrack(trackIndex);
-            }
-        }
-
         /// <summary>Ends the track's current entry (its End fires); entries queued after it are dropped without events.</summary>
         public void ClearTrack(int trackIndex)
         {
