@@ -76,25 +76,20 @@ namespace FairyGUI
 
 		public GRoot root
 		{
-			get
-			{
-				GObject p = this;
-				while (p._parent != null)
-					p = p._parent;
-				GRoot r = p as GRoot;
-				return r != null ? r : GRoot.inst;
-			}
+			get { return TopAncestor() as GRoot ?? GRoot.inst; }
 		}
 
 		public bool onStage
 		{
-			get
-			{
-				GObject p = this;
-				while (p._parent != null)
-					p = p._parent;
-				return p == GRoot.inst;
-			}
+			get { return TopAncestor() == GRoot.inst; }
+		}
+
+		GObject TopAncestor()
+		{
+			GObject p = this;
+			while (p._parent != null)
+				p = p._parent;
+			return p;
 		}
 
 		public bool isDisposed
