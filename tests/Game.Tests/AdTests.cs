@@ -191,7 +191,7 @@ public class AdTests
         string copy = GameRun.NewDataPath();
         Directory.CreateDirectory(copy);
         File.Copy(Path.Combine(GameRun.DataPath, "PlayerPrefs.json"), Path.Combine(copy, "PlayerPrefs.json"));
-        string restarted = GameRun.RunHost(copy, "wait 8", "show", "quit");
+        string restarted = GameRun.RunHost(copy, "until SceneLoaded buildIndex Education", "wait 2", "show", "quit");
         Assert.Matches(@"outputPropNode \(AdPropNode:GButton\) \[status=1\]", restarted);
         Assert.Matches(@"timeLabel \(GTextField\) ""00:(1\d|2[0-5])""", restarted);
 

@@ -57,6 +57,8 @@ public class BootTests
         data.outputAddGold(12345);
         data.upgradeLevel();
         GameRun.Seconds(1);
+        // Leaving focus writes the saves at once, as a phone going to the background does.
+        UnityEngine.Engine.SendMessageToAll("OnApplicationFocus", false);
         double gold = data.getRealGold;
         int level = DataHandler<UserDataHandler>.Instance.GameUserData.userLevel;
         string userId = DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId;
@@ -64,7 +66,8 @@ public class BootTests
         string copy = GameRun.NewDataPath();
         Directory.CreateDirectory(copy);
         File.Copy(Path.Combine(GameRun.DataPath, "PlayerPrefs.json"), Path.Combine(copy, "PlayerPrefs.json"));
-        string log = GameRun.RunHost(copy, "wait 12", "quit");
+        UnityEngine.Engine.SendMessageToAll("OnApplicationFocus", true);
+        string log = GameRun.RunHost(copy, "until SceneLoaded buildIndex Education", "wait 2", "quit");
 
         Assert.Contains("SceneLoaded buildIndex Education", log);
         Assert.Contains("playing offline as " + userId, log);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Threading;
 using FairyGUI;
 using UnityEngine;
@@ -67,7 +68,10 @@ public static class GameRun
         Seconds(0.2f);
     }
 
-    /// <summary>Runs the host program over a data folder with input lines; "wait N" pauses N seconds.</summary>
+    /// <summary>
+    /// Runs the host program over a data folder with input lines; "wait N" pauses N seconds and
+    /// "until TEXT" waits (up to a minute) for the output to hold TEXT.
+    /// </summary>
     public static string RunHost(string dataPath, params string[] script)
     {
         var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --data \"" + dataPath + "\"")
@@ -76,20 +80,27 @@ public static class GameRun
             RedirectStandardOutput = true,
             UseShellExecute = false,
         };
+        var output = new StringBuilder();
+        Func<string> text = () => { lock (output) return output.ToString(); };
         using (Process host = Process.Start(info))
         {
-            var output = host.StandardOutput.ReadToEndAsync();
+            host.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+            host.BeginOutputReadLine();
             foreach (string line in script)
             {
                 if (line.StartsWith("wait "))
                     Thread.Sleep(TimeSpan.FromSeconds(double.Parse(line.Substring(5))));
+                else if (line.StartsWith("until "))
+                    for (int i = 0; i < 600 && !text().Contains(line.Substring(6)); i++)
+                        Thread.Sleep(100);
                 else
                     host.StandardInput.WriteLine(line);
             }
             host.StandardInput.Close();
             if (!host.WaitForExit(60000))
                 host.Kill();
-            return output.Result;
+            host.WaitForExit();
+            return text();
         }
     }
 }

@@ -12,6 +12,8 @@ public class GuideTests
     const string Prompt = "SimpleAlertMainNode/adapterNode/";
     const string Mask = "GuideNodeLayer/maskTop";
     const string Hand = "GuideNodeLayer/guideGesture";
+    /// <summary>Host output lines: the loading step that asks whether to skip the guides, and the main scene's load.</summary>
+    const string Started = "until StepCheckGuide", Loaded = "until SceneLoaded buildIndex Education";
 
     [Fact]
     public void J25_ATriggeredGuideShowsItsStepsOnTheLayerLeadsToItsTargetAndIsSavedDone()
@@ -46,7 +48,7 @@ public class GuideTests
     [Fact]
     public void J25_AcceptingTheSkipPromptOfAFreshStartMarksEveryGuideDone()
     {
-        string log = GameRun.RunHost(GameRun.NewDataPath(), "wait 8", "show", "click " + Prompt + "confirmButton", "wait 6", "show", "quit");
+        string log = GameRun.RunHost(GameRun.NewDataPath(), Started, "wait 1", "show", "click " + Prompt + "confirmButton", Loaded, "wait 2", "show", "quit");
         string[] dumps = log.Split("GRoot (GRoot)");
         Assert.Contains("SimpleAlertMainNode", dumps[1]);
         Assert.Contains("EducationAdapterNode", dumps[2]);
@@ -57,13 +59,13 @@ public class GuideTests
     public void J26_OnAFirstStartGuideOneLeadsFromHouseOneToTheDisasterAndDoesNotComeBack()
     {
         string data = GameRun.NewDataPath();
-        string first = GameRun.RunHost(data, "wait 8", "click " + Prompt + "cancelButton", "wait 4",
-            "click " + Mask, "wait 1", "click " + Mask, "wait 1",
-            "click EducationAdapterNode/mainNode/worldNode/eventNode0/houseNode1", "wait 5",
-            "click " + Mask, "wait 2",
-            "click " + Mask, "wait 8",
-            "click " + Mask, "wait 2", "quit");
-        string second = GameRun.RunHost(data, "wait 8", "quit");
+        string first = GameRun.RunHost(data, Started, "wait 1", "click " + Prompt + "cancelButton",
+            "until Guide1GuideStep1", "wait 2", "click " + Mask, "wait 1", "click " + Mask,
+            "until Guide1GuideStep2", "wait 1", "click EducationAdapterNode/mainNode/worldNode/eventNode0/houseNode1",
+            "until Guide1GuideStep4", "wait 1", "click " + Mask,
+            "until Guide1GuideStep5", "wait 1", "click " + Mask,
+            "until Guide1GuideStep7", "wait 1", "click " + Mask, "until guide1_end", "quit");
+        string second = GameRun.RunHost(data, Loaded, "wait 4", "quit");
 
         int at = 0;
         for (int step = 1; step <= 7; step++)

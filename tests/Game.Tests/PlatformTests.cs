@@ -110,7 +110,7 @@ public class PlatformTests
     public void J39_TheQuitAlertsOkSavesAndQuitsTheHost()
     {
         string data = DataPathWithTheFirstGuideDone();
-        string log = GameRun.RunHost(data, "wait 12", "key Escape", "wait 1", "click SimpleAlertMainNode/adapterNode/confirmButton", "wait 3");
+        string log = GameRun.RunHost(data, "until SceneLoaded buildIndex Education", "wait 4", "key Escape", "wait 1", "click SimpleAlertMainNode/adapterNode/confirmButton", "wait 3");
         int ok = log.IndexOf("OnApplicationFocus:focusStatus.False");
         Assert.True(ok >= 0);
         Assert.True(log.IndexOf("OnApplicationPause:True", ok) > ok);
@@ -287,7 +287,7 @@ public class PlatformTests
     {
         string data = DataPathWithTheFirstGuideDone();
         // The panel is a list of 200x80 cells from (0, 80): add gold is the first, restart the fourth.
-        string log = GameRun.RunHost(data, "wait 12", "click EducationAdapterNode/mainNode/testButton", "wait 1",
+        string log = GameRun.RunHost(data, "until SceneLoaded buildIndex Education", "wait 4", "click EducationAdapterNode/mainNode/testButton", "wait 1",
             "click TestNode/adapterNode/list 100 120", "wait 1", "click TestNode/adapterNode/list 100 360", "wait 8", "quit");
         Assert.Contains("Loading sceneIndex:Loading", log);
         string saved = File.ReadAllText(Path.Combine(data, "PlayerPrefs.json"));

@@ -154,7 +154,7 @@ public class ShopSettingsTests
                 && SingletonData<PopupManager>.Instance.GetTopWindow() == null, 20));
             Assert.Equal("MONDES", Main.bottonNode.tabBtn1.titleLabel.text);
 
-            string restart = GameRun.RunHost(GameRun.DataPath, "wait 8", "show", "quit");
+            string restart = GameRun.RunHost(GameRun.DataPath, "until SceneLoaded buildIndex Education", "wait 2", "show", "quit");
             Assert.Contains("\"MONDES\"", restart);
             Assert.DoesNotContain("music EducationBGM volume", restart);
         }
