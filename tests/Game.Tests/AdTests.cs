@@ -188,9 +188,7 @@ public class AdTests
         Dictionary<string, object> saved = JsonParse.DeserializeObject<Dictionary<string, object>>(PlayerPrefs.GetString("adProp"));
         Assert.InRange(DictionaryConvert.doubleValue(saved, "humanExplosionExpiredTime", 0) - NTPManger.Instance.doubleTime, 20, 30);
         PlayerPrefs.Save();
-        string copy = GameRun.NewDataPath();
-        Directory.CreateDirectory(copy);
-        File.Copy(Path.Combine(GameRun.DataPath, "PlayerPrefs.json"), Path.Combine(copy, "PlayerPrefs.json"));
+        string copy = GameRun.CopyData();
         string restarted = GameRun.RunHost(copy, "until SceneLoaded buildIndex Education", "wait 2", "show", "quit");
         Assert.Matches(@"outputPropNode \(AdPropNode:GButton\) \[status=1\]", restarted);
         Assert.Matches(@"timeLabel \(GTextField\) ""00:(1\d|2[0-5])""", restarted);

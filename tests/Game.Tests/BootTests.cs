@@ -62,10 +62,7 @@ public class BootTests
         double gold = data.getRealGold;
         int level = DataHandler<UserDataHandler>.Instance.GameUserData.userLevel;
         string userId = DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId;
-
-        string copy = GameRun.NewDataPath();
-        Directory.CreateDirectory(copy);
-        File.Copy(Path.Combine(GameRun.DataPath, "PlayerPrefs.json"), Path.Combine(copy, "PlayerPrefs.json"));
+        string copy = GameRun.CopyData();
         UnityEngine.Engine.SendMessageToAll("OnApplicationFocus", true);
         string log = GameRun.RunHost(copy, "until SceneLoaded buildIndex Education", "wait 2", "quit");
 

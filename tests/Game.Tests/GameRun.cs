@@ -43,6 +43,32 @@ public static class GameRun
         return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     }
 
+    /// <summary>What the game logs (Debug.Log writes to standard output) while act runs.</summary>
+    public static string Log(Action act)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>A new data folder holding a copy of the running game's saved PlayerPrefs file.</summary>
+    public static string CopyData()
+    {
+        string copy = NewDataPath();
+        Directory.CreateDirectory(copy);
+        File.Copy(Path.Combine(DataPath, "PlayerPrefs.json"), Path.Combine(copy, "PlayerPrefs.json"));
+        return copy;
+    }
+
     public static void Seconds(float seconds)
     {
         for (float t = 0; t < seconds; t += Dt)

@@ -22,23 +22,6 @@ public class PlatformTests
         GameRun.Seconds(0.5f);
     }
 
-    /// <summary>What the game logs (Debug.Log writes to standard output) while act runs.</summary>
-    static string Log(Action act)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void J37_J38_FocusLossSavesAndSchedulesTheComeBackNotificationAndAClickedOneIsRescheduled()
     {
@@ -48,14 +31,14 @@ public class PlatformTests
         string schedule = "UTNotifications.ScheduleNotificationRepeating id 0 in " + Main.offlineMaxTime + "s, every " + Main.offlineMaxTime + "s: ";
         string text = string.Format(Common.LocalizedStringForKey("LocalNotificationContentLogin{0}"), ObjectConvert.toMPString(Main.getMaxOfflineReward()));
 
-        string log = Log(() => Engine.SendMessageToAll("OnApplicationFocus", false));
+        string log = GameRun.Log(() => Engine.SendMessageToAll("OnApplicationFocus", false));
         Engine.SendMessageToAll("OnApplicationFocus", true);
         Assert.True(File.Exists(saved));
         int cancel = log.IndexOf("UTNotifications.CancelNotification 0");
         Assert.True(cancel >= 0 && log.IndexOf(schedule, cancel) > cancel);
         Assert.Contains(text, log);
 
-        log = Log(() => SingletonData<NotificationManager>.Instance.ReceiveNotification(new UTNotifications.ReceivedNotification((int)Common.LocalNotificationType.Login)));
+        log = GameRun.Log(() => SingletonData<NotificationManager>.Instance.ReceiveNotification(new UTNotifications.ReceivedNotification((int)Common.LocalNotificationType.Login)));
         Assert.Contains("UTNotifications.CancelNotification 0", log);
         Assert.Contains(schedule, log);
     }
@@ -124,12 +107,12 @@ public class PlatformTests
         Setup();
         Popups.ShowWindow<TestWindow>();
         GameRun.Seconds(0.5f);
-        string log = Log(() => Engine.SendMessageToAll("OnURLScheme", "game://gift"));
+        string log = GameRun.Log(() => Engine.SendMessageToAll("OnURLScheme", "game://gift"));
         Assert.DoesNotContain("PopupManager URL scheme", log);
-        log = Log(() => { Popups.HideAllWindow(); Popups.TriggerPopupOption(); });
+        log = GameRun.Log(() => { Popups.HideAllWindow(); Popups.TriggerPopupOption(); });
         Assert.Contains("PopupManager URL scheme game://gift", log);
 
-        Assert.Contains("游戏回复", Log(() => Engine.SendMessageToAll("DidBecomeActive", "")));
+        Assert.Contains("游戏回复", GameRun.Log(() => Engine.SendMessageToAll("DidBecomeActive", "")));
     }
 
     [Fact]
@@ -193,7 +176,7 @@ public class PlatformTests
         Assert.Equal(gem + 100000000, Main.getTotalGem);
         Assert.Equal(level + 1, Main.userData.userLevel);
 
-        Assert.Contains("HTTPRequest Pay/googleIapValidating: no server", Log(() => ClickTestCell("testRequest")));
+        Assert.Contains("HTTPRequest Pay/googleIapValidating: no server", GameRun.Log(() => ClickTestCell("testRequest")));
         Assert.IsType<TestWindow>(Popups.GetTopWindow());
 
         ClickTestCell("测试离线奖励价值");

@@ -49,23 +49,6 @@ public class ShopSettingsTests
         return list;
     }
 
-    /// <summary>What the game writes to standard output while the action runs.</summary>
-    static string Log(Action action)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void J28_AFailedGemSpendOpensTheShopAndTheStoreAnswersUnpaid()
     {
@@ -127,8 +110,8 @@ public class ShopSettingsTests
         bool music = SoundManager.getMusicSwitchSetting();
         bool sfx = SoundManager.getSFXSwitchSetting();
         bool taptic = Common.GetTapticEngineSwitch();
-        string off = Log(() => GameRun.Click(Setting + "musicBtn"));
-        string on = Log(() => GameRun.Click(Setting + "musicBtn"));
+        string off = GameRun.Log(() => GameRun.Click(Setting + "musicBtn"));
+        string on = GameRun.Log(() => GameRun.Click(Setting + "musicBtn"));
         GameRun.Click(Setting + "soundBtn");
         GameRun.Click(Setting + "vibrationBtn");
         Assert.Contains(music ? "EducationBGM stopped" : "music EducationBGM volume", off);
@@ -197,7 +180,7 @@ public class ShopSettingsTests
         Assert.Equal(Common.LocalizedStringForKey("unsubscribedtips"), alert.mainNode.adapterNode.contentLabel.text);
         GameRun.Click("SimpleAlertMainNode/adapterNode/confirmButton");
 
-        string log = Log(() =>
+        string log = GameRun.Log(() =>
         {
             GameRun.Click(Setting + "cancelSubscriptionBtn");
             GameRun.Click(Setting + "supportBtn");
