@@ -49,6 +49,7 @@ namespace UnityEngine
                 if (Runnable(mb) && mb.started)
                     mb.Message("LateUpdate");
             }
+            GUI.drawnTexts.Clear();
             foreach (var mb in list)
             {
                 if (Runnable(mb) && mb.started)

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's textures, renderers, particles and immediate-mode GUI: members kept, nothing drawn.
+// Stand-in for UnityEngine's textures, renderers, particles and immediate-mode GUI: members kept, nothing drawn (GUI keeps the last frame's texts).
+using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TextureFormat
@@ -76,12 +77,23 @@ namespace UnityEngine
 
     public static partial class GUI
     {
+        /// <summary>The texts the last frame's OnGUI calls drew (nothing is drawn; the host's show prints them).</summary>
+        public static readonly List<string> drawnTexts = new List<string>();
+
         public static void Label(Rect position, string text, GUIStyle style)
         {
+            Draw(text);
         }
 
         public static void Box(Rect position, string text)
         {
+            Draw(text);
+        }
+
+        static void Draw(string text)
+        {
+            if (!string.IsNullOrEmpty(text))
+                drawnTexts.Add(text);
         }
     }
 

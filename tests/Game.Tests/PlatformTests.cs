@@ -285,6 +285,7 @@ public class PlatformTests
         Assert.NotNull(Global.Instance.gameObject.GetComponent<FPSDisplay>());
         GameRun.Seconds(4);
         Assert.InRange(Global.Instance.fpsDeltaTime, GameRun.Dt - 0.001f, GameRun.Dt + 0.001f);
+        Assert.Contains("33.3 ms (30 fps)", GUI.drawnTexts);
         for (int i = 0; i < 10; i++)
             GameHost.Step(0.1f);
         Assert.InRange(Global.Instance.fpsDeltaTime, 0.07f, 0.085f);
