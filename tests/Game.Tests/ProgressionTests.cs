@@ -167,6 +167,7 @@ public class ProgressionTests
         TabBtn people = EducationNode.Instance.bottonNode.tabBtn2;
         SetGold(0);
         Assert.False(people.tipsNode.visible);
+        Assert.False(people.newNode.visible);
         SetGold(Data.humanData.outputCost);
         Assert.True(people.tipsNode.visible);
 
