@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI's GProgressBar: value and max with a value tween.
+// Stand-in for FairyGUI's GProgressBar: value and max with a value tween, which setting the value stops.
 using FairyGUI.Utils;
 
 namespace FairyGUI
@@ -17,7 +17,14 @@ namespace FairyGUI
 		public double value
 		{
 			get { return _value; }
-			set { _value = value; }
+			set
+			{
+				if (_value != value)
+				{
+					GTween.Kill(this);
+					_value = value;
+				}
+			}
 		}
 
 		public GTweener TweenValue(double value, float duration)

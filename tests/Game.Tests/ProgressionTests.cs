@@ -204,6 +204,15 @@ public class ProgressionTests
         GameRun.Click("LevelUpRewardMainNode/adapterNode/closeButton1");
         Assert.True(Data.getRealGold >= gold);
         Assert.True(GameRun.Until(() => Top == null, 3));
+
+        // The next level comes without the window, while the bar still tweens towards full.
+        int reached = user.userLevel;
+        Data.outputAddGold((user.getLevelExp(reached + 1) - user.exp) / Data.getGoldExp(1) + 1);
+        GameRun.Seconds(0.5f);
+        Assert.Equal(reached + 1, user.userLevel);
+        // Kills go on adding experience, so the bar may be a short tween behind it.
+        double shown = Math.Min(100, 100 * user.exp / Data.getNeedExp(user.userLevel));
+        Assert.InRange(EducationNode.Instance.topNode.expBarNode.value, shown - 3, shown);
     }
 
     [Fact]

@@ -120,8 +120,11 @@ public class ShopSettingsTests
         Assert.Equal(!sfx, SoundManager.getSFXSwitchSetting());
         Assert.Equal(!taptic, Common.BoolFromUserDefaults("TapticEngineSwitch"));
         Assert.Equal(!taptic, CommonConfig.TapticEngine);
+        Func<string> tapHaptic = () => GameRun.Log(() => ((Disaster)Main.unitMgr.disasters[0]).nodeObject.playTouchEffect(true, false));
+        Assert.Equal(!taptic, tapHaptic().Contains("TapticEngine.TriggerWarning"));
         GameRun.Click(Setting + "soundBtn");
         GameRun.Click(Setting + "vibrationBtn");
+        Assert.Equal(taptic, tapHaptic().Contains("TapticEngine.TriggerWarning"));
     }
 
     [Fact]
