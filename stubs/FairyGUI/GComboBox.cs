@@ -7,6 +7,9 @@ namespace FairyGUI
 	public class GComboBox : GComponent
 	{
 		public GComponent dropdown;
+		/// <summary>FairyGUI's UIConfig.defaultComboBoxVisibleItemCount: the dropdown shows that many items unscrolled.</summary>
+		const int VisibleItemCount = 10;
+
 		protected GList _list;
 
 		string[] _items = new string[0];
@@ -93,6 +96,7 @@ namespace FairyGUI
 				item.text = _items[i];
 				item.name = i < _values.Length ? _values[i] : string.Empty;
 			}
+			_list.ResizeToFit(VisibleItemCount);
 		}
 
 		internal override void HandleClick()

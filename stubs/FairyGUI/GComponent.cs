@@ -191,7 +191,7 @@ namespace FairyGUI
 				SetPivot(ParseFloat(arr[0]), ParseFloat(arr[1]), xml.GetAttributeBool("anchor"));
 			opaque = xml.GetAttributeBool("opaque", true);
 			if (xml.GetAttribute("overflow") == "scroll")
-				_scrollPane = new ScrollPane();
+				_scrollPane = new ScrollPane(this, true);
 
 			foreach (XML cxml in xml.Elements())
 			{
@@ -268,6 +268,8 @@ namespace FairyGUI
 
 		internal override void HitTestSelf(Vector2 pt, ref GObject result)
 		{
+			if (_scrollPane != null && (pt.x < 0 || pt.y < 0 || pt.x >= width || pt.y >= height))
+				return;
 			for (int i = _children.Count - 1; i >= 0; i--)
 			{
 				GObject child = _children[i];

@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI's GList and ScrollPane: pooled items, item renderer/provider, selection, simple layout, scroll as plain offsets.
+// Stand-in for FairyGUI's GList and ScrollPane: pooled items, item renderer/provider, selection, simple layout, scrolling by a drag along the layout (no inertia, no bounce).
 using System.Collections.Generic;
 using UnityEngine;
 using FairyGUI.Utils;
@@ -8,15 +8,96 @@ namespace FairyGUI
 	public delegate void ListItemRenderer(int index, GObject item);
 	public delegate string ListItemProvider(int index);
 
+	/// <summary>
+	/// Scrolls its owner's children by posX/posY, kept between 0 and the overflow of the children past the view along
+	/// its one direction. A touch on the owner that moves more than UIConfig.touchScrollSensitivity along that
+	/// direction drags the content with it; the owner's hit test clips to its view.
+	/// </summary>
 	public class ScrollPane : EventDispatcher
 	{
-		public float posX;
-		public float posY;
+		GComponent _owner;
+		bool _vertical;
+		float _posX;
+		float _posY;
+		bool _scrolling;
+		Vector2 _beginTouch;
+		float _beginPos;
 		public bool touchEffect = true;
+
+		internal ScrollPane(GComponent owner, bool vertical)
+		{
+			_owner = owner;
+			_vertical = vertical;
+			owner.onTouchBegin.Add(__touchBegin);
+		}
+
+		public float posX
+		{
+			get { return _posX; }
+			set { _posX = System.Math.Clamp(value, 0, _vertical ? 0 : Overflow().x); }
+		}
+
+		public float posY
+		{
+			get { return _posY; }
+			set { _posY = System.Math.Clamp(value, 0, _vertical ? Overflow().y : 0); }
+		}
 
 		public void SetPosX(float value, bool ani)
 		{
 			posX = value;
+		}
+
+		/// <summary>How far the shown children reach past the view, at least zero.</summary>
+		Vector2 Overflow()
+		{
+			float right = 0;
+			float bottom = 0;
+			foreach (GObject child in _owner._children)
+			{
+				if (!child.shown)
+					continue;
+				right = System.Math.Max(right, child.x + child.width);
+				bottom = System.Math.Max(bottom, child.y + child.height);
+			}
+			return new Vector2(System.Math.Max(0, right - _owner.width), System.Math.Max(0, bottom - _owner.height));
+		}
+
+		/// <summary>Keeps the position within the content after the children changed.</summary>
+		internal void OnContentChanged()
+		{
+			posX = _posX;
+			posY = _posY;
+		}
+
+		void __touchBegin(EventContext context)
+		{
+			if (!touchEffect)
+				return;
+			_scrolling = false;
+			_beginTouch = _owner.GlobalToLocal(Stage.inst.touchPosition);
+			_beginPos = _vertical ? _posY : _posX;
+			Stage.inst.onTouchMove.Add(__touchMove);
+			Stage.inst.onTouchEnd.Add(__touchEnd);
+		}
+
+		void __touchMove(EventContext context)
+		{
+			Vector2 delta = _owner.GlobalToLocal(Stage.inst.touchPosition) - _beginTouch;
+			float moved = _vertical ? delta.y : delta.x;
+			if (!_scrolling && System.Math.Abs(moved) <= UIConfig.touchScrollSensitivity)
+				return;
+			_scrolling = true;
+			if (_vertical)
+				posY = _beginPos - moved;
+			else
+				posX = _beginPos - moved;
+		}
+
+		void __touchEnd(EventContext context)
+		{
+			Stage.inst.onTouchMove.Remove(__touchMove);
+			Stage.inst.onTouchEnd.Remove(__touchEnd);
 		}
 	}
 
@@ -35,11 +116,6 @@ namespace FairyGUI
 		bool _building;
 		EventListener _onClickItem;
 
-		public GList()
-		{
-			_scrollPane = new ScrollPane();
-		}
-
 		public EventListener onClickItem
 		{
 			get { return _onClickItem ?? (_onClickItem = new EventListener(this, "onClickItem")); }
@@ -54,8 +130,8 @@ namespace FairyGUI
 			_columnGap = xml.GetAttributeFloat("columnGap", _columnGap);
 			_selectable = xml.GetAttribute("selectionMode") != "none";
 			string overflow = xml.GetAttribute("overflow");
-			if (overflow == "visible" || overflow == "hidden")
-				_scrollPane = null;
+			if (overflow != "visible" && overflow != "hidden")
+				_scrollPane = new ScrollPane(this, _layout != "row");
 		}
 
 		public GObject GetFromPool(string url)
@@ -240,6 +316,17 @@ namespace FairyGUI
 						break;
 				}
 			}
+			if (_scrollPane != null)
+				_scrollPane.OnContentChanged();
+		}
+
+		/// <summary>Sizes the view to show its first itemCount items.</summary>
+		public void ResizeToFit(int itemCount)
+		{
+			float bottom = 0;
+			for (int i = 0; i < itemCount && i < numChildren; i++)
+				bottom = System.Math.Max(bottom, GetChildAt(i).y + GetChildAt(i).height);
+			height = bottom;
 		}
 
 		public override void Dispose()

@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI's Stage: takes the host's touches, hit-tests the UI tree and dispatches touch, click and drag events.
+// Stand-in for FairyGUI's Stage: takes the host's touches, hit-tests the UI tree and dispatches touch, click and drag events (no click once a touch moved past UIConfig.clickDragSensitivity).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +13,7 @@ namespace FairyGUI
 		GObject _dragTarget;
 		bool _touching;
 		bool _dragging;
+		bool _clickCancelled;
 		Vector2 _beginPos;
 		Vector2 _lastPos;
 
@@ -63,10 +64,12 @@ namespace FairyGUI
 			return GRoot.inst.displayObject;
 		}
 
-		/// <summary>The topmost visible, touchable object at the stage point, or null.</summary>
+		/// <summary>The topmost visible, touchable object at the stage point, or null; nothing outside the stage.</summary>
 		public GObject HitTest(float x, float y)
 		{
 			GObject result = null;
+			if (x < 0 || y < 0 || x >= GRoot.inst.width || y >= GRoot.inst.height)
+				return null;
 			GRoot.inst.HitTestSelf(new Vector2(x, y), ref result);
 			return result;
 		}
@@ -76,6 +79,7 @@ namespace FairyGUI
 			SetPosition(x, y);
 			_touching = true;
 			_dragging = false;
+			_clickCancelled = false;
 			_beginPos = _lastPos = touchPosition;
 			_touchTarget = HitTest(x, y);
 
@@ -96,6 +100,8 @@ namespace FairyGUI
 				return;
 			SetPosition(x, y);
 			Vector2 pos = touchPosition;
+			if (System.MathF.Abs(pos.x - _beginPos.x) > UIConfig.clickDragSensitivity || System.MathF.Abs(pos.y - _beginPos.y) > UIConfig.clickDragSensitivity)
+				_clickCancelled = true;
 			if (_dragTarget != null && !_dragTarget.isDisposed)
 			{
 				if (!_dragging)
@@ -134,7 +140,7 @@ namespace FairyGUI
 				if (!_dragTarget.isDisposed)
 					_dragTarget.onDragEnd.Call();
 			}
-			else
+			else if (!_clickCancelled)
 			{
 				GObject endTarget = HitTest(x, y);
 				GObject clickTarget = endTarget;

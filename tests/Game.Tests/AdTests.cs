@@ -49,8 +49,7 @@ public class AdTests
 
     static void ClickRow(MenuCellNodeType type)
     {
-        MenuCellNode cell = Row(type);
-        Vector2 c = cell.LocalToGlobal(cell.size / 2);
+        Vector2 c = GameRun.ScrollIntoView(Row(type));
         Assert.True(GameHost.Click("EducationAdapterNode/mainNode/bottonNode/cellList", c.x, c.y));
         GameRun.Seconds(0.2f);
     }

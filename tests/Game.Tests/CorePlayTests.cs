@@ -308,8 +308,10 @@ public class CorePlayTests
         Assert.True(Vector2.Distance(start + by, disaster.node.xy) < 0.01f);
         Assert.DoesNotContain("dead", Clip(person));
 
+        int taps = DisasterSkill1.Disaster1touchCount;
         Stage.inst.TouchEnd(p.x + by.x, p.y + by.y);
         Assert.False(disaster.dragging);
+        Assert.Equal(taps, DisasterSkill1.Disaster1touchCount);
         GameHost.Step(GameRun.Dt);
         Assert.EndsWith("dead", Clip(person));
     }

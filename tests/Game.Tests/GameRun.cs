@@ -95,6 +95,29 @@ public static class GameRun
     }
 
     /// <summary>
+    /// Brings an item of a vertical list into the list's view as a finger would, by a drag on the list over a few
+    /// frames, and returns the item's centre on the stage.
+    /// </summary>
+    public static Vector2 ScrollIntoView(GObject item)
+    {
+        GObject list = item.parent;
+        Vector2 top = list.LocalToGlobal(Vector2.zero), bottom = list.LocalToGlobal(list.size);
+        Vector2 centre = item.LocalToGlobal(item.size / 2);
+        if (centre.y >= top.y && centre.y < bottom.y)
+            return centre;
+        Vector2 from = (top + bottom) / 2;
+        float by = from.y - centre.y;
+        Stage.inst.TouchBegin(from.x, from.y);
+        for (int i = 1; i <= 5; i++)
+        {
+            Stage.inst.TouchMove(from.x, from.y + by * i / 5);
+            GameHost.Step(Dt);
+        }
+        Stage.inst.TouchEnd(from.x, from.y + by);
+        return item.LocalToGlobal(item.size / 2);
+    }
+
+    /// <summary>
     /// Runs the host program over a data folder with input lines; "wait N" pauses N seconds and
     /// "until TEXT" waits (up to a minute) for the output to hold TEXT.
     /// </summary>

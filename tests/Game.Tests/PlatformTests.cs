@@ -151,7 +151,7 @@ public class PlatformTests
             var cell = (TestCellNode)list.GetChildAt(i);
             if (cell.title == title)
             {
-                Vector2 c = cell.LocalToGlobal(cell.size / 2);
+                Vector2 c = GameRun.ScrollIntoView(cell);
                 Assert.True(GameHost.Click("TestNode/adapterNode/list", c.x, c.y));
                 GameRun.Seconds(0.2f);
                 return;

@@ -48,8 +48,7 @@ public class ProgressionTests
 
     static void ClickRow(MenuCellNodeType type)
     {
-        MenuCellNode cell = Row(type);
-        Vector2 c = cell.LocalToGlobal(cell.size / 2);
+        Vector2 c = GameRun.ScrollIntoView(Row(type));
         Assert.True(GameHost.Click(Bottom + "cellList", c.x, c.y));
         GameRun.Seconds(0.2f);
     }
@@ -116,8 +115,20 @@ public class ProgressionTests
         float speed = disaster.speed, interval = disaster.skillTriggerInterval, output = disaster.output;
 
         SetGold(disaster.speedData.cost);
+        Vector2 c = GameRun.ScrollIntoView(Row(MenuCellNodeType.DisasterSpeed));
+        Stage.inst.TouchBegin(c.x, c.y);
+        Stage.inst.TouchMove(c.x, c.y - 40);
+        Stage.inst.TouchEnd(c.x, c.y - 40);
+        Assert.Equal(speed, disaster.speed);
         ClickRow(MenuCellNodeType.DisasterSpeed);
         SetGold(disaster.skillData.cost);
+        // The list shows three of its rows; the skill row lies below the stage until the list is dragged up.
+        GameRun.ScrollIntoView(Rows()[0]);
+        MenuCellNode skillRow = Row(MenuCellNodeType.DisasterSkill);
+        c = skillRow.LocalToGlobal(skillRow.size / 2);
+        Assert.True(c.y >= GRoot.inst.height);
+        Assert.True(GameHost.Click(Bottom + "cellList", c.x, c.y));
+        Assert.Equal(interval, disaster.skillTriggerInterval);
         ClickRow(MenuCellNodeType.DisasterSkill);
         SetGold(disaster.outputData.cost);
         ClickRow(MenuCellNodeType.DisasterOutput);
@@ -208,11 +219,10 @@ public class ProgressionTests
         // The next level comes without the window, while the bar still tweens towards full.
         int reached = user.userLevel;
         Data.outputAddGold((user.getLevelExp(reached + 1) - user.exp) / Data.getGoldExp(1) + 1);
-        GameRun.Seconds(0.5f);
+        GameRun.Seconds(0.2f);
         Assert.Equal(reached + 1, user.userLevel);
-        // Kills go on adding experience, so the bar may be a short tween behind it.
-        double shown = Math.Min(100, 100 * user.exp / Data.getNeedExp(user.userLevel));
-        Assert.InRange(EducationNode.Instance.topNode.expBarNode.value, shown - 3, shown);
+        Func<double> shown = () => Math.Min(100, 100 * user.exp / Data.getNeedExp(user.userLevel));
+        Assert.True(GameRun.Until(() => Math.Abs(shown() - EducationNode.Instance.topNode.expBarNode.value) < 1, 3));
     }
 
     [Fact]

@@ -65,8 +65,7 @@ public class WorldTests
         GameRun.Click("EducationAdapterNode/mainNode/bottonNode/tabBtn1");
         var list = (GList)GRoot.inst.FindByPath("EducationAdapterNode/mainNode/bottonNode/cellList");
         GameRun.Seconds(0.5f);
-        var cell = list.GetChildAt(index);
-        var centre = cell.LocalToGlobal(cell.size / 2);
+        var centre = GameRun.ScrollIntoView(list.GetChildAt(index));
         Assert.True(GameHost.Click("EducationAdapterNode/mainNode/bottonNode/cellList", centre.x, centre.y));
         GameRun.Seconds(0.5f);
     }
