@@ -205,6 +205,7 @@ namespace FairyGUI
 					case "transition":
 						Transition transition = new Transition();
 						transition.name = cxml.GetAttribute("name");
+						transition.duration = cxml.GetAttributeFloat("duration", transition.duration);
 						_transitions.Add(transition);
 						break;
 					case "child":

@@ -1,5 +1,11 @@
-// Stand-in for FairyGUI's Transition: no timeline data, so a play fires its hooks in order and ends on the next frame.
+// Stand-in for FairyGUI's Transition: no timeline data, so a play lasts a nominal duration, firing its hooks spread over it in order.
+//
+// A play lasts `duration` seconds (the descriptor's <transition duration=".."/>, else a second), counted from the
+// frame loop in unscaled time after its delay. With no timeline, the hooks set by SetHook fire in the order they were
+// set, evenly spread: of n hooks the i-th (from 1) fires at duration * i / (n + 1). A play of several times repeats
+// that; the completion callback runs at the end of the last time. Stop ends a play without its callback.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace FairyGUI
 {
@@ -10,6 +16,7 @@ namespace FairyGUI
 	{
 		public string name;
 		public bool invalidateBatchingEveryFrame;
+		internal float duration = 1;
 
 		List<string> _hookLabels = new List<string>();
 		Dictionary<string, TransitionHook> _hooks = new Dictionary<string, TransitionHook>();
@@ -17,6 +24,7 @@ namespace FairyGUI
 		bool _playing;
 		int _playId;
 		int _times;
+		float _elapsed;
 		PlayCompleteCallback _onComplete;
 		TimerCallback _tick;
 
@@ -46,41 +54,43 @@ namespace FairyGUI
 			_playing = true;
 			_playId++;
 			_times = times;
+			_elapsed = -delay;
 			_onComplete = onComplete;
-			if (delay > 0)
-				Timers.inst.Add(delay, 1, StartAfterDelay);
-			else
-				Timers.inst.CallLater(_tick);
-		}
-
-		void StartAfterDelay(object param)
-		{
-			Timers.inst.CallLater(_tick);
+			Timers.inst.AddUpdate(_tick);
 		}
 
 		void Tick(object param)
 		{
 			int playId = _playId;
-			foreach (string label in _hookLabels.ToArray())
+			float before = _elapsed;
+			_elapsed += Time.unscaledDeltaTime;
+			string[] labels = _hookLabels.ToArray();
+			for (int i = 0; i < labels.Length; i++)
 			{
+				float at = duration * (i + 1) / (labels.Length + 1);
 				TransitionHook hook;
-				if (_playing && playId == _playId && _hooks.TryGetValue(label, out hook))
+				if (before < at && _elapsed >= at && _hooks.TryGetValue(labels[i], out hook))
+				{
 					hook();
+					if (!_playing || playId != _playId)
+						return;
+				}
 			}
-			if (!_playing || playId != _playId)
+			if (_elapsed < duration)
 				return;
 			if (_times > 0)
 				_times--;
 			if (_times == 0)
 			{
 				_playing = false;
+				Timers.inst.Remove(_tick);
 				PlayCompleteCallback callback = _onComplete;
 				_onComplete = null;
 				if (callback != null)
 					callback();
 			}
 			else
-				Timers.inst.CallLater(_tick);
+				_elapsed = 0;
 		}
 
 		public void Stop()
@@ -88,7 +98,6 @@ namespace FairyGUI
 			_playing = false;
 			_onComplete = null;
 			Timers.inst.Remove(_tick);
-			Timers.inst.Remove(StartAfterDelay);
 		}
 
 		public void SetHook(string label, TransitionHook callback)

@@ -13,7 +13,7 @@
 //              gear="controllerName:page1,page2" (shown only on those pages of this component's controller)
 //              selected="true" (buttons)  defaultItem="ui://url" layout="column|row|flow" lineGap= columnGap=
 //              selectionMode="none" overflow="visible" (lists)/>
-//       <transition name="ani"/>
+//       <transition name="ani" duration="0.5"/>     duration in seconds, optional (a second when not given)
 //     </component>
 //     <image id="..." name="..." width= height=/>   <movieclip id="..." name="..." width= height=/>
 //   </package>

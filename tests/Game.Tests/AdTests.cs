@@ -78,6 +78,8 @@ public class AdTests
 
         Assert.Equal(new List<bool> { false }, results);
         Assert.True(noticeSeen);
+        GameRun.Seconds(0.2f);
+        Assert.Contains(Notices(), n => n.infoNode.titleLabel.text == "NO AD AVAILABLE RIGHT NOW");
         Assert.False(Global.Instance.loadingNode.visible);
         Assert.InRange(Main.multipleHumanExplosionData.remainTime, 14, 15.5);
         Main.multipleHumanExplosionData.setRemainTime(0);

@@ -23,13 +23,14 @@ public class GuideTests
         EducationData data = EducationNode.Instance.mainData;
         data.addGold(data.humanData.outputCost);
         Assert.True(GameRun.Until(() => Current() == 7, 3));
-        GameRun.Seconds(1);
+        // The dialogue's show-in transition plays before it takes a tap.
+        GameRun.Seconds(2);
         GuideNodeLayer layer = Global.Instance.GuideLayer;
         Assert.True(layer.visible);
         Assert.Equal(Common.LocalizedStringForKey("Guide7Step1Text1"), layer.npcTextLabel.text);
 
         Tap(Mask);
-        Assert.True(layer.guideGesture.gesturesNode.visible);
+        Assert.True(GameRun.Until(() => layer.guideGesture.gesturesNode.visible, 3));
         Tap(Hand);
         Assert.Equal(2, EducationNode.Instance.bottonNode.currentMenuIndex);
         GLoader icon = EducationNode.Instance.bottonNode.getCellNode(MenuCellNodeType.HumanOutput).node.iconNode;
@@ -59,12 +60,13 @@ public class GuideTests
     public void J26_OnAFirstStartGuideOneLeadsFromHouseOneToTheDisasterAndDoesNotComeBack()
     {
         string data = GameRun.NewDataPath();
+        // Each dialogue takes a tap once its show-in transition (a second) and its typing are done.
         string first = GameRun.RunHost(data, Started, "wait 1", "click " + Prompt + "cancelButton",
-            "until Guide1GuideStep1", "wait 2", "click " + Mask, "wait 1", "click " + Mask,
-            "until Guide1GuideStep2", "wait 1", "click EducationAdapterNode/mainNode/worldNode/eventNode0/houseNode1",
-            "until Guide1GuideStep4", "wait 1", "click " + Mask,
-            "until Guide1GuideStep5", "wait 1", "click " + Mask,
-            "until Guide1GuideStep7", "wait 1", "click " + Mask, "until guide1_end", "quit");
+            "until Guide1GuideStep1", "wait 3", "click " + Mask, "wait 3", "click " + Mask,
+            "until Guide1GuideStep2", "wait 2", "click EducationAdapterNode/mainNode/worldNode/eventNode0/houseNode1",
+            "until Guide1GuideStep4", "wait 2", "click " + Mask,
+            "until Guide1GuideStep5", "wait 2", "click " + Mask,
+            "until Guide1GuideStep7", "wait 2", "click " + Mask, "until guide1_end", "quit");
         string second = GameRun.RunHost(data, Loaded, "wait 4", "quit");
 
         int at = 0;
