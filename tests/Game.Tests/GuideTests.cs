@@ -65,7 +65,7 @@ public class GuideTests
             "until Guide1GuideStep1", "wait 3", "click " + Mask, "wait 3", "click " + Mask,
             "until Guide1GuideStep2", "wait 2", "click EducationAdapterNode/mainNode/worldNode/eventNode0/houseNode1",
             "until Guide1GuideStep4", "wait 2", "click " + Mask,
-            "until Guide1GuideStep5", "wait 2", "click " + Mask,
+            "until Guide1GuideStep5", "wait 2", "click " + Hand,
             "until Guide1GuideStep7", "wait 2", "click " + Mask, "until guide1_end", "quit");
         string second = GameRun.RunHost(data, Loaded, "wait 4", "quit");
 
