@@ -244,7 +244,8 @@ public class AdTests
 
         GameRun.Seconds(Main.spaceSkillConfig.ad.duration);
         Assert.True(Main.multipleSpaceSkillData.isExpired);
-        GameRun.Seconds(1);
+        // The last stone still falls and bursts, a nominal second each.
+        GameRun.Seconds(2.5f);
         Assert.Empty(Stones(world));
         GameHost.Click("EducationAdapterNode/mainNode/worldNode", aim.x, aim.y);
         Assert.Equal(AimNodeStatus.None, EducationNode.Instance._aimNode.status);

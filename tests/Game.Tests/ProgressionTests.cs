@@ -65,10 +65,13 @@ public class ProgressionTests
         HouseData house = UnlockingHouse();
         SetGold(house.config.unlock.gold);
         int people = Units.activeHumanCount;
-        GameRun.Click(World + "houseBtn" + house.id);
+        double gold = Data.getRealGold;
+        Assert.True(GameHost.Click(World + "houseBtn" + house.id));
+        // Spent on the tap itself; the frames after it may already pay for kills.
+        Assert.Equal(gold - house.config.unlock.gold, Data.getRealGold);
+        GameRun.Seconds(0.2f);
         Assert.Equal(HouseStatus.Unlock, house.status);
         Assert.True(Units.activeHumanCount >= people + 25);
-        Assert.True(Data.getRealGold < house.config.unlock.gold);
         Assert.True(house.id == Data.houseDatas.Length || Data.houseDatas[house.id].status == HouseStatus.Unlocking);
     }
 
