@@ -625,7 +625,7 @@ public class AdTapHouseData:UnitSimpleData<AdTapHouseConfig>
         {
             // Looks at the duration the next tap will add. Indexes past the end of the list reuse
             // the last entry.
-            return config.time[Mathf.Min(config.time.Count - 1, count + 1)];
+            return config.time[Mathf.Min(config.time.Count - 1, count)];
         }
     }
 

@@ -136,10 +136,9 @@ public class AdNetwork
         {
             if(_resultCallback != null)
             {
-                _resultCallback(result);
-                // Cleared only after a successful invocation; if the callback throws, it stays set
-                // and runs again on the next result.
+                Action<bool> callback = _resultCallback;
                 _resultCallback = null;
+                callback(result);
             }
 
             if(playAdEndResultEvent != null)

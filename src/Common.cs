@@ -404,7 +404,7 @@ public sealed class Common
     {
         string filePath = null;
         string fileContext = null;
-        filePath = "jar:file://" + Application.dataPath + "/!assets/" + relativeURL;
+        filePath = "jar:file://" + Application.dataPath + "!/assets/" + relativeURL;
 
         if (filePath != null)
         {

@@ -104,7 +104,7 @@ public sealed class DisasterDataHandler : DataHandler<DisasterDataHandler>
 
         foreach (var pair in _eventTaskDisasterDatas)
         {
-            ObjectConvert.toDictionary(pair.Value, null);
+            pair.Value.toCacheData();
         }
 
         base.SaveCacheData();

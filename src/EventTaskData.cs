@@ -48,9 +48,7 @@ public class EventTaskData
     {
         this.config = config;
         this.complete = DictionaryConvert.boolValue(paramsters, "complete", false);
-        // Time is read back as an integer, so fractional seconds saved earlier are dropped on
-        // load.
-        this.time = DictionaryConvert.intValue(paramsters, "time", 0);
+        this.time = DictionaryConvert.floatValue(paramsters, "time", 0);
         this.expiredTime = DictionaryConvert.doubleValue(paramsters, "expiredTime", 0);
     }
 

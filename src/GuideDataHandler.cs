@@ -396,7 +396,9 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
         {
             return;
         }
-        GetGuideComplete(guideId);
+        var guideData = GetGuideData(guideId);
+        guideData["complete"] = data.Complete = true;
+        SetUserData(guideId.ToString(), guideData, true);
     }
 
     public void StepCompleteGuideData(GuideData guideData, int stepId)

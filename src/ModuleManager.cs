@@ -45,11 +45,10 @@ public sealed class ModuleManager : ConfigHandler<ModuleManager>
 				IConfigHandler configHandler;
 				// The first entry for a module wins; later entries with the same module are
 				// skipped for the config map.
-				if (_moduleConfigs.TryGetValue (module, out configHandler)) {
-					continue;
+				if (!_moduleConfigs.TryGetValue (module, out configHandler)) {
+					configHandler = ObjectConvert.getStaticProperty<IConfigHandler> (t, "Instance");
+					_moduleConfigs.Add (module, configHandler);
 				}
-				configHandler = ObjectConvert.getStaticProperty<IConfigHandler> (t, "Instance");
-				_moduleConfigs.Add (module, configHandler);
 			}
 			string tableName = DictionaryConvert.stringValue (tableInfo, "tableName", null);
 			IDataHandler dataHandler;

@@ -125,8 +125,8 @@ public sealed class ObjectDataHandler : ConfigHandler<ObjectDataHandler>
     }
 
 	/// <summary>
-	/// A null item counts as enough. A lacking resource of any fid is reported as gold, and any
-	/// other lacking object as OBJECT_NOT_ENOUGH.
+	/// A null item counts as enough. Lacking gold is reported as gold, and any other lacking
+	/// object as OBJECT_NOT_ENOUGH.
 	/// </summary>
 	public ServerErrorCode CheckEnough(ObjectKeyCount item)
     {
@@ -139,7 +139,7 @@ public sealed class ObjectDataHandler : ConfigHandler<ObjectDataHandler>
 		var config = GetObjectConfig(item.Key);
 		if(GetLackCount(item) > 0)
 		{
-			if(config.Type == ObjectTypeResource)
+			if(config.Type == ObjectTypeResource && config.Fid == ResourceData.ResourceGold)
 			{
 				ret = ServerErrorCode.GOLD_NOT_ENOUGH;
 			}

@@ -46,7 +46,7 @@ internal sealed class ResourceDataHandler : DataHandler<ResourceDataHandler>
 
     /// <summary>
     /// Not cleared first, so a second load without CleanCacheData fails on Add with a duplicate
-    /// key. It also expects _userData to contain "main".
+    /// key. With no "main" in _userData every resource takes its default.
     /// </summary>
     protected override void OnLoadUserData()
     {
@@ -58,7 +58,7 @@ internal sealed class ResourceDataHandler : DataHandler<ResourceDataHandler>
             var cd = new ResourceData();
             _resourceDatas.Add(item.Key.toInt(), cd);
             object data = null;
-            if (readOnlyResourceDic.TryGetValue(item.Key, out data))
+            if (readOnlyResourceDic != null && readOnlyResourceDic.TryGetValue(item.Key, out data))
             {
                 cd.ReloadData(data.toDictionary());
                 continue;

@@ -245,7 +245,6 @@ public sealed class SettingManager : SingletonData<SettingManager>
         {
             UIConfig.defaultFont = "res/Fonts/Alibaba-PuHuiTi-Bold";
         }
-        UIConfig.defaultFont = "res/Fonts/LinotypeDINNextLTProBoldCondensed";
     }
     
     private string _sceneName;

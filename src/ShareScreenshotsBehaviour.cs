@@ -32,10 +32,12 @@ public class ShareScreenshotsBehaviour : MonoBehaviour
 			int width = rt.width;
 			int height = rt.height;
 			Texture2D snapshot = new Texture2D(width, height, TextureFormat.RGBA32, false);
+			RenderTexture previous = RenderTexture.active;
 			RenderTexture.active = rt;
 			snapshot.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 			snapshot.Apply();
 			snapshot.ReadPixels(new Rect(0, 0, dObject.width, dObject.height), 0, 0);
+			RenderTexture.active = previous;
 
 			// The callback takes ownership of the texture. Without a callback, it is destroyed
 			// here.

@@ -46,7 +46,7 @@ public class ShopProductData
         // A limit of 0 or below means unlimited, so this returns false.
         if (config.LimitCount <= 0) return false;
 
-        return currentCount < config.LimitCount;
+        return currentCount >= config.LimitCount;
     }
 
     public Dictionary<string, object> toDictionary()

@@ -150,10 +150,12 @@ public class UserAvatarData
 		}
 		if (_resultCallBack != null) {
 			try {
-				// Exceptions thrown by the callback are swallowed so the AutoDelete cleanup below
+				// Exceptions thrown by the callback are logged so the AutoDelete cleanup below
 				// still runs.
 				_resultCallBack.Invoke (result);
-			} catch (Exception) {}
+			} catch (Exception e) {
+				Debug.LogWarning ("LoadUserAvatarTextureHandle: error > " + e.Message);
+			}
 		}
 		if (AutoDelete) {
 			ConfigHandler<UserAvatarDataHander>.Instance.RemoveAvatarTextureCallBack (this);

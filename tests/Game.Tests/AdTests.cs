@@ -153,6 +153,12 @@ public class AdTests
         Assert.InRange(TouchAnis(house, 3), 5, 7);
         Assert.NotEqual(shown, clock.text);
 
+        // The button offers the minutes that the next view adds.
+        string offer = ((GButton)GRoot.inst.FindByPath("AdAutoMainNode/adapterNode/mainNode/freeBtn")).title;
+        before = tap.multipleData.remainTime;
+        WatchAd("AdAutoMainNode/adapterNode/mainNode/freeBtn");
+        Assert.Contains(" " + (int)Math.Round((tap.multipleData.remainTime - before) / 60) + " ", offer);
+
         tap.multipleData.setRemainTime(0.5);
         GameRun.Seconds(1);
         Assert.Equal(0, TouchAnis(house, 2));

@@ -139,6 +139,7 @@ public class ShopSettingsTests
             Assert.True(GameRun.Until(() => EducationNode.Instance != null && EducationNode.Instance.onStage
                 && SingletonData<PopupManager>.Instance.GetTopWindow() == null, 20));
             Assert.Equal("MONDES", Main.bottonNode.tabBtn1.titleLabel.text);
+            Assert.Equal("res/Fonts/Alibaba-PuHuiTi-Bold", UIConfig.defaultFont);
 
             string restart = GameRun.RunHost(GameRun.DataPath, "until SceneLoaded buildIndex Education", "wait 2", "show", "quit");
             Assert.Contains("\"MONDES\"", restart);

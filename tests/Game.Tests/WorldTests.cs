@@ -216,6 +216,11 @@ public class WorldTests
             Assert.Equal(output * task.config.Reward.HumanOutput, Data.outputMultipleObject.result, 3);
             var taskDisasters = EducationNode.Instance.unitMgr.disasters.Cast<Disaster>().Where(d => d.disasterData.isEventTask).ToList();
             Assert.NotEmpty(taskDisasters);
+            // A save keeps the task disasters as they are now, raised to their top levels after loading.
+            DataHandler<DisasterDataHandler>.Instance.SaveCacheData();
+            var saved = JsonParse.DeserializeObject<Dictionary<string, object>>(PlayerPrefsUtils.GetString("event1_disaster"));
+            var first = DictionaryConvert.listValue(saved, "eventTaskList", null)[0].toDictionary();
+            Assert.Equal(Data.eventTaskDisasterDatas[0].speedData.level, first.dictionaryValue("speed").intValue("level"));
             var top = EducationNode.Instance.topNode;
             Assert.True(top.alibabaNode.visible);
             string shown = top.alibabaNode.timeLabel.text;
