@@ -108,6 +108,8 @@ public class DisasterGetNewWindow : PopupWindow<DisasterGetNewMainNode>
 
     private void nodeEvent()
     {
+        // Blocked again so a second click during the hide animation places no second unit.
+        node.touchable = false;
         // Reads the static disasterData, which still holds a value here because Dispose clears it
         // only after the window closes.
         educationNode.unitMgr.createDisasterByPosition(disasterData, educationNode.worldNode.size * 0.5f);

@@ -109,6 +109,23 @@ public class ProgressionTests
     }
 
     [Fact]
+    public void J10_ASecondTapWhileTheCardFliesBackDoesNotStartItOver()
+    {
+        Setup();
+        GameRun.Click(Bottom + "tabBtn3");
+        DisasterData disaster = Data.disasterDatas[0];
+        int onField = Units.disasters.Length;
+        SetGold(disaster.countData.cost);
+        ClickRow(MenuCellNodeType.DisasterCount);
+        GameRun.Seconds(1);
+        GameRun.Click("DisasterGetNewMainNode/adapterNode/node");
+        GameRun.Click("DisasterGetNewMainNode/adapterNode/node");
+        // Gone one fly-back (a second) after the first tap, as a second tap does not start it over.
+        Assert.True(GameRun.Until(() => Top == null, 0.8f));
+        Assert.Equal(onField + 1, Units.disasters.Length);
+    }
+
+    [Fact]
     public void J11_SpeedSkillAndOutputRowsUpgradeTheDisasterItsUnitsUse()
     {
         Setup();
