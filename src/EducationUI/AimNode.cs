@@ -34,6 +34,7 @@ namespace EducationUI {
 					// moving on.
 					_delay = _sa.setAnimation ("ui1", false);
 				} else if (_status == AimNodeStatus.Standby) {
+					_curDelay = 0f;
 					saNode.visible = true;
 					_sa.setAnimation ("ui2", true);
 					_delay = 2f;
@@ -48,6 +49,7 @@ namespace EducationUI {
 		}
 
 		public override void Dispose () {
+			Timers.inst.Remove (updateStatus);
 			base.Dispose ();
 		}
 
@@ -59,7 +61,7 @@ namespace EducationUI {
 			// _status starts as None, so this assignment returns early and saNode stays hidden by
 			// the line above.
 			status = AimNodeStatus.None;
-			// The update hook is added here and never removed in this class.
+			// The update hook is added here and removed in Dispose.
 			Timers.inst.AddUpdate (updateStatus);
 		}
 

@@ -31,6 +31,7 @@ namespace EducationUI
         public override void Dispose()
         {
 			onClick.Remove(btnEvent);
+			base.Dispose();
         }
 
 		public void reloadData(HouseData houseData, EducationData mainData)
@@ -66,7 +67,7 @@ namespace EducationUI
 			{
 				goldNode.titleLabel.text = ObjectConvert.toMPString(_houseData.config.unlock.gold);
 				_mainData.changeResourceEvent += changeResourceEvent;
-				// If gold is short the ad page shows and goldStatus keeps its earlier index.
+				// If gold is short the ad page shows and goldStatus goes back to 0.
 				if (_mainData.checkGoldEnough(_houseData.config.unlock.gold))
 				{
 					status.selectedPage = "gold";
@@ -75,6 +76,7 @@ namespace EducationUI
 				else
 				{
 					status.selectedPage = "ad";
+					goldNode.goldStatus.selectedIndex = 0;
 				}
 				
 				touchable = true;

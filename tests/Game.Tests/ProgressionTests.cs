@@ -91,6 +91,19 @@ public class ProgressionTests
     }
 
     [Fact]
+    public void J9_GoldThatFallsBelowThePriceAfterItWasEnoughLeadsToTheAdWindow()
+    {
+        Setup();
+        HouseData house = UnlockingHouse();
+        SetGold(house.config.unlock.gold);
+        SetGold(0);
+        GameRun.Click(World + "houseBtn" + house.id);
+        Assert.IsType<AdUnlockHouseWindow>(Top);
+        Assert.Equal(HouseStatus.Unlocking, house.status);
+        GameRun.Click("AdUnlockHouseMainNode/adapterNode/closeButton");
+    }
+
+    [Fact]
     public void J10_CountRowBuysADisasterWhoseCardPutsItOnTheField()
     {
         Setup();

@@ -138,6 +138,27 @@ public class WorldTests
     }
 
     [Fact]
+    public void ATripReleasesTheWorldItLeavesWithItsHouseButtonsAndAimMarker()
+    {
+        Start();
+        try
+        {
+            BackToMain();
+            var button = (HouseBtn)EducationNode.Instance.worldNode.GetChild("houseBtn2");
+            AimNode aim = EducationNode.Instance._aimNode;
+            var aimUpdate = (TimerCallback)Delegate.CreateDelegate(typeof(TimerCallback), aim, "updateStatus");
+            Assert.True(Timers.inst.Exists(aimUpdate));
+            GoTo("event1");
+            Assert.True(button.isDisposed && button.goldNode.isDisposed);
+            Assert.False(Timers.inst.Exists(aimUpdate));
+        }
+        finally
+        {
+            BackToMain();
+        }
+    }
+
+    [Fact]
     public void RebirthGivesGemsRaisesOutputAndStartsTheWorldOver()
     {
         Start();
