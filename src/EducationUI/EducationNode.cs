@@ -414,7 +414,7 @@ namespace EducationUI
             Vector2 pos = addGemNode.xy +  addGemNode.size * .5f;
             // Gem animation uses the "ui2" clip of the same effect as gold. The label is left on
             // layer "21" here.
-            pos = topNode.gemNode.TransformPoint(pos,GRoot.inst);
+            pos = topNode.gemNode.parent.TransformPoint(pos,GRoot.inst);
             SkeletonAnimation ani = SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_417");
             GRoot.inst.AddChild(ani.graph);
             Common.ChangeGraphicsLayer(addGemNode.displayObject, "21");
@@ -881,7 +881,7 @@ namespace EducationUI
                     _houseBtns.Add(houseBtn);
                 }
 
-                if(houseNode != null)
+                if(houseBtn != null && houseNode != null)
                 {                
                     // The button takes the size of the house node's btnSizeNode scaled by the
                     // node's scale. Its position is converted into worldNode coordinates so it
@@ -1737,7 +1737,7 @@ namespace EducationUI
         {
             GameUserData userData = mainData.userData;
             topNode.levelNode.levelLabel.text = string.Format(Common.LocalizedStringForKey("Lv.{0}"), userData.userLevel);
-            topNode.expBarNode.max = userData.getLevelExp(userData.userLevel + 1);
+            topNode.expBarNode.max = 100;
             // The bar shows a percentage capped at 100. For example, 150 exp of 300 needed gives
             // 50.
             var value = 100.0f * (float)userData.exp / mainData.getNeedExp(userData.userLevel);

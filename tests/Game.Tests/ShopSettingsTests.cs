@@ -96,6 +96,17 @@ public class ShopSettingsTests
     }
 
     [Fact]
+    public void J28_TheGemEffectStartsOnTheGemCounter()
+    {
+        Start();
+        GemAddNode gemNode = Main.topNode.gemNode;
+        List<GGraph> before = Shown<GGraph>();
+        Main.runGemAnimation();
+        GGraph effect = Assert.Single(Shown<GGraph>(), g => !before.Contains(g));
+        Assert.Equal(GRoot.inst.GlobalToLocal(gemNode.LocalToGlobal(gemNode.size * 0.5f)), effect.xy);
+    }
+
+    [Fact]
     public void J30_J32_SettingsShowTheLanguagesAndSwitchesAndTheSwitchesFlipAndStopTheMusic()
     {
         SettingWindow window = OpenSettings();
