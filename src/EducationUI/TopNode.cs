@@ -215,6 +215,10 @@ namespace EducationUI
 				// -1 repeats the transition until it is stopped.
 				this.levelUpAni.Play(-1, 0f, null);
 			}
+			else
+			{
+				this.levelUpAni.Stop();
+			}
 		}
 
 		private void updateEventTaskStatus(object param)

@@ -82,8 +82,9 @@ namespace NetworkLoadingUI
 		// === START OF YOUR CODE AREA === //
 		private void Awake()
 		{
-			// Every new instance starts on the animating page.
+			// Every new instance starts on the animating page, hidden as show starts false.
 			status.selectedPage = "showAnimation";
+			visible = _show;
 		}
 
 		private void OnDestroy()
