@@ -91,6 +91,19 @@ public class ProgressionTests
     }
 
     [Fact]
+    public void J9_GoldThatFallsBelowThePriceAfterItWasEnoughLeadsToTheAdWindow()
+    {
+        Setup();
+        HouseData house = UnlockingHouse();
+        SetGold(house.config.unlock.gold);
+        SetGold(0);
+        GameRun.Click(World + "houseBtn" + house.id);
+        Assert.IsType<AdUnlockHouseWindow>(Top);
+        Assert.Equal(HouseStatus.Unlocking, house.status);
+        GameRun.Click("AdUnlockHouseMainNode/adapterNode/closeButton");
+    }
+
+    [Fact]
     public void J10_CountRowBuysADisasterWhoseCardPutsItOnTheField()
     {
         Setup();
@@ -105,6 +118,23 @@ public class ProgressionTests
         GameRun.Seconds(1);
         GameRun.Click("DisasterGetNewMainNode/adapterNode/node");
         Assert.True(GameRun.Until(() => Top == null, 3));
+        Assert.Equal(onField + 1, Units.disasters.Length);
+    }
+
+    [Fact]
+    public void J10_ASecondTapWhileTheCardFliesBackDoesNotStartItOver()
+    {
+        Setup();
+        GameRun.Click(Bottom + "tabBtn3");
+        DisasterData disaster = Data.disasterDatas[0];
+        int onField = Units.disasters.Length;
+        SetGold(disaster.countData.cost);
+        ClickRow(MenuCellNodeType.DisasterCount);
+        GameRun.Seconds(1);
+        GameRun.Click("DisasterGetNewMainNode/adapterNode/node");
+        GameRun.Click("DisasterGetNewMainNode/adapterNode/node");
+        // Gone one fly-back (a second) after the first tap, as a second tap does not start it over.
+        Assert.True(GameRun.Until(() => Top == null, 0.8f));
         Assert.Equal(onField + 1, Units.disasters.Length);
     }
 
