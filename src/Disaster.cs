@@ -213,6 +213,11 @@ public class Disaster : Unit
         // been released first.
         node.parent.RemoveChild(node, true);
         node = null;
+        if (touchNode != null)
+        {
+            touchNode.parent.RemoveChild(touchNode, true);
+            touchNode = null;
+        }
 
         base.deleteNode();
     }
@@ -353,15 +358,16 @@ public class Disaster : Unit
     }
     private void removeRegisterTouch()
     {
-        // The click handlers are not removed here.
         node.onDragStart.Remove(onDragStart);
         node.onDragMove.Remove(onDragMove);
         node.onDragEnd.Remove(onDragEnd);
+        node.onClick.Remove(onTouchClick);
         if (this.touchNode != null)
         {
             this.touchNode.onDragStart.Remove(onDragStart);
             this.touchNode.onDragMove.Remove(onDragMove);
             this.touchNode.onDragEnd.Remove(onDragEnd);
+            this.touchNode.onClick.Remove(onTouchClick);
         }
     }
 

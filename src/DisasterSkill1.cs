@@ -148,6 +148,11 @@ public class DisasterSkill1 : DisasterSkill
 
     public override void stop()
     {
+        if (_tipsNode != null)
+        {
+            _tipsNode.parent.RemoveChild(_tipsNode, true);
+            _tipsNode = null;
+        }
         base.stop();
     }
 

@@ -81,6 +81,7 @@ public class DisasterSkill7 : DisasterSkill
                 disaster.ignoreHomingFollow = false;
                 disaster.ignoreNodeScaleX = false;
                 disaster.skillSpeedMulObj.set("skill", 1f);
+                stopMoveRate();
                 // This ends in None, which has no branch of its own. The unit stays free until the
                 // next triggerSkill.
                 status = DisasterSkill7Status.None;

@@ -43,12 +43,14 @@ public class DisasterSkill9 : DisasterSkill
         {
             DisasterSkill9Status prevStatus = _status;
             _status = value;
-            // Every return to None switches airship drops back to the idle interval.
+            // Every return to None switches airship drops back to the idle interval. A disappear
+            // animation still playing is left to the anime state, which holds once it ends.
             if (_status == DisasterSkill9Status.None)
             {
                 _currentInterval = 0f;
                 _interval = disasterData.skillConfig.holdInterval;
-                disasterNodeObject.playHoldAni();
+                if (_animeStatus != DisasterSkill9AnimeStatus.Over)
+                    disasterNodeObject.playHoldAni();
                 stopMoveRate();
             }
             if (_status == DisasterSkill9Status.Prepare)

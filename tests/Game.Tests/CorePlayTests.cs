@@ -100,6 +100,29 @@ public class CorePlayTests
         return d.sa.AnimationState.GetCurrent(0)?.Animation.Name;
     }
 
+    /// <summary>A disaster of any world, made by the game's own create call at a world point.</summary>
+    static Disaster Create(DisasterData data, Vector2 at)
+    {
+        return (Disaster)Units.createUnit(UnitGroup.DisasterIndex, new Dictionary<string, object> { { "data", data }, { "pos", at } });
+    }
+
+    /// <summary>Fresh data of a disaster from another world's config, as that world's handler makes it.</summary>
+    static DisasterData WorldDisaster(string world, int id)
+    {
+        var root = JsonParse.DeserializeObject<Dictionary<string, object>>(FileUtils.Instance.LoadFromFile<TextAsset>(world + "/disaster.json").text);
+        var config = new DisasterConfig();
+        config.initialize(root.listValue("property").Select(p => p.toDictionary()).First(p => p["id"].toInt() == id));
+        var data = new DisasterData();
+        data.reloadDataByConfig(config);
+        return data;
+    }
+
+    static void Remove(Disaster disaster)
+    {
+        disaster.deleteLater = true;
+        GameHost.Step(GameRun.Dt);
+    }
+
     [Fact]
     public void J5_TapOnAHouseSpawnsItsPeopleAndUnlockedHousesAlsoProduceOnTheirTimer()
     {
@@ -246,9 +269,7 @@ public class CorePlayTests
     public void TheOtherMainWorldSkillsRunToTheirEndKillingPeopleTheyTouchAndThenFireAgain(int id)
     {
         Start();
-        DisasterData data = Main.mainData.disasterDatas.First(d => d.id == id);
-        Vector2 at = new Vector2(440, 900);
-        Disaster disaster = (Disaster)Units.createUnit(UnitGroup.DisasterIndex, new Dictionary<string, object> { { "data", data }, { "pos", at } });
+        Disaster disaster = Create(Main.mainData.disasterDatas.First(d => d.id == id), new Vector2(440, 900));
         string hold = DisasterNodeObject.SaAnimationKeys[id]["hold"];
         Func<int> copies = () => Main.worldNode.disasterNode.numChildren - Units.disasters.Length;
         Func<bool> running = () => id == 2 ? copies() > 0 : disaster.isSkill || Animation(disaster) != hold;
@@ -282,8 +303,7 @@ public class CorePlayTests
         }
         finally
         {
-            disaster.deleteLater = true;
-            GameHost.Step(GameRun.Dt);
+            Remove(disaster);
         }
     }
 
@@ -314,6 +334,90 @@ public class CorePlayTests
         Assert.Equal(taps, DisasterSkill1.Disaster1touchCount);
         GameHost.Step(GameRun.Dt);
         Assert.EndsWith("dead", Clip(person));
+    }
+
+    [Fact]
+    public void Skill7EndsBackAtTheDisastersOwnSpeed()
+    {
+        Start();
+        Disaster disaster = Create(WorldDisaster("event2", 7), new Vector2(440, 900));
+        try
+        {
+            disaster.skillManager.onClick();
+            Assert.True(disaster.isSkill);
+            Assert.True(GameRun.Until(() => !disaster.isSkill, 15));
+            Assert.Equal((float)(disaster.disasterData.speed * EduParameter.DisasterSpeedCF), disaster.moveSpeed, 3);
+        }
+        finally
+        {
+            Remove(disaster);
+        }
+    }
+
+    [Fact]
+    public void Skill9PlaysItsDisappearAnimationBeforeItHoldsAgain()
+    {
+        Start();
+        Disaster disaster = Create(WorldDisaster("event2", 9), new Vector2(440, 900));
+        Dictionary<string, string> names = DisasterNodeObject.SaAnimationKeys[9];
+        try
+        {
+            disaster.skillManager.onClick();
+            Assert.True(GameRun.Until(() => disaster.isSkill, 1));
+            Assert.True(GameRun.Until(() => !disaster.isSkill, 15));
+            Assert.Equal(names["disappearSkill"], Animation(disaster));
+            Assert.True(GameRun.Until(() => Animation(disaster) == names["hold"], 2));
+        }
+        finally
+        {
+            Remove(disaster);
+        }
+    }
+
+    [Fact]
+    public void RemovingTheDraggableDisasterTakesItsTouchNodeAndNoTapReachesItAfter()
+    {
+        Start();
+        Disaster disaster = Create(WorldDisaster("event3", 10), new Vector2(440, 900));
+        GComponent touch = disaster.touchNode;
+        Assert.Same(Main.worldNode.disasterNode, touch.parent);
+        Vector2 p = touch.LocalToGlobal(touch.size / 2);
+
+        Remove(disaster);
+        Assert.Null(touch.parent);
+        Touch(p);
+        GameHost.Step(GameRun.Dt);
+    }
+
+    [Fact]
+    public void TheTapHintGoesWithItsDisaster()
+    {
+        Start();
+        bool show = DisasterSkill1.Disaster1IsShowTips, end = DisasterSkill1.Disaster1EndShowTips;
+        int count = DisasterSkill1.Disaster1touchCount;
+        Disaster disaster = Create(Main.mainData.disasterDatas.First(d => d.id == 1), new Vector2(440, 900));
+        try
+        {
+            DisasterSkill1.Disaster1IsShowTips = true;
+            DisasterSkill1.Disaster1EndShowTips = false;
+            DisasterSkill1.Disaster1touchCount = 0;
+            disaster.skillManager.onClick();
+            Assert.True(GameRun.Until(() => !disaster.isSkill, 15));
+            GObject node = disaster.node;
+            TapTipsNode hint = Main.worldNode.disasterEffectNode.GetChildren().OfType<TapTipsNode>()
+                .First(t => t.visible && t.xy == new Vector2(node.x - t.size.x / 2, node.y - node.size.y));
+
+            Remove(disaster);
+            Assert.Null(hint.parent);
+        }
+        finally
+        {
+            if (disaster.node != null)
+                Remove(disaster);
+            DisasterSkill1.Disaster1IsShowTips = show;
+            DisasterSkill1.Disaster1EndShowTips = end;
+            DisasterSkill1.Disaster1touchCount = count;
+        }
     }
 
     [Fact]
