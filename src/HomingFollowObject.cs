@@ -46,7 +46,7 @@ public class HomingFollowObject
             // When the heading is straight up or down, sin(heading ± turn) is the same for both
             // turn directions, so cosine is used to tell the two apart. Values are compared as
             // ints scaled by 100.
-            if (ObjectConvert.toInt(FloatConvert.toAngle(radian)) % 180 == 90)
+            if (Mathf.Abs(ObjectConvert.toInt(FloatConvert.toAngle(radian))) % 180 == 90)
             {
                 int tt0 = ObjectConvert.toInt(Mathf.Cos(tRadian) * 100);
                 int tt1 = ObjectConvert.toInt(Mathf.Cos(radian + cRadian) * 100);

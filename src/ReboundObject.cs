@@ -51,7 +51,7 @@ public class ReboundObject
         // At most one rebound is resolved per update. Any contact recorded since the last update
         // is then cleared.
         if (!_needRebound) return;
-        if (checkRebound() && listener != null)
+        if (listener != null && checkRebound())
         {
             listener.reboundSucc();
         }
@@ -60,6 +60,8 @@ public class ReboundObject
     }
     bool checkRebound()
     {
+        // Once the configured number of rebounds is used up, walls no longer reflect the unit.
+        if (_currentCount >= _count) return false;
         float radian = listener.reboundRadian();
         // The heading is reversed by 180 degrees, so it points back toward where the unit came
         // from.
@@ -108,7 +110,7 @@ public class ReboundObject
 
     public void checkContactSpace(int hashCode)
     {
-        if(_reboundString != _prevReboundString || (_reboundString == 0 && _prevReboundString == 0))
+        if(hashCode != _prevReboundString || (_reboundString == 0 && _prevReboundString == 0))
         {
             _needRebound = true;
             _reboundString = hashCode;

@@ -123,6 +123,19 @@ public class CorePlayTests
         GameHost.Step(GameRun.Dt);
     }
 
+    class Steering : HomingFollowDelegate, ReboundObjectDelegate
+    {
+        public Unit source, target;
+        public float heading, turnedTo;
+        public int rebounds;
+        public Unit homingFollowSourceUnit() { return source; }
+        public float homingFollowSourceUnitRadian() { return heading; }
+        public Unit homingFollowTargetUnit() { return target; }
+        public void homingFollowUpdateLinearVelocity(float radian) { turnedTo = radian; }
+        public void reboundSucc() { rebounds++; }
+        public float reboundRadian() { return heading; }
+    }
+
     [Fact]
     public void J5_TapOnAHouseSpawnsItsPeopleAndUnlockedHousesAlsoProduceOnTheirTimer()
     {
@@ -418,6 +431,39 @@ public class CorePlayTests
             DisasterSkill1.Disaster1EndShowTips = end;
             DisasterSkill1.Disaster1touchCount = count;
         }
+    }
+
+    [Fact]
+    public void HomingFromAHeadingStraightUpTurnsTowardTheTarget()
+    {
+        Start();
+        Disaster source = FirstDisaster();
+        var steering = new Steering { source = source, heading = -Mathf.PI / 2 };
+        steering.target = Place(source.center + new Vector2(-100, -100));
+        var homing = new HomingFollowObject { listener = steering };
+        homing.start(new Dictionary<string, object> { { "homingInterval", 0.1f }, { "homingAngle", 10f } });
+
+        homing.update(0.1f);
+        Assert.Equal(-100, FloatConvert.toAngle(steering.turnedTo), 2);
+    }
+
+    [Fact]
+    public void ReboundsStopAtTheConfiguredCountAndAContactWithNoListenerIsDropped()
+    {
+        var steering = new Steering { heading = Mathf.PI };
+        var rebound = new ReboundObject(new Dictionary<string, object> { { "count", 1 } });
+        rebound.start();
+        rebound.checkContactSpace(global::HashCode.Left);
+        rebound.update(GameRun.Dt);
+
+        rebound.listener = steering;
+        rebound.checkContactSpace(global::HashCode.Left);
+        rebound.update(GameRun.Dt);
+        Assert.Equal(1, steering.rebounds);
+        steering.heading = 0;
+        rebound.checkContactSpace(global::HashCode.Right);
+        rebound.update(GameRun.Dt);
+        Assert.Equal(1, steering.rebounds);
     }
 
     [Fact]
