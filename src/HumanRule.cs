@@ -28,12 +28,11 @@ public class HumanRule : Rule
         
         _boxs = new Dictionary<int, Vector4>();
         
-        // Boxes 0 and 1 lie on the top and left edges; boxes 2 and 3 take their y and x from the
-        // node size alone.
+        // Boxes 0 to 3 lie just outside the top, left, bottom and right edges.
         _boxs[0] = new Vector4(left, top, right - left, space);
         _boxs[1] = new Vector4(left, top, space, botttom - top);
-        _boxs[2] = new Vector4(left, mainNode.actualHeight, right - left, space);
-        _boxs[3] = new Vector4(mainNode.actualWidth, top, space, botttom - top);
+        _boxs[2] = new Vector4(left, botttom - space, right - left, space);
+        _boxs[3] = new Vector4(right - space, top, space, botttom - top);
 
         // Both handlers run once here so the rule starts from the current values before any
         // upgrade event.

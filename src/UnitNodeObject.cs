@@ -301,7 +301,8 @@ public class UnitNodeObject {
             }
 
             // Touch effect sits at half the touch box height, not centred in the node.
-            _touchEffectNode.xy = new Vector2(_node.size.x / 2.0f, touchBox.size.y / 2.0f);
+            if(_touchEffectNode != null)
+                _touchEffectNode.xy = new Vector2(_node.size.x / 2.0f, touchBox.size.y / 2.0f);
 
             // Runs on every start; bones are appended to _shootBones, which stop nulls out, so the
             // object cannot be restarted after stop.
@@ -373,7 +374,7 @@ public class UnitNodeObject {
     }
 
     /// <summary>
-    /// Returns the animation length in seconds, or 0 for other node types.
+    /// Returns the animation length in seconds, or 0 for other node types and missing clips.
     /// </summary>
     public float playAni(string key, bool repeat = true)
     {
@@ -395,7 +396,8 @@ public class UnitNodeObject {
         // The controller page must have the same name as the clip child.
         _aniController.selectedPage = newKey;
         GMovieClip ani = getMovieClip(newKey);
-        
+        if(ani == null) return 0;
+
         playNowMovieClipAni(ani);
 
         // Repeat -1 loops forever, 0 plays once.
@@ -415,8 +417,8 @@ public class UnitNodeObject {
     }
     
     /// <summary>
-    /// Caches clips by key; a missing child is stored as null and the cast throws if it is not a
-    /// GMovieClip.
+    /// Caches clips by key; a missing child gives null and is not cached, and the cast throws if
+    /// the child is not a GMovieClip.
     /// </summary>
     protected GMovieClip getMovieClip(string key)
     {
@@ -424,7 +426,8 @@ public class UnitNodeObject {
         if(!_anis.TryGetValue(key, out clip))
         {
             clip = (GMovieClip)_node.GetChild(key);
-            _anis[key] = clip;
+            if(clip != null)
+                _anis[key] = clip;
         }
         return clip;
     }

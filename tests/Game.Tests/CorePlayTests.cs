@@ -467,6 +467,59 @@ public class CorePlayTests
     }
 
     [Fact]
+    public void PeopleOfTheRulesStartAndEndJustOutsideTheMainNodeWhereverItStands()
+    {
+        Start();
+        Vector2 xy = Main.xy;
+        var rule = new HumanNormalRule(null) { ruleMgr = Main.ruleMgr };
+        try
+        {
+            Main.xy = xy + new Vector2(30, 60);
+            rule.startGame();
+            Rect inside = new Rect(Main.x, Main.y, Main.actualWidth, Main.actualHeight);
+            Rect border = new Rect(Main.x - 50, Main.y - 50, Main.actualWidth + 100, Main.actualHeight + 100);
+            for (int i = 0; i < 200; i++)
+            {
+                rule.getStartAndTargetXY(out Vector2 sp, out Vector2 tp);
+                foreach (Vector2 v in new[] { sp, tp })
+                    Assert.True(border.Contains(v) && !inside.Contains(v), v.ToString());
+            }
+        }
+        finally
+        {
+            rule.stopGame();
+            Main.xy = xy;
+        }
+    }
+
+    [Fact]
+    public void ANodeWithoutAClipOrATouchEffectStillPlaysAndStarts()
+    {
+        Start();
+        Human person = Place(new Vector2(-500, -500));
+        var clips = new HouseNodeObject();
+        clips.startWithNode(person.node);
+        Assert.Equal(0, clips.playAni("absent"));
+        clips.playAni("malerun");
+        Assert.True(((GMovieClip)person.node.GetChild("malerun")).playing);
+
+        DisasterNode node = DisasterNode.CreateInstance();
+        node.RemoveChild(node.GetChild("touchEffectNode"), true);
+        Main.worldNode.disasterNode.AddChild(node);
+        try
+        {
+            SkeletonAnimation_Init.getSkeletonAnimationGGraph("disaster1", 1.0f, node.GetChild("saGraph").asGraph);
+            var sa = new DisasterNodeObject();
+            sa.startWithNode(node);
+            sa.playTouchAni();
+        }
+        finally
+        {
+            node.Dispose();
+        }
+    }
+
+    [Fact]
     public void J8_ASwipeAcrossTheWorldStartsWaitingPeopleWalkingAndHidesTheSwipeHint()
     {
         Start();
