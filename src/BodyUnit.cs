@@ -289,7 +289,7 @@ public class BodyUnit : Unit
      */
     public virtual void destroyAllFixtures(bool deleteAll = true)
     {
-
+        var keepColliders = new Dictionary<Collider2D, string>();
         foreach (var deleteCollider in colliderTable)
         {
             var collider = deleteCollider.Key;
@@ -301,9 +301,12 @@ public class BodyUnit : Unit
 
             if (needDeleteThisCollider)
                 GameObject.DestroyImmediate(collider);
+            else
+                keepColliders[collider] = deleteCollider.Value;
         }
 
-        colliderTable.Clear();
+        // Kept colliders stay in the table, so a later delete still finds them.
+        colliderTable = keepColliders;
 
         if (deleteAll)
             appendcolliderTable.Clear();
@@ -640,8 +643,9 @@ public class BodyUnit : Unit
     protected override void deleteExtraParts()
     {
         // Detaching first stops physics callbacks that arrive during teardown from reaching this
-        // unit.
-        unitNode.unit = null;
+        // unit; a unit that never had a node has no forwarder to detach.
+        if (unitNode != null)
+            unitNode.unit = null;
         unitNode = null;
         base.deleteExtraParts();
     }

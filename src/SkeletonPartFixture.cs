@@ -119,6 +119,15 @@ public class SkeletonPartFixture
         }
         _currentDelay = 0;
 
+        // The body data follows the slot's current image; an image that matches no part name gets
+        // no collider.
+        this.bodyUserData = this.getBodyUserData();
+        if (this.bodyUserData == null)
+        {
+            this.deleteFixture();
+            return;
+        }
+
         string userData = this.bodyUserData;
         // A non-null override replaces the name-derived body data.
         if (this.forceBodyUserData != null)
