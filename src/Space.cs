@@ -58,8 +58,7 @@ public class Space : Unit {
         // along the fourth side.
         _outsideBoxs[0] = new Vector4(minX, minY, maxX-minX, gap);
         _outsideBoxs[1] = new Vector4(minX, minY, gap, maxY-minY);
-        // Starts at the main node width rather than the world's right edge.
-        _outsideBoxs[2] = new Vector4(mainNode.actualWidth, minY, gap, maxY-minY);
+        _outsideBoxs[2] = new Vector4(maxX - gap, minY, gap, maxY-minY);
     }
 
     protected override void createExtraParts()

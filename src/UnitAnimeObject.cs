@@ -24,7 +24,7 @@ public class UnitAnimeObject
     {
         // A "%@" placeholder is turned into "{0}" so that string.Format can fill it; a missing key
         // throws here, unlike the lookups below.
-        animateName = ObjectConvert.toString(parameters["animateName"], null).Replace("%@", "{0}");
+        animateName = ObjectConvert.toString(parameters["animateName"], null)?.Replace("%@", "{0}");
         loop = ObjectConvert.toBool(parameters["loop"], false);
         setupPose = DictionaryConvert.boolValue(parameters, "setupPose");
         spliceAnimate = DictionaryConvert.boolValue(parameters, "spliceAnimate");
