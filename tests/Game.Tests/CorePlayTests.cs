@@ -100,6 +100,42 @@ public class CorePlayTests
         return d.sa.AnimationState.GetCurrent(0)?.Animation.Name;
     }
 
+    /// <summary>A disaster of any world, made by the game's own create call at a world point.</summary>
+    static Disaster Create(DisasterData data, Vector2 at)
+    {
+        return (Disaster)Units.createUnit(UnitGroup.DisasterIndex, new Dictionary<string, object> { { "data", data }, { "pos", at } });
+    }
+
+    /// <summary>Fresh data of a disaster from another world's config, as that world's handler makes it.</summary>
+    static DisasterData WorldDisaster(string world, int id)
+    {
+        var root = JsonParse.DeserializeObject<Dictionary<string, object>>(FileUtils.Instance.LoadFromFile<TextAsset>(world + "/disaster.json").text);
+        var config = new DisasterConfig();
+        config.initialize(root.listValue("property").Select(p => p.toDictionary()).First(p => p["id"].toInt() == id));
+        var data = new DisasterData();
+        data.reloadDataByConfig(config);
+        return data;
+    }
+
+    static void Remove(Disaster disaster)
+    {
+        disaster.deleteLater = true;
+        GameHost.Step(GameRun.Dt);
+    }
+
+    class Steering : HomingFollowDelegate, ReboundObjectDelegate
+    {
+        public Unit source, target;
+        public float heading, turnedTo;
+        public int rebounds;
+        public Unit homingFollowSourceUnit() { return source; }
+        public float homingFollowSourceUnitRadian() { return heading; }
+        public Unit homingFollowTargetUnit() { return target; }
+        public void homingFollowUpdateLinearVelocity(float radian) { turnedTo = radian; }
+        public void reboundSucc() { rebounds++; }
+        public float reboundRadian() { return heading; }
+    }
+
     [Fact]
     public void J5_TapOnAHouseSpawnsItsPeopleAndUnlockedHousesAlsoProduceOnTheirTimer()
     {
@@ -246,9 +282,7 @@ public class CorePlayTests
     public void TheOtherMainWorldSkillsRunToTheirEndKillingPeopleTheyTouchAndThenFireAgain(int id)
     {
         Start();
-        DisasterData data = Main.mainData.disasterDatas.First(d => d.id == id);
-        Vector2 at = new Vector2(440, 900);
-        Disaster disaster = (Disaster)Units.createUnit(UnitGroup.DisasterIndex, new Dictionary<string, object> { { "data", data }, { "pos", at } });
+        Disaster disaster = Create(Main.mainData.disasterDatas.First(d => d.id == id), new Vector2(440, 900));
         string hold = DisasterNodeObject.SaAnimationKeys[id]["hold"];
         Func<int> copies = () => Main.worldNode.disasterNode.numChildren - Units.disasters.Length;
         Func<bool> running = () => id == 2 ? copies() > 0 : disaster.isSkill || Animation(disaster) != hold;
@@ -282,8 +316,7 @@ public class CorePlayTests
         }
         finally
         {
-            disaster.deleteLater = true;
-            GameHost.Step(GameRun.Dt);
+            Remove(disaster);
         }
     }
 
@@ -314,6 +347,176 @@ public class CorePlayTests
         Assert.Equal(taps, DisasterSkill1.Disaster1touchCount);
         GameHost.Step(GameRun.Dt);
         Assert.EndsWith("dead", Clip(person));
+    }
+
+    [Fact]
+    public void Skill7EndsBackAtTheDisastersOwnSpeed()
+    {
+        Start();
+        Disaster disaster = Create(WorldDisaster("event2", 7), new Vector2(440, 900));
+        try
+        {
+            disaster.skillManager.onClick();
+            Assert.True(disaster.isSkill);
+            Assert.True(GameRun.Until(() => !disaster.isSkill, 15));
+            Assert.Equal((float)(disaster.disasterData.speed * EduParameter.DisasterSpeedCF), disaster.moveSpeed, 3);
+        }
+        finally
+        {
+            Remove(disaster);
+        }
+    }
+
+    [Fact]
+    public void Skill9PlaysItsDisappearAnimationBeforeItHoldsAgain()
+    {
+        Start();
+        Disaster disaster = Create(WorldDisaster("event2", 9), new Vector2(440, 900));
+        Dictionary<string, string> names = DisasterNodeObject.SaAnimationKeys[9];
+        try
+        {
+            disaster.skillManager.onClick();
+            Assert.True(GameRun.Until(() => disaster.isSkill, 1));
+            Assert.True(GameRun.Until(() => !disaster.isSkill, 15));
+            Assert.Equal(names["disappearSkill"], Animation(disaster));
+            Assert.True(GameRun.Until(() => Animation(disaster) == names["hold"], 2));
+        }
+        finally
+        {
+            Remove(disaster);
+        }
+    }
+
+    [Fact]
+    public void RemovingTheDraggableDisasterTakesItsTouchNodeAndNoTapReachesItAfter()
+    {
+        Start();
+        Disaster disaster = Create(WorldDisaster("event3", 10), new Vector2(440, 900));
+        GComponent touch = disaster.touchNode;
+        Assert.Same(Main.worldNode.disasterNode, touch.parent);
+        Vector2 p = touch.LocalToGlobal(touch.size / 2);
+
+        Remove(disaster);
+        Assert.Null(touch.parent);
+        Touch(p);
+        GameHost.Step(GameRun.Dt);
+    }
+
+    [Fact]
+    public void TheTapHintGoesWithItsDisaster()
+    {
+        Start();
+        bool show = DisasterSkill1.Disaster1IsShowTips, end = DisasterSkill1.Disaster1EndShowTips;
+        int count = DisasterSkill1.Disaster1touchCount;
+        Disaster disaster = Create(Main.mainData.disasterDatas.First(d => d.id == 1), new Vector2(440, 900));
+        try
+        {
+            DisasterSkill1.Disaster1IsShowTips = true;
+            DisasterSkill1.Disaster1EndShowTips = false;
+            DisasterSkill1.Disaster1touchCount = 0;
+            disaster.skillManager.onClick();
+            Assert.True(GameRun.Until(() => !disaster.isSkill, 15));
+            GObject node = disaster.node;
+            TapTipsNode hint = Main.worldNode.disasterEffectNode.GetChildren().OfType<TapTipsNode>()
+                .First(t => t.visible && t.xy == new Vector2(node.x - t.size.x / 2, node.y - node.size.y));
+
+            Remove(disaster);
+            Assert.Null(hint.parent);
+        }
+        finally
+        {
+            if (disaster.node != null)
+                Remove(disaster);
+            DisasterSkill1.Disaster1IsShowTips = show;
+            DisasterSkill1.Disaster1EndShowTips = end;
+            DisasterSkill1.Disaster1touchCount = count;
+        }
+    }
+
+    [Fact]
+    public void HomingFromAHeadingStraightUpTurnsTowardTheTarget()
+    {
+        Start();
+        Disaster source = FirstDisaster();
+        var steering = new Steering { source = source, heading = -Mathf.PI / 2 };
+        steering.target = Place(source.center + new Vector2(-100, -100));
+        var homing = new HomingFollowObject { listener = steering };
+        homing.start(new Dictionary<string, object> { { "homingInterval", 0.1f }, { "homingAngle", 10f } });
+
+        homing.update(0.1f);
+        Assert.Equal(-100, FloatConvert.toAngle(steering.turnedTo), 2);
+    }
+
+    [Fact]
+    public void ReboundsStopAtTheConfiguredCountAndAContactWithNoListenerIsDropped()
+    {
+        var steering = new Steering { heading = Mathf.PI };
+        var rebound = new ReboundObject(new Dictionary<string, object> { { "count", 1 } });
+        rebound.start();
+        rebound.checkContactSpace(global::HashCode.Left);
+        rebound.update(GameRun.Dt);
+
+        rebound.listener = steering;
+        rebound.checkContactSpace(global::HashCode.Left);
+        rebound.update(GameRun.Dt);
+        Assert.Equal(1, steering.rebounds);
+        steering.heading = 0;
+        rebound.checkContactSpace(global::HashCode.Right);
+        rebound.update(GameRun.Dt);
+        Assert.Equal(1, steering.rebounds);
+    }
+
+    [Fact]
+    public void PeopleOfTheRulesStartAndEndJustOutsideTheMainNodeWhereverItStands()
+    {
+        Start();
+        Vector2 xy = Main.xy;
+        var rule = new HumanNormalRule(null) { ruleMgr = Main.ruleMgr };
+        try
+        {
+            Main.xy = xy + new Vector2(30, 60);
+            rule.startGame();
+            Rect inside = new Rect(Main.x, Main.y, Main.actualWidth, Main.actualHeight);
+            Rect border = new Rect(Main.x - 50, Main.y - 50, Main.actualWidth + 100, Main.actualHeight + 100);
+            for (int i = 0; i < 200; i++)
+            {
+                rule.getStartAndTargetXY(out Vector2 sp, out Vector2 tp);
+                foreach (Vector2 v in new[] { sp, tp })
+                    Assert.True(border.Contains(v) && !inside.Contains(v), v.ToString());
+            }
+        }
+        finally
+        {
+            rule.stopGame();
+            Main.xy = xy;
+        }
+    }
+
+    [Fact]
+    public void ANodeWithoutAClipOrATouchEffectStillPlaysAndStarts()
+    {
+        Start();
+        Human person = Place(new Vector2(-500, -500));
+        var clips = new HouseNodeObject();
+        clips.startWithNode(person.node);
+        Assert.Equal(0, clips.playAni("absent"));
+        clips.playAni("malerun");
+        Assert.True(((GMovieClip)person.node.GetChild("malerun")).playing);
+
+        DisasterNode node = DisasterNode.CreateInstance();
+        node.RemoveChild(node.GetChild("touchEffectNode"), true);
+        Main.worldNode.disasterNode.AddChild(node);
+        try
+        {
+            SkeletonAnimation_Init.getSkeletonAnimationGGraph("disaster1", 1.0f, node.GetChild("saGraph").asGraph);
+            var sa = new DisasterNodeObject();
+            sa.startWithNode(node);
+            sa.playTouchAni();
+        }
+        finally
+        {
+            node.Dispose();
+        }
     }
 
     [Fact]
