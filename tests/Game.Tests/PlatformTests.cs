@@ -168,9 +168,11 @@ public class PlatformTests
         Assert.IsType<TestWindow>(Popups.GetTopWindow());
 
         double gold = Main.getTotalGold, gem = Main.getTotalGem;
-        int level = Main.userData.userLevel;
         ClickTestCell("添加金币100000000");
         ClickTestCell("添加宝石100000000");
+        // No experience left over, so the kills in the click's frames raise no level of their own.
+        Main.userData.addExp(-Main.userData.exp);
+        int level = Main.userData.userLevel;
         ClickTestCell("添加等级");
         Assert.True(Main.getTotalGold >= gold + 1e24);
         Assert.Equal(gem + 100000000, Main.getTotalGem);
