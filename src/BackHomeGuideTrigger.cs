@@ -26,14 +26,11 @@ public class BackHomeGuideTrigger : GuideTrigger
     protected override void CheckTrigger()
     {
         this.Triggered = false;
-        bool flag = EducationUI.EducationNode.Instance == null;
-        if (!flag)
+        if (EducationUI.EducationNode.Instance != null)
         {
-            bool flag2 = !Global.Instance.IsEduScene();
-            if (!flag2)
+            if (Global.Instance.IsEduScene())
             {
-                bool flag3 = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
-                if (!flag3)
+                if (SingletonData<PopupManager>.Instance.GetTopWindow() == null)
                 {
                     this.Triggered = true;
                 }

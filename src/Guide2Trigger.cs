@@ -25,20 +25,16 @@ public class Guide2Trigger : GuideTrigger
     protected override void CheckTrigger()
     {
         this.Triggered = false;
-        bool flag = EducationUI.EducationNode.Instance == null;
-        if (!flag)
+        if (EducationUI.EducationNode.Instance != null)
         {
-            bool flag2 = !Global.Instance.IsEduScene();
-            if (!flag2)
+            if (Global.Instance.IsEduScene())
             {
-                bool flag3 = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
-                if (!flag3)
+                if (SingletonData<PopupManager>.Instance.GetTopWindow() == null)
                 {
                     GameUserData userData = EducationUI.EducationNode.Instance.mainData.userData;
                     // Example: at level 3 the check compares exp with getLevelExp(4); an exp equal
                     // to that amount counts as reached.
-                    bool flag4 = userData.exp < userData.getLevelExp(userData.userLevel + 1);
-                    if (!flag4)
+                    if (userData.exp >= userData.getLevelExp(userData.userLevel + 1))
                     {
                         this.Triggered = true;
                     }

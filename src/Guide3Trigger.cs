@@ -27,22 +27,17 @@ public class Guide3Trigger : GuideTrigger
     protected override void CheckTrigger()
     {
         this.Triggered = false;
-        bool flag = EducationUI.EducationNode.Instance == null;
-        if (!flag)
+        if (EducationUI.EducationNode.Instance != null)
         {
-            bool flag2 = !Global.Instance.IsEduScene();
-            if (!flag2)
+            if (Global.Instance.IsEduScene())
             {
-                bool flag3 = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
-                if (!flag3)
+                if (SingletonData<PopupManager>.Instance.GetTopWindow() == null)
                 {
-                    bool flag4 = EducationUI.EducationNode.Instance.mainData.currentEventData.config.Key != "main";
-                    if (!flag4)
+                    if (EducationUI.EducationNode.Instance.mainData.currentEventData.config.Key == "main")
                     {
                         EventData eventData = DataHandler<EventDataHandler>.Instance.getEventData("event1");
                         // If there is no event1 data the trigger stays false.
-                        bool flag5 = eventData == null;
-                        if (!flag5)
+                        if (eventData != null)
                         {
                             int unlockLevel = eventData.config.UnlockLevel;
                             int userLevel = EducationUI.EducationNode.Instance.mainData.userData.userLevel;

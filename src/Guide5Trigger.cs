@@ -27,17 +27,13 @@ public class Guide5Trigger : GuideTrigger
     protected override void CheckTrigger()
     {
         this.Triggered = false;
-        bool flag = EducationUI.EducationNode.Instance == null;
-        if (!flag)
+        if (EducationUI.EducationNode.Instance != null)
         {
-            bool flag2 = !Global.Instance.IsEduScene();
-            if (!flag2)
+            if (Global.Instance.IsEduScene())
             {
-                bool flag3 = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
-                if (!flag3)
+                if (SingletonData<PopupManager>.Instance.GetTopWindow() == null)
                 {
-                    bool flag4 = EducationUI.EducationNode.Instance.mainData.currentEventData.config.Key != "main";
-                    if (!flag4)
+                    if (EducationUI.EducationNode.Instance.mainData.currentEventData.config.Key == "main")
                     {
                         this.Triggered = EducationUI.EducationNode.Instance.mainData.unlockAdTapHouse;
                     }

@@ -26,17 +26,13 @@ public class Guide6Trigger : GuideTrigger
     protected override void CheckTrigger()
     {
         this.Triggered = false;
-        bool flag = EducationUI.EducationNode.Instance == null;
-        if (!flag)
+        if (EducationUI.EducationNode.Instance != null)
         {
-            bool flag2 = !Global.Instance.IsEduScene();
-            if (!flag2)
+            if (Global.Instance.IsEduScene())
             {
-                bool flag3 = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
-                if (!flag3)
+                if (SingletonData<PopupManager>.Instance.GetTopWindow() == null)
                 {
-                    bool flag4 = !DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("eventRebirth", null, false);
-                    if (!flag4)
+                    if (DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("eventRebirth", null, false))
                     {
                         this.Triggered = true;
                     }

@@ -7,8 +7,7 @@ public class MainSceneGuideTrigger : GuideTrigger
     protected override void CheckTrigger()
     {
         this.Triggered = false;
-        bool flag = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
-        if (!flag)
+        if (SingletonData<PopupManager>.Instance.GetTopWindow() == null)
         {
             this.Triggered = true;
         }

@@ -13,8 +13,7 @@ public class PopupCloseGuideTrigger : GuideTrigger
     {
         // The closed window's name comes from UserInfo.
         string text = msg.UserInfo.ToString();
-        bool flag = this.GuideConfig.Trigger.ResourceName == null || this.GuideConfig.Trigger.ResourceName.Length == 0 || this.GuideConfig.Trigger.ResourceName == text;
-        if (flag)
+        if (this.GuideConfig.Trigger.ResourceName == null || this.GuideConfig.Trigger.ResourceName.Length == 0 || this.GuideConfig.Trigger.ResourceName == text)
         {
             this.CheckCanOperation();
         }
@@ -29,8 +28,7 @@ public class PopupCloseGuideTrigger : GuideTrigger
     {
         this.Triggered = false;
         // The check still requires no other popup to remain open.
-        bool flag = SingletonData<PopupManager>.Instance.GetTopWindow() != null;
-        if (!flag)
+        if (SingletonData<PopupManager>.Instance.GetTopWindow() == null)
         {
             this.Triggered = true;
         }
