@@ -54,23 +54,17 @@ public class GuideTrigger
     /// </summary>
     public virtual void CheckCanOperation()
     {
-        bool isDestroyed = this._isDestroyed;
-        if (!isDestroyed)
+        if (!this._isDestroyed)
         {
-            bool flag = this.Id == 0;
-            if (!flag)
+            if (this.Id != 0)
             {
-                bool dontTriggerGuide = Global.Instance.DontTriggerGuide;
-                if (!dontTriggerGuide)
+                if (!Global.Instance.DontTriggerGuide)
                 {
-                    bool isGuiding = DataHandler<GuideDataHandler>.Instance.IsGuiding;
-                    if (!isGuiding)
+                    if (!DataHandler<GuideDataHandler>.Instance.IsGuiding)
                     {
-                        bool flag2 = this.GuideData == null;
-                        if (!flag2)
+                        if (this.GuideData != null)
                         {
-                            bool complete = this.GuideData.Complete;
-                            if (!complete)
+                            if (!this.GuideData.Complete)
                             {
                                 this.CheckTrigger();
                                 DataHandler<GuideDataHandler>.Instance.CheckGuideTrigger(this.GuideData);
@@ -87,20 +81,15 @@ public class GuideTrigger
     /// </summary>
     public virtual void CheckBattleCanOperation()
     {
-        bool isDestroyed = this._isDestroyed;
-        if (!isDestroyed)
+        if (!this._isDestroyed)
         {
-            bool flag = this.Id == 0;
-            if (!flag)
+            if (this.Id != 0)
             {
-                bool isGuiding = DataHandler<GuideDataHandler>.Instance.IsGuiding;
-                if (!isGuiding)
+                if (!DataHandler<GuideDataHandler>.Instance.IsGuiding)
                 {
-                    bool flag2 = this.GuideData == null;
-                    if (!flag2)
+                    if (this.GuideData != null)
                     {
-                        bool complete = this.GuideData.Complete;
-                        if (!complete)
+                        if (!this.GuideData.Complete)
                         {
                             this.CheckTrigger();
                             DataHandler<GuideDataHandler>.Instance.CheckGuideTrigger(this.GuideData);
