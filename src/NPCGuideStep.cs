@@ -34,35 +34,30 @@ public class NPCGuideStep : GuideStep
         }
         set
         {
-            bool flag = this._textStatus == value;
-            if (flag)
+            if (this._textStatus == value)
             {
                 return;
             }
             this._textStatus = value;
-            bool flag2 = this._textStatus == NPCGuideStepStatus.ShowText;
-            if (flag2)
+            if (this._textStatus == NPCGuideStepStatus.ShowText)
             {
                 Global.Instance.SetTouchStatus(GuideNodeLayerTouchStatus.Normal);
             }
             else
             {
-                bool flag3 = this._textStatus == NPCGuideStepStatus.ShowTextPrepare;
-                if (flag3)
+                if (this._textStatus == NPCGuideStepStatus.ShowTextPrepare)
                 {
                     this.ShowTextPrepareEvent();
                 }
                 else
                 {
-                    bool flag4 = this._textStatus == NPCGuideStepStatus.ShowOutPrepare;
-                    if (flag4)
+                    if (this._textStatus == NPCGuideStepStatus.ShowOutPrepare)
                     {
                         this.ShowOutPrepareEvent();
                     }
                     else
                     {
-                        bool flag5 = this._textStatus == NPCGuideStepStatus.ShowTextEnd;
-                        if (flag5)
+                        if (this._textStatus == NPCGuideStepStatus.ShowTextEnd)
                         {
                             this.ShowTextEndEvent();
                         }
@@ -98,8 +93,7 @@ public class NPCGuideStep : GuideStep
     {
         this._textList.Clear();
         Google.Protobuf.Collections.RepeatedField<GuideTextConfig> textList = this.Config.TextList;
-        bool flag = textList != null;
-        if (flag)
+        if (textList != null)
         {
             this._textList.AddRange(textList);
         }
@@ -131,8 +125,7 @@ public class NPCGuideStep : GuideStep
     public override void StepProcess()
     {
         base.StepProcess();
-        bool hadTexts = this._hadTexts;
-        if (hadTexts)
+        if (this._hadTexts)
         {
             this.TextStatus = NPCGuideStepStatus.ShowInPrepare;
         }
@@ -148,8 +141,7 @@ public class NPCGuideStep : GuideStep
     /// </summary>
     public override void StepEnd()
     {
-        bool flag = this._mainList != null;
-        if (flag)
+        if (this._mainList != null)
         {
             RestListTouchEffect(this._mainList);
             this._mainList = null;
@@ -160,8 +152,7 @@ public class NPCGuideStep : GuideStep
 
     public override void StepComplete()
     {
-        bool flag = this._mainList != null;
-        if (flag)
+        if (this._mainList != null)
         {
             RestListTouchEffect(this._mainList);
             this._mainList = null;
@@ -176,36 +167,29 @@ public class NPCGuideStep : GuideStep
     /// </summary>
     protected override void ProcessUpdateStatus()
     {
-        bool flag = this._textStatus == NPCGuideStepStatus.None;
-        if (!flag)
+        if (this._textStatus != NPCGuideStepStatus.None)
         {
-            bool flag2 = this._textStatus == NPCGuideStepStatus.ShowInPrepare;
-            if (flag2)
+            if (this._textStatus == NPCGuideStepStatus.ShowInPrepare)
             {
                 this.ShowInPrepareEvent();
             }
             else
             {
-                bool flag3 = this._textStatus == NPCGuideStepStatus.ShowIn;
-                if (flag3)
+                if (this._textStatus == NPCGuideStepStatus.ShowIn)
                 {
                     this.ShowInEvent();
                 }
                 else
                 {
-                    bool flag4 = this._textStatus == NPCGuideStepStatus.ShowTextPrepare;
-                    if (!flag4)
+                    if (this._textStatus != NPCGuideStepStatus.ShowTextPrepare)
                     {
-                        bool flag5 = this._textStatus == NPCGuideStepStatus.ShowText;
-                        if (flag5)
+                        if (this._textStatus == NPCGuideStepStatus.ShowText)
                         {
-                            bool flag6 = this._typingEffect != null;
-                            if (flag6)
+                            if (this._typingEffect != null)
                             {
                                 // Print returning false means the typing has finished, which moves
                                 // the step to ShowTextEnd.
-                                bool flag7 = !this._typingEffect.Print();
-                                if (flag7)
+                                if (!this._typingEffect.Print())
                                 {
                                     this.NPCTextAnimationFinish();
                                 }
@@ -217,14 +201,11 @@ public class NPCGuideStep : GuideStep
                         }
                         else
                         {
-                            bool flag8 = this._textStatus == NPCGuideStepStatus.ShowTextEnd;
-                            if (!flag8)
+                            if (this._textStatus != NPCGuideStepStatus.ShowTextEnd)
                             {
-                                bool flag9 = this._textStatus == NPCGuideStepStatus.ShowOutPrepare;
-                                if (!flag9)
+                                if (this._textStatus != NPCGuideStepStatus.ShowOutPrepare)
                                 {
-                                    bool flag10 = this._textStatus == NPCGuideStepStatus.ShowOut;
-                                    if (flag10)
+                                    if (this._textStatus == NPCGuideStepStatus.ShowOut)
                                     {
                                         this.ShowOutEvent();
                                     }
@@ -241,8 +222,7 @@ public class NPCGuideStep : GuideStep
     {
         GuideTextConfig textData = this.GetTextData(this._playTextIndex);
         this.UpdateNpcDialogText(textData);
-        bool flag = this._typingEffect != null;
-        if (flag)
+        if (this._typingEffect != null)
         {
             this._typingEffect = null;
         }
@@ -250,8 +230,7 @@ public class NPCGuideStep : GuideStep
 
     public virtual void UpdateNpcDialogText(GuideTextConfig textDict)
     {
-        bool flag = Global.Instance.HadGuideLayer();
-        if (flag)
+        if (Global.Instance.HadGuideLayer())
         {
             Global.Instance.GuideLayer.ReloadNPCDialogText(textDict.Text, textDict.Location, textDict.HasInput);
             this.SetNpcDialogArrowVisible(textDict.HasInput);
@@ -307,8 +286,7 @@ public class NPCGuideStep : GuideStep
         // Only reached when the current index is below the last one, so index + 1 is a valid text.
         string location = this.GetTextData(num).Location;
         string location2 = this.GetTextData(this._playTextIndex).Location;
-        bool flag = !location.Equals(location2);
-        if (flag)
+        if (!location.Equals(location2))
         {
             Global.Instance.SetTouchStatus(GuideNodeLayerTouchStatus.Block);
             this.PlayShowOutAnimation(location2, false);
@@ -325,8 +303,7 @@ public class NPCGuideStep : GuideStep
 
     public virtual void NPCTextAnimationFinish()
     {
-        bool flag = this._typingEffect != null;
-        if (flag)
+        if (this._typingEffect != null)
         {
             this._typingEffect = null;
         }
@@ -350,18 +327,14 @@ public class NPCGuideStep : GuideStep
     /// </summary>
     public virtual void TouchGuideLayerMaskEvent()
     {
-        bool flag = this._textStatus == NPCGuideStepStatus.None;
-        if (!flag)
+        if (this._textStatus != NPCGuideStepStatus.None)
         {
             // Taps are ignored unless this step is the one currently guiding.
-            bool flag2 = !base.IsGuidingStep();
-            if (!flag2)
+            if (base.IsGuidingStep())
             {
-                bool flag3 = this._textStatus == NPCGuideStepStatus.ShowText;
-                if (flag3)
+                if (this._textStatus == NPCGuideStepStatus.ShowText)
                 {
-                    bool flag4 = this._typingEffect != null;
-                    if (flag4)
+                    if (this._typingEffect != null)
                     {
                         this._typingEffect.Cancel();
                         GuideTextConfig textData = this.GetTextData(this._playTextIndex);
@@ -371,19 +344,15 @@ public class NPCGuideStep : GuideStep
                 }
                 else
                 {
-                    bool flag5 = this._textStatus == NPCGuideStepStatus.ShowTextEnd;
-                    if (flag5)
+                    if (this._textStatus == NPCGuideStepStatus.ShowTextEnd)
                     {
-                        bool flag6 = this.CanTouchEvent();
-                        if (flag6)
+                        if (this.CanTouchEvent())
                         {
-                            bool hadTexts = this._hadTexts;
-                            if (hadTexts)
+                            if (this._hadTexts)
                             {
                                 // Example: with 3 texts, a tap at index 2 (the last) ends the
                                 // dialog, while a tap at index 0 or 1 advances.
-                                bool flag7 = this._playTextIndex >= this._textList.Count - 1;
-                                if (flag7)
+                                if (this._playTextIndex >= this._textList.Count - 1)
                                 {
                                     this.NPCTextFinishAndComplete();
                                 }
@@ -447,8 +416,7 @@ public class NPCGuideStep : GuideStep
     /// </summary>
     public void SetGestures(GObject targetObj, GObject areaObj, GObject bgAreaObj, string gesturesTypeString = null)
     {
-        bool flag = gesturesTypeString == null;
-        if (flag)
+        if (gesturesTypeString == null)
         {
             gesturesTypeString = this.Config.GesturesTypeString;
         }
