@@ -366,7 +366,7 @@ public class AdPropUIData
                 // first unlock the target is set to 0, so the offer shows at once.
                 if (_currentAdPropConfig.interval > 0)
                 {
-                    _adPropTargetTime = NTPManger.Instance.doubleTime + (_adPropTest ? 4f : _currentAdPropConfig.interval);
+                    _adPropTargetTime = NTPManager.Instance.doubleTime + (_adPropTest ? 4f : _currentAdPropConfig.interval);
                 }
 
                 if(firstUnlock)
@@ -517,7 +517,7 @@ public class AdPropUIData
             {
                 // Network time is used for the interval, so the wait carries on across sessions.
                 // Until it is reached, the status polls again every 0.1 seconds.
-                if (NTPManger.Instance.doubleTime >= _adPropTargetTime)
+                if (NTPManager.Instance.doubleTime >= _adPropTargetTime)
                 {
                     adPropStatus = AdPropUIStatus.StayPrepare;
                 }
@@ -563,7 +563,7 @@ public class AdPropUIData
         _adPropTest = true;
         if(_adPropStatus == AdPropUIStatus.Prepare)
         {
-            _adPropTargetTime = NTPManger.Instance.doubleTime + 4;
+            _adPropTargetTime = NTPManager.Instance.doubleTime + 4;
         }
         
     }

@@ -2452,7 +2452,7 @@ public class EducationData
     /// 升级剩余的时间，防止服务器发送的level不准确
     /// 虽然这种情况比较少
     /// </summary>
-    public int levelupRemainTime => NTPManger.Instance.time - levelupTime;
+    public int levelupRemainTime => NTPManager.Instance.time - levelupTime;
     
     private void startUser()
     {

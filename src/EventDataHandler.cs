@@ -142,7 +142,7 @@ public sealed class EventDataHandler : DataHandler<EventDataHandler>
             return;
         }
 
-        var now = NTPManger.Instance.time;
+        var now = NTPManager.Instance.time;
         foreach (var data in allEventDataList)
         {
             if (data == ed)
@@ -183,7 +183,7 @@ public sealed class EventDataHandler : DataHandler<EventDataHandler>
             return;
         }
 
-        var now = NTPManger.Instance.time;
+        var now = NTPManager.Instance.time;
         foreach (var data in allEventDataList)
         {
             if (data == ed)

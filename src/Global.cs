@@ -128,7 +128,7 @@ public class Global
         {
             Common.Log("游戏暂停");
             // NTP time is captured at pause so the paused duration can be measured on resume.
-            this._onPauseTime = NTPManger.Instance.time;
+            this._onPauseTime = NTPManager.Instance.time;
             SingletonData<AdsManager>.Instance.onPause();
         }
         else {
@@ -139,7 +139,7 @@ public class Global
             if (this.pauseStatus)
             {
                 // Paused span in NTP time units. It is computed but not used further.
-                int offsetTime = NTPManger.Instance.time - this._onPauseTime;
+                int offsetTime = NTPManager.Instance.time - this._onPauseTime;
                 // false means the popup trigger is used instead of reloading the loading scene.
                 this.ReloadGame(false);
             }

@@ -33,7 +33,7 @@ public class LevelUpWindow : PopupWindow<LevelUpUI.LevelUpRewardMainNode>
         _levelUpAdGoldCF = educationData.userData.Config.levelUpAdGoldCF;
 
         // Records when the level-up window opened, using NTP time.
-        educationData.levelupTime = NTPManger.Instance.time;
+        educationData.levelupTime = NTPManager.Instance.time;
 
         AdButton btn = mainNode.adapterNode.mainNode.doubleBtn as AdButton;
         mainNode.adapterNode.mainNode.doubleBtn.onClick.Add(adBtnEvent);

@@ -91,7 +91,7 @@ public class PlayerBaseData : IReloadData
 	/// <summary>
 	/// 数据是否过期
 	/// </summary>
-	public bool outdated{ get{ return updateTime + PlayOutDatedInterval <= NTPManger.Instance.time; } }
+	public bool outdated{ get{ return updateTime + PlayOutDatedInterval <= NTPManager.Instance.time; } }
 
 	#region implemented abstract members of PlayerData
 

@@ -48,7 +48,7 @@ public class ResourceData : IObjectCount, IReloadData
 		{
 			// Clamped at zero, so a fullTime in the past reads as 0 rather than negative.
 			return Mathf.Max(0,
-				FullTime - NTPManger.Instance.time);
+				FullTime - NTPManager.Instance.time);
 		}
 	}
 

@@ -103,7 +103,7 @@ public class ResourceMultipleData
         if (intervalCount == 0)
         {
             remainTime = 0;
-            expireTime = NTPManger.Instance.doubleTime;
+            expireTime = NTPManager.Instance.doubleTime;
             expireChanged = true;
             isExpired = true;
             
@@ -129,7 +129,7 @@ public class ResourceMultipleData
     
     public void setExpireTime(double time)
     {
-        var nowTime = NTPManger.Instance.doubleTime;
+        var nowTime = NTPManager.Instance.doubleTime;
 
         setRemainTime(time - nowTime);
     }
@@ -137,7 +137,7 @@ public class ResourceMultipleData
 
     public void updateRemainTimeEvent()
     {
-        var nowTime = NTPManger.Instance.doubleTime;
+        var nowTime = NTPManager.Instance.doubleTime;
 
         setRemainTime(expireTime - nowTime);
     }
@@ -153,7 +153,7 @@ public class ResourceMultipleData
         // active.
         var isExpiredOld = isExpired;
         
-        var nowTime = NTPManger.Instance.doubleTime;
+        var nowTime = NTPManager.Instance.doubleTime;
 
         if (time <= 0)
         {

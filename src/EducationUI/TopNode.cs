@@ -173,7 +173,7 @@ namespace EducationUI
 		/// </summary>
 		public void playDropGoldAni(double gold)
 		{
-			int time = NTPManger.Instance.time;
+			int time = NTPManager.Instance.time;
 			TopDropData topDropData = this._dropList.Find((TopDropData obj) => {
 				return time == obj.time;
 			});

@@ -193,7 +193,7 @@ public class AdTests
         Assert.Equal(1, top.outputPropNode.status.selectedIndex);
         Assert.StartsWith("00:2", top.outputPropNode.timeLabel.text);
         Dictionary<string, object> saved = JsonParse.DeserializeObject<Dictionary<string, object>>(PlayerPrefs.GetString("adProp"));
-        Assert.InRange(DictionaryConvert.doubleValue(saved, "humanExplosionExpiredTime", 0) - NTPManger.Instance.doubleTime, 20, 30);
+        Assert.InRange(DictionaryConvert.doubleValue(saved, "humanExplosionExpiredTime", 0) - NTPManager.Instance.doubleTime, 20, 30);
         PlayerPrefs.Save();
         string copy = GameRun.CopyData();
         string restarted = GameRun.RunHost(copy, "until SceneLoaded buildIndex Education", "wait 2", "show", "quit");

@@ -119,7 +119,7 @@ public class PlatformTests
     public void J41_TheClockIsDeviceTimeWithTheServerOffsetAndPostsTheDayTurn()
     {
         GameRun.Boot();
-        NTPManger clock = NTPManger.Instance;
+        NTPManager clock = NTPManager.Instance;
         Assert.InRange(clock.time - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -1, 1);
         int days = 0;
         object owner = new object();

@@ -11,13 +11,13 @@ public class NTPNotification {
 /// Keeps the offset between the device clock and the server clock. While the timer is registered,
 /// it posts PassZeroTime once per server-local midnight.
 /// </summary>
-public class NTPManger {
+public class NTPManager {
     public const int DayTicks = 86400;
     public const int ServerTimeZone = 8;
     public static int ServerTimeOffset = 28800;
     public static System.DateTime UnixDateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
     public static System.DateTime ServerDateTime = UnixDateTime.AddSeconds(ServerTimeOffset);
-    private static readonly NTPManger _instance = new NTPManger();
+    private static readonly NTPManager _instance = new NTPManager();
 
     public double ServerTime
     {
@@ -64,7 +64,7 @@ public class NTPManger {
 
     private int _zeroTimeStamp;
 
-    private NTPMangerStep _step;
+    private NTPManagerStep _step;
 
     private int _time;
     public int time
@@ -113,7 +113,7 @@ public class NTPManger {
         }
     }
 
-    ~NTPManger() {
+    ~NTPManager() {
         FairyGUI.Timers.inst.Remove(CheckZeroTime);
     }
 
@@ -134,18 +134,18 @@ public class NTPManger {
         hasRegisterTimer = true;
     }
 
-    private NTPManger() { }
+    private NTPManager() { }
 
-    void SetStep(NTPMangerStep step) {
+    void SetStep(NTPManagerStep step) {
         this._step = step;
         switch (this._step)
         {
-            case NTPMangerStep.StepCheckTime:
+            case NTPManagerStep.StepCheckTime:
                 break;
         }
     }
 
-    public static NTPManger Instance
+    public static NTPManager Instance
     {
         get
         {
@@ -158,7 +158,7 @@ public class NTPManger {
     }
 
     public void CheckTime() {
-        SetStep(NTPMangerStep.StepCheckTime);
+        SetStep(NTPManagerStep.StepCheckTime);
     }
 
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Steps of the network time manager.
 /// </summary>
-public enum NTPMangerStep
+public enum NTPManagerStep
 {
     StepCheckTime,
 }
