@@ -235,7 +235,7 @@ public class GuideStep {
 		}
 	}
 
-	protected virtual void RestListTouchEffect(GList list)
+	protected virtual void ResetListTouchEffect(GList list)
 	{
 		if (this.CheckListHadScrollPane (list)) {
 			list.scrollPane.touchEffect = true;

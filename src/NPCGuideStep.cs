@@ -143,7 +143,7 @@ public class NPCGuideStep : GuideStep
     {
         if (this._mainList != null)
         {
-            RestListTouchEffect(this._mainList);
+            ResetListTouchEffect(this._mainList);
             this._mainList = null;
         }
         this.TextStatus = NPCGuideStepStatus.None;
@@ -154,7 +154,7 @@ public class NPCGuideStep : GuideStep
     {
         if (this._mainList != null)
         {
-            RestListTouchEffect(this._mainList);
+            ResetListTouchEffect(this._mainList);
             this._mainList = null;
         }
         this.TextStatus = NPCGuideStepStatus.None;
