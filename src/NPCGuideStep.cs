@@ -240,7 +240,7 @@ public class NPCGuideStep : GuideStep
     public virtual void ShowInPrepareEvent()
     {
         this.ReloadNpcMainView();
-        this.RestNPCAnimationView();
+        this.ResetNPCAnimationView();
         this.TextStatus = NPCGuideStepStatus.ShowIn;
     }
 
@@ -372,7 +372,7 @@ public class NPCGuideStep : GuideStep
         }
     }
 
-    public void RestNPCAnimationView()
+    public void ResetNPCAnimationView()
     {
         string location = this.GetTextData(this._playTextIndex).Location;
         Global.Instance.GuideLayer.NPCDialogAnimationPrepare(location);
