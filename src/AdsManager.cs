@@ -86,7 +86,7 @@ public class AdsManager : SingletonData<AdsManager>
         }
     }
 
-    private void OnplayAdEndResult(bool result)
+    private void OnPlayAdEndResult(bool result)
     {
         if (playAdEndResultEvent != null)
         {
@@ -135,7 +135,7 @@ public class AdsManager : SingletonData<AdsManager>
                 network.requestAdResultEvent += OnRequestAdResult;
                 network.requestAdTimeoutEvent += OnRequestAdTimeout;
                 network.playAdResultEvent += OnPlayAdResult;
-                network.playAdEndResultEvent += OnplayAdEndResult;
+                network.playAdEndResultEvent += OnPlayAdEndResult;
                 _adNetworks[key] = network;
             }
         }
