@@ -165,7 +165,7 @@ public class GuideData
         return ret;
     }
 
-    public Boolean CheckGuideTriggere()
+    public Boolean CheckGuideTrigger()
     {
         Boolean triggered = GuideTriggered();
         if(triggered)

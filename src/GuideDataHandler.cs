@@ -331,7 +331,7 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
     /// </summary>
     public void CheckGuideTrigger(GuideData guideData)
     {
-        if (guideData.CheckGuideTriggere())
+        if (guideData.CheckGuideTrigger())
         {
             if (CurrentGuideData.GuideConfig.TriggerToSaveData)
             {
