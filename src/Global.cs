@@ -464,7 +464,7 @@ public class Global
     /// 保存分享图片
     /// </summary>
     /// <returns></returns>
-    public string SaveSharePrice(byte[] data, string name)
+    public string SaveSharePicture(byte[] data, string name)
     {
         // Returns the path even when the write failed, so callers cannot tell success from this
         // value alone.
