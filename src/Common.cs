@@ -528,7 +528,7 @@ public sealed class Common
         UniClipboard.SetText(str);
     }
     //获取剪切板内容
-    public static string GetShearPlateString()
+    public static string GetClipboardString()
     {
         return UniClipboard.GetText();
     }
