@@ -523,7 +523,7 @@ public sealed class Common
         return resultValue;
     }
     //复制识别码到剪切板
-    public static void CopyCodeToString(string str)
+    public static void CopyCodeToClipboard(string str)
     {
         UniClipboard.SetText(str);
     }
