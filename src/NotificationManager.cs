@@ -184,7 +184,7 @@ public sealed class NotificationManager : SingletonData<NotificationManager>
         }
     }
 
-    public void UnregistersNotification()
+    public void UnregisterNotifications()
     {
         Manager.Instance.SetNotificationsEnabled(false);
     }
