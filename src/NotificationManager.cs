@@ -49,15 +49,15 @@ public sealed class NotificationManager : SingletonData<NotificationManager>
     {
         CancelNotification((int)Common.LocalNotificationType.Login);
 
-        var salad = EducationUI.EducationNode.Instance;
+        var educationNode = EducationUI.EducationNode.Instance;
         // Without an EducationNode instance there is no offline data, so the reminder stays
         // cancelled.
-        if (salad == null)
+        if (educationNode == null)
         {
             return;
         }
 
-        var maxReward = salad.mainData.getMaxOfflineReward();
+        var maxReward = educationNode.mainData.getMaxOfflineReward();
         // A zero max offline reward leaves the reminder cancelled rather than announcing nothing
         // to collect.
         if (maxReward == 0)
@@ -68,7 +68,7 @@ public sealed class NotificationManager : SingletonData<NotificationManager>
         var message = string.Format(Common.LocalizedStringForKey("LocalNotificationContentLogin{0}"), ObjectConvert.toMPString(maxReward));
         // The first delay and the repeat interval are both offlineMaxTime; the title argument is
         // ignored and replaced by the app name.
-        CreateRepeatingScheduledNotifications(salad.mainData.offlineMaxTime, string.Empty, message, (int)Common.LocalNotificationType.Login);
+        CreateRepeatingScheduledNotifications(educationNode.mainData.offlineMaxTime, string.Empty, message, (int)Common.LocalNotificationType.Login);
     }
 
     /// <summary>
