@@ -33,8 +33,8 @@ public class EducationController : MonoBehaviour
         string humanPackageName = string.Format("Human{0}AniUI", currentSceneName);
         _addPackageList.Add(humanPackageName);
 
-        string eventPcakageName = string.Format("EducationBg{0}UI", currentSceneName);
-        _addPackageList.Add(eventPcakageName);
+        string eventPackageName = string.Format("EducationBg{0}UI", currentSceneName);
+        _addPackageList.Add(eventPackageName);
 
 
         string disasterPackageName = string.Format("Disaster{0}AniUI", currentSceneName);
