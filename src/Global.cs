@@ -229,12 +229,12 @@ public class Global
         {
             // getISO3Country can return an empty string when the locale has no country. In that
             // case MobileRegionJson keeps its previous value.
-            string reigon = localeObj.Call<string>("getISO3Country");
+            string region = localeObj.Call<string>("getISO3Country");
 
-            if (!string.IsNullOrEmpty(reigon))
+            if (!string.IsNullOrEmpty(region))
             {
                 // Stored as a one-element JSON array of the three-letter country code.
-                CommonConfig.MobileRegionJson = JsonParse.SerializeObject(new List<string>{reigon});
+                CommonConfig.MobileRegionJson = JsonParse.SerializeObject(new List<string>{region});
             }
 
             Debug.Log("默认语言代码: " + localeObj.Call<string>("getLanguage"));
