@@ -581,17 +581,17 @@ public class AdTapHouseConfig
     {
 
     }
-    public AdTapHouseConfig(Dictionary<string, object> paramters)
+    public AdTapHouseConfig(Dictionary<string, object> parameters)
     {
         time = new List<double>();
-        List<object> ts = DictionaryConvert.listValue(paramters, "time");
+        List<object> ts = DictionaryConvert.listValue(parameters, "time");
         foreach (object item in ts)
         {
             time.Add(ObjectConvert.toDouble(item, 0));
         }
-        max = DictionaryConvert.doubleValue(paramters, "max", 0);
-        interval = DictionaryConvert.floatValue(paramters, "interval", 0);
-        gem = DictionaryConvert.doubleValue(paramters, "gem", 0);
+        max = DictionaryConvert.doubleValue(parameters, "max", 0);
+        interval = DictionaryConvert.floatValue(parameters, "interval", 0);
+        gem = DictionaryConvert.doubleValue(parameters, "gem", 0);
     }
 }
 public class AdTapHouseData:UnitSimpleData<AdTapHouseConfig>
