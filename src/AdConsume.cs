@@ -774,10 +774,10 @@ public class DisasterConfig : UnitConfig
         base.initialize(parameters);
         contactHouse = DictionaryConvert.boolValue(parameters, "contactHouse", false);
         outputAddition = new List<float>();
-        List<object> versusNum = DictionaryConvert.listValue(parameters, "outputAddition");
-        if (versusNum != null)
+        List<object> outputAdditionList = DictionaryConvert.listValue(parameters, "outputAddition");
+        if (outputAdditionList != null)
         {
-            foreach (var item in versusNum)
+            foreach (var item in outputAdditionList)
             {
                 outputAddition.Add(ObjectConvert.toFloat(item, 0f));
             }
