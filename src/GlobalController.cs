@@ -138,7 +138,7 @@ public class GlobalController : MonoBehaviour
         GUIStyle style = new GUIStyle();
         // Text area height is 2% of the screen height, and the font size is h/30 using integer
         // arithmetic.
-        Rect rect = new Rect(0, 0, (float)w, (float)(h * 2 / 100));
+        Rect rect = new Rect(0, 0, w, h * 2 / 100);
         style.alignment = TextAnchor.UpperLeft;
         style.fontSize = h * 2 / 60;
         style.normal.textColor = new Color(1f, 1f, 1f, 1.0f);
