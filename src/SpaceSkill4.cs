@@ -44,7 +44,7 @@ public class SpaceSkill4 : SpaceSkill
             }
             else if (_status == SpaceSkill4Status.Stay)
             {
-                mainNode.ufoNode.playStaty();
+                mainNode.ufoNode.playStay();
                 // Stay lasts for the duration passed to triggerSpaceSkillEvent, and a beam drops
                 // every interval seconds from the config.
                 _delay = _duration;

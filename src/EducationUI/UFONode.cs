@@ -31,7 +31,7 @@ namespace EducationUI
 			return this._sa.setAnimation("feidie1", false, 0, 0f);
 		}
 
-		public void playStaty()
+		public void playStay()
 		{
 			this._sa.setAnimation("feidie2", true, 0, 0f);
 		}
