@@ -564,7 +564,7 @@ namespace EducationUI
             }
             else if(multipleData.type == 4)
             {
-                topNode.spaceSkilltingShowView(!mainData.multipleSpaceSkillData.isExpired);
+                topNode.spaceSkillingShowView(!mainData.multipleSpaceSkillData.isExpired);
                 addUpdateUI(12);
             }
         }
@@ -578,7 +578,7 @@ namespace EducationUI
             }
             else if(multipleData.type == 4)
             {
-                topNode.spaceSkilltingShowView(!mainData.multipleSpaceSkillData.isExpired);
+                topNode.spaceSkillingShowView(!mainData.multipleSpaceSkillData.isExpired);
                 addUpdateUI(12);
             }
         }

@@ -410,7 +410,7 @@ namespace EducationUI
 			this.speedupPropNode.visible = false;
 		}
 
-		public void spaceSkilltingShowView(bool show)
+		public void spaceSkillingShowView(bool show)
 		{
 			this.updateSpaceSkillPropNodeView();
 			this.spaceSkillingShow = show;
