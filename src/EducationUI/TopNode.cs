@@ -58,13 +58,13 @@ namespace EducationUI
 			// The page name must match a scene name that exists as a page of the eventStatus
 			// controller.
 			this.speedupPropNode.eventStatus.selectedPage = SingletonData<SettingManager>.Instance.currentSceneName;
-			int num = (int)this.mainData.humanExplosionConfig.ad.duration;
+			int outputDuration = (int)this.mainData.humanExplosionConfig.ad.duration;
 			this.outputPropNode.titleLabel1.text = Common.LocalizedStringForKey("POPULATION", true);
-			this.outputPropNode.titleLabel2.text = string.Format("{0} {1}", num, ConfigHandler<LocalizableDataHandler>.Instance.TimeUnitS);
+			this.outputPropNode.titleLabel2.text = string.Format("{0} {1}", outputDuration, ConfigHandler<LocalizableDataHandler>.Instance.TimeUnitS);
 			// The label shows a fixed "X5"; it is not read from config.
 			this.outputPropNode.titleLabel3.text = string.Format("X{0}", 5);
-			int num2 = (int)this.mainData.spaceSkillConfig.ad.duration;
-			this.speedupPropNode.titleLabel2.text = string.Format("{0} {1}", num2, ConfigHandler<LocalizableDataHandler>.Instance.TimeUnitS);
+			int speedupDuration = (int)this.mainData.spaceSkillConfig.ad.duration;
+			this.speedupPropNode.titleLabel2.text = string.Format("{0} {1}", speedupDuration, ConfigHandler<LocalizableDataHandler>.Instance.TimeUnitS);
 			if (DataHandler<ShopDataHandler>.Instance.adsRemoved)
 			{
 				this.outputPropNode.iconNode.visible = false;
@@ -144,19 +144,19 @@ namespace EducationUI
 			GoldDropNode node = this.mainData.mainNode.popGoldDropNode();
 			base.AddChild(node);
 			// Cycles the start point over tempXY2, tempXY3, tempXY1 for indexes 1, 2, 3.
-			int num = this._dropGoldIndex % 3 + 1;
-			GObject child = base.GetChild(string.Format("tempXY{0}", num));
-			node.xy = child.xy;
+			int pointIndex = this._dropGoldIndex % 3 + 1;
+			GObject startPoint = base.GetChild(string.Format("tempXY{0}", pointIndex));
+			node.xy = startPoint.xy;
 			node.alpha = 0f;
 			node.countLabel.text = "+" + ObjectConvert.toMPString(gold);
 			// Target is the centre of goldNode, e.g. xy (10,20) with size (100,40) gives (60,40).
-			Vector2 b = this.goldNode.xy + this.goldNode.size * 0.5f;
+			Vector2 target = this.goldNode.xy + this.goldNode.size * 0.5f;
 			Sequence sequence = node.CreateSequence(true);
 			sequence.Append(node.DoTweenFade(1f, 0.2f, true));
 			sequence.AppendInterval(0.1f);
 			sequence.Append(node.DoTweenFade(0f, 0.2f, true));
 			Sequence sequence2 = node.CreateSequence(true);
-			sequence2.Append(node.DoTweenMove(b, 0.5f, true));
+			sequence2.Append(node.DoTweenMove(target, 0.5f, true));
 			// Gold is added to the UI only when the move ends, and the node goes back to the pool
 			// then.
 			sequence2.OnComplete(delegate()
