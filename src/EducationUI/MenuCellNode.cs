@@ -526,7 +526,7 @@ namespace EducationUI
             {
                 // Kept before the upgrade so the popup can show the gain as a ratio: 3.0 after
                 // over 2.0 before gives 1.5.
-                var LastdisasterOutputAddition = eduData.disasterOutputAddition;
+                var lastDisasterOutputAddition = eduData.disasterOutputAddition;
                 double price = _uiData.disasterData.countData.cost;
                 eduData.costGold(price);
                 eduData.upgradeDisasterCount(_uiData.disasterData, 1);
@@ -536,7 +536,7 @@ namespace EducationUI
 
                 // The popup gets its data through static fields, so they are set before the popup
                 // option is queued and triggered.
-                DisasterGetNewWindow.disasterOutputAddition = eduData.disasterOutputAddition / LastdisasterOutputAddition;
+                DisasterGetNewWindow.disasterOutputAddition = eduData.disasterOutputAddition / lastDisasterOutputAddition;
                 DisasterGetNewWindow.menuNode = this;
                 DisasterGetNewWindow.disasterData = _uiData.disasterData;
                 PopupManager.Instance.AddPopupOption(PopupNodeOption.DisasterGetNew);
