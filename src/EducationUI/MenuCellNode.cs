@@ -616,7 +616,7 @@ namespace EducationUI
                 eduData.costGold(price);
                 // Each paid level-up adds to the free-upgrade counter: speed by 3, skill by 2;
                 // output does not add.
-                eduData.getFreeUpgradeUIMoreOtherData(_uiData.disasterData.id).setLevelUpCount(3);
+                eduData.getFreeUpgradeUIMoreOtherData(_uiData.disasterData.id).setLevelUpCount(FreeUpgradeUIData.EffectStatus.DisasterSpeed);
             }
             eduData.upgradeDisasterSpeed(_uiData.disasterData, 1);
             ChannelManager.Instance.TrackingDisasterSpeedUpUpgradeEvent(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, _uiData.disasterData.speedData.level, EducationNode.Instance.mainData.currentEventData.id, _uiData.disasterData.id);
@@ -645,7 +645,7 @@ namespace EducationUI
             {
                 double price = _uiData.disasterData.skillData.cost;
                 eduData.costGold(price);
-                eduData.getFreeUpgradeUIMoreOtherData(_uiData.disasterData.id).setLevelUpCount(2);
+                eduData.getFreeUpgradeUIMoreOtherData(_uiData.disasterData.id).setLevelUpCount(FreeUpgradeUIData.EffectStatus.DisasterSkill);
             }
             eduData.upgradeDisasterSkill(_uiData.disasterData, 1);
             ChannelManager.Instance.TrackingDisasterSkillUpgradeEvent(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, _uiData.disasterData.skillData.level, EducationNode.Instance.mainData.currentEventData.id, _uiData.disasterData.id);
@@ -974,7 +974,7 @@ namespace EducationUI
                 eduData.costGold(price);
                 // Paid human level-ups add to the shared free-upgrade counter for id 0: speed by
                 // 1, output by 2, extra count by 3.
-                eduData.getFreeUpgradeUIMoreOtherData(0).setLevelUpCount(1);
+                eduData.getFreeUpgradeUIMoreOtherData(0).setLevelUpCount(FreeUpgradeUIData.EffectStatus.HumanSpeed);
             }
             eduData.upgradeHumanSpeed();
             ChannelManager.Instance.TrackingSpeedUpUpgradeEvent(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, _uiData.humanData.speedLevel, EducationNode.Instance.mainData.currentEventData.id);
@@ -987,7 +987,7 @@ namespace EducationUI
             {
                 double price = _uiData.humanData.outputCost;
                 eduData.costGold(price);
-                eduData.getFreeUpgradeUIMoreOtherData(0).setLevelUpCount(2);
+                eduData.getFreeUpgradeUIMoreOtherData(0).setLevelUpCount(FreeUpgradeUIData.EffectStatus.HumanOutput);
             }
             eduData.upgradeHumanOutput();
             ChannelManager.Instance.TrackingOutputUpgradeEvent(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, _uiData.humanData.outputLevel, EducationNode.Instance.mainData.currentEventData.id);
@@ -1000,7 +1000,7 @@ namespace EducationUI
             {
                 double price = _uiData.humanData.extraCountCost;
                 eduData.costGold(price);
-                eduData.getFreeUpgradeUIMoreOtherData(0).setLevelUpCount(3);
+                eduData.getFreeUpgradeUIMoreOtherData(0).setLevelUpCount(FreeUpgradeUIData.EffectStatus.HumanExtraCount);
             }
             eduData.upgradeHumanExtraCount();
             ChannelManager.Instance.TrackingExtraCountUpgradeEvent(DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.userId, _uiData.humanData.extraCountLevel, EducationNode.Instance.mainData.currentEventData.id);
