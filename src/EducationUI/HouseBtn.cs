@@ -56,14 +56,14 @@ namespace EducationUI
 			_mainData.changeResourceEvent -= changeResourceEvent;
 			
 			// Status 1 is locked by level, 2 is buyable, and any other value hides the button.
-			if (_houseData.status == 1)
+			if (_houseData.status == HouseStatus.Lock)
 			{
 				status.selectedPage = "lock";
 				lockNode.titleLabel.text = string.Format(Common.LocalizedStringForKey("Lv.{0}"), _houseData.config.unlock.level);
 				_mainData.changeLevelEvent += changeLevelEvent;
 				touchable = false;
 			}
-			else if (_houseData.status == 2)
+			else if (_houseData.status == HouseStatus.Unlocking)
 			{
 				goldNode.titleLabel.text = ObjectConvert.toMPString(_houseData.config.unlock.gold);
 				_mainData.changeResourceEvent += changeResourceEvent;
@@ -108,7 +108,7 @@ namespace EducationUI
 			if (!touchable) return;
 			// Clicks do nothing while a guide is running.
 			if (DataHandler<GuideDataHandler>.Instance.IsGuiding) return;
-			if (_houseData.status != 2) return;
+			if (_houseData.status != HouseStatus.Unlocking) return;
 			// Index 1 is set only when gold was enough at the last reload, so gold is spent only
 			// in that case.
 			if (goldNode.goldStatus.selectedIndex == 1)
