@@ -215,7 +215,7 @@ namespace EducationUI {
 		/// Only resource id 1 refreshes the upgrade badges; other ids are ignored.
 		/// </summary>
 		private void changeResourceEvent (int id) {
-			if (id == 1) {
+			if (id == ResourceData.ResourceGold) {
 				checkDisasterTips ();
 				checkHumanTipsNode ();
 			}

@@ -528,13 +528,13 @@ namespace EducationUI
         {
             // Resource id 1 is gold and 2 is gems. Other ids are ignored. These ids are not the UI
             // refresh keys.
-            if(id == 1)
+            if(id == ResourceData.ResourceGold)
             {
                 updateResourceGoldUI();
                 return;
             }
 
-            if(id == 2)
+            if(id == ResourceData.ResourceGem)
             {
                 updateResourceGemUI();
                 return;

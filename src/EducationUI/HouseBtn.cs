@@ -97,7 +97,7 @@ namespace EducationUI
 		{
 			// Only resource id 1 triggers a reload; changes to any other resource leave the view
 			// as it is.
-			if (id == 1)
+			if (id == ResourceData.ResourceGold)
 			{
 				reloadView();
 			}

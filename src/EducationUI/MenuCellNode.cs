@@ -1236,7 +1236,7 @@ namespace EducationUI
         /// </summary>
         void changeResourceEvent(int id)
         {
-            if (id == 1)
+            if (id == ResourceData.ResourceGold)
             {
                 this.reloadView();
             }
