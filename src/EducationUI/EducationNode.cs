@@ -1605,7 +1605,7 @@ namespace EducationUI
             EventData nextEvent = mainData.getNextEventData(mainData.currentEventData);
             // Guide 6 fires only when the current event is id 0 and the next event is id 1 with
             // status 2.
-            if(mainData.currentEventData.id == 0 && nextEvent != null && nextEvent.id == 1 && nextEvent.status == 2)
+            if(mainData.currentEventData.id == 0 && nextEvent != null && nextEvent.id == 1 && nextEvent.status == EventStatus.Unlock)
             {
                 GuideDataHandler.PostNotificationGuide6();
             }            
