@@ -557,12 +557,12 @@ namespace EducationUI
         {
             // Type 3 is the human explosion multiplier and type 4 is the space skill. Either one
             // also queues a menu refresh.
-            if(multipleData.type == 3)
+            if(multipleData.type == (int)ResourceMultipleData.MultipleType.HumanExplosion)
             {
                 topNode.outputingShowView(!mainData.multipleHumanExplosionData.isExpired);
                 addUpdateUI(12);
             }
-            else if(multipleData.type == 4)
+            else if(multipleData.type == (int)ResourceMultipleData.MultipleType.SpaceSkill)
             {
                 topNode.spaceSkillingShowView(!mainData.multipleSpaceSkillData.isExpired);
                 addUpdateUI(12);
@@ -571,12 +571,12 @@ namespace EducationUI
 
         void onExpireOverEvent(ResourceMultipleData multipleData)
         {
-            if(multipleData.type == 3)
+            if(multipleData.type == (int)ResourceMultipleData.MultipleType.HumanExplosion)
             {
                 topNode.outputingShowView(!mainData.multipleHumanExplosionData.isExpired);
                 addUpdateUI(12);
             }
-            else if(multipleData.type == 4)
+            else if(multipleData.type == (int)ResourceMultipleData.MultipleType.SpaceSkill)
             {
                 topNode.spaceSkillingShowView(!mainData.multipleSpaceSkillData.isExpired);
                 addUpdateUI(12);
