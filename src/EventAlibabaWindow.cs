@@ -74,10 +74,10 @@ public class EventAlibabaWindow : PopupWindow<EventAlibabaUI.EventAlibabaMainNod
         EventAlibabaUI.EventAlibabaMainNode node = mainNode;
         // Centre of the top-bar node, used as the point the window shrinks into.
         Vector2 alibabaPosition = educationNode.topNode.alibabaNode.xy + educationNode.topNode.alibabaNode.size / 2;
-        Vector2 entreprisePosition = educationNode.topNode.alibabaNode.parent.TransformPoint(alibabaPosition, node);
+        Vector2 targetPosition = educationNode.topNode.alibabaNode.parent.TransformPoint(alibabaPosition, node);
         // Scale and move both take a third of a second together, then the window is closed and
         // disposed.
-        node.CreateSequence(true).Append(node.DoTweenScale(Vector2.zero, 1.0f / 3f, true).SetEase(Ease.OutSine)).Join(node.DoTweenMove(entreprisePosition, 1.0f / 3f, true)).AppendCallback(delegate
+        node.CreateSequence(true).Append(node.DoTweenScale(Vector2.zero, 1.0f / 3f, true).SetEase(Ease.OutSine)).Join(node.DoTweenMove(targetPosition, 1.0f / 3f, true)).AppendCallback(delegate
         {
             CloseAndDispose();
         }).OnUpdate(delegate
