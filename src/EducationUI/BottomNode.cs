@@ -375,8 +375,8 @@ namespace EducationUI {
 			}
 			if (_currentMenuIndex > 2) {
 				// The first cell of a disaster tab carries the disaster used for the ad check.
-				MenuUIData testData = _currentMenuCellList [0];
-				if (!mainData.unlockAdDisaster || !(testData.disasterData.needShowAd)) {
+				MenuUIData firstData = _currentMenuCellList [0];
+				if (!mainData.unlockAdDisaster || !(firstData.disasterData.needShowAd)) {
 					_currentMenuCellList = _currentMenuCellList.FindAll (x => x.type != MenuCellNodeType.DisasterAd);
 				}
 			}
