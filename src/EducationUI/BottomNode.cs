@@ -99,33 +99,33 @@ namespace EducationUI {
 				humanCellList.Add (data);
 				// Each disaster adds its own list, matching tab 3, 4 and so on.
 				foreach (DisasterData disasterData in this.mainData.disasterDatas) {
-					List<MenuUIData> tempList = new List<MenuUIData> ();
-					_menuCellList.Add (tempList);
+					List<MenuUIData> disasterCellList = new List<MenuUIData> ();
+					_menuCellList.Add (disasterCellList);
 					data = new MenuUIData {
 						type = MenuCellNodeType.DisasterCount,
 						disasterData = disasterData
 					};
-					tempList.Add (data);
+					disasterCellList.Add (data);
 					data = new MenuUIData {
 						type = MenuCellNodeType.DisasterAd,
 						disasterData = disasterData
 					};
-					tempList.Add (data);
+					disasterCellList.Add (data);
 					data = new MenuUIData {
 						type = MenuCellNodeType.DisasterOutput,
 						disasterData = disasterData
 					};
-					tempList.Add (data);
+					disasterCellList.Add (data);
 					data = new MenuUIData {
 						type = MenuCellNodeType.DisasterSpeed,
 						disasterData = disasterData
 					};
-					tempList.Add (data);
+					disasterCellList.Add (data);
 					data = new MenuUIData {
 						type = MenuCellNodeType.DisasterSkill,
 						disasterData = disasterData
 					};
-					tempList.Add (data);
+					disasterCellList.Add (data);
 				}
 			}
 			string showCountString = "menuShowCount";
