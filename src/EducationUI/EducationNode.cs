@@ -1285,14 +1285,14 @@ namespace EducationUI
         void stopStack()
         {
             // Pooled objects belong to this node and are disposed when it stops.
-            foreach(Stack<GObject> t2 in _gObjectStacks)
+            foreach(Stack<GObject> stack in _gObjectStacks)
             {
-                foreach(GObject t1 in t2)
+                foreach(GObject pooled in stack)
                 {
-                    t1.Dispose();
+                    pooled.Dispose();
                 }
                 
-                t2.Clear();
+                stack.Clear();
             }
         }
         
