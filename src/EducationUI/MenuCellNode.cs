@@ -1196,11 +1196,11 @@ namespace EducationUI
                 // value unchanged; from the second tap on, each tap flips it.
                 if (Common.BoolFromUserDefaults(SwitchKeyFirst))
                 {
-                    var key = Common.BoolFromUserDefaults(SwitchKeyName);
+                    var switchOn = Common.BoolFromUserDefaults(SwitchKeyName);
                     // The buoy flag and the stored value are set from the same negated value, so
                     // the game state and the saved setting stay equal.
-                    EduParameter.CanShowBuoy = !key;
-                    Common.SetBoolToUserDefaults(!key, SwitchKeyName);
+                    EduParameter.CanShowBuoy = !switchOn;
+                    Common.SetBoolToUserDefaults(!switchOn, SwitchKeyName);
                     EducationNode.Instance.updateBuoyShow(EduParameter.CanShowBuoy);
                     this.reloadView();
                 }
