@@ -64,11 +64,10 @@ namespace TestUI{
             var itemDict = ListConvert.objectValue(_actions, index);
             var cellNode = obj as TestCellNode;
             cellNode.title = DictionaryConvert.stringValue<string, object>(itemDict, "title");
-            var buttonNode = (GObject)cellNode;
             // The handler is removed before it is added so that a recycled cell never holds it
             // twice, which would run the action twice per click.
-            buttonNode.onClick.Remove(DispatchTouchEvent);
-            buttonNode.onClick.Add(DispatchTouchEvent);
+            cellNode.onClick.Remove(DispatchTouchEvent);
+            cellNode.onClick.Add(DispatchTouchEvent);
 
         }
 
