@@ -51,7 +51,7 @@ namespace EducationUI
 			Timers.inst.AddUpdate(new TimerCallback(this.updateShowAni));
 			Timers.inst.Add(1f, 0, new TimerCallback(this.updateEventTaskStatus));
 			this.levelUpStatus.onChanged.Add(new EventCallback0(this.levelUpStatusChangedEvent));
-			this.outputPropNode.onClick.Add(new EventCallback0(this.outPutBtnEvent));
+			this.outputPropNode.onClick.Add(new EventCallback0(this.outputBtnEvent));
 			this.speedupPropNode.onClick.Add(new EventCallback0(this.spaceSkillBtnEvent));
 			this.updateOutputPropNodeView();
 			this.updateSpaceSkillPropNodeView();
@@ -343,7 +343,7 @@ namespace EducationUI
 		/// Pressing the button while the boost runs does nothing; without ads the reward is granted
 		/// at once.
 		/// </summary>
-		private void outPutBtnEvent()
+		private void outputBtnEvent()
 		{
 			if (!this.mainData.multipleHumanExplosionData.isExpired)
 			{
@@ -441,7 +441,7 @@ namespace EducationUI
 		}
 
 		/// <summary>
-		/// Same flow as outPutBtnEvent, for the speed-up boost.
+		/// Same flow as outputBtnEvent, for the speed-up boost.
 		/// </summary>
 		private void spaceSkillBtnEvent()
 		{
