@@ -54,8 +54,7 @@ public class OfflineRewardWindow : PopupWindow<OfflineRewardMainNode>
 
 
         reloadAdBtnStatus(null);
-        double originGold = _addGold;
-        mainNode.adapterNode.mainNode.tripleBtn.title = string.Format(Common.LocalizedStringForKey("get {0}", true), ObjectConvert.toMPString(originGold));
+        mainNode.adapterNode.mainNode.tripleBtn.title = string.Format(Common.LocalizedStringForKey("get {0}", true), ObjectConvert.toMPString(_addGold));
         // Ad-free players see the ad button in its other state and get the ad rate without
         // watching.
         if (DataHandler<ShopDataHandler>.Instance.adsRemoved)
