@@ -1554,7 +1554,7 @@ namespace EducationUI
         {
             updateSwipeBox(eventContext);
             unitMgr.swipMove(swipeBox);
-            swipExtraMove(eventContext);
+            swipeExtraMove(eventContext);
         }
 
         void onEnd(EventContext eventContext)
@@ -1583,7 +1583,7 @@ namespace EducationUI
         //滑动方向改变阈值
         float swipeChangeAngle = 120;
         
-        void swipExtraMove(EventContext context)
+        void swipeExtraMove(EventContext context)
         {
         }
         #endregion
