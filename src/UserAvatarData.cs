@@ -158,7 +158,7 @@ public class UserAvatarData
 			}
 		}
 		if (AutoDelete) {
-			ConfigHandler<UserAvatarDataHander>.Instance.RemoveAvatarTextureCallBack (this);
+			ConfigHandler<UserAvatarDataHandler>.Instance.RemoveAvatarTextureCallBack (this);
 		}
 	}
 
@@ -176,7 +176,7 @@ public class UserAvatarData
 			} catch (Exception) {}
 		}
 		if (AutoDelete) {
-			ConfigHandler<UserAvatarDataHander>.Instance.RemoveAvatarTextureCallBack (this);
+			ConfigHandler<UserAvatarDataHandler>.Instance.RemoveAvatarTextureCallBack (this);
 		}
 	}
 }

@@ -2,7 +2,7 @@
 /// Avatar loads. A load made with AutoDelete hands itself back here once its result is delivered,
 /// and its callback is dropped.
 /// </summary>
-public sealed class UserAvatarDataHander : ConfigHandler<UserAvatarDataHander>
+public sealed class UserAvatarDataHandler : ConfigHandler<UserAvatarDataHandler>
 {
     protected override void OnInit()
     {
