@@ -58,7 +58,7 @@ public class NTPManager {
         get {
             var now = ServerNowTime;
             now = now.Date;
-            return DataTimeConvert.greenwichTimestampInt(now.AddDays(1), ServerDateTime); 
+            return DateTimeConvert.greenwichTimestampInt(now.AddDays(1), ServerDateTime); 
         }
     }
 
@@ -90,7 +90,7 @@ public class NTPManager {
     {
         get
         {
-            return DataTimeConvert.greenwichTimestamp(NowTime);
+            return DateTimeConvert.greenwichTimestamp(NowTime);
         }
     }
 

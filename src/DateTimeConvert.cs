@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Timestamps in seconds.
 /// </summary>
-public static class DataTimeConvert
+public static class DateTimeConvert
 {
     private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
