@@ -17,7 +17,7 @@ public class DataUtils : SingletonData<DataUtils>
     private readonly Stack<ExtendList<SkeletonPartFixture>> _saPartFixturePool = new Stack<ExtendList<SkeletonPartFixture>>();
     private readonly Stack<ExtendList<SkeletonPartGroup>> _saPartGroupPool = new Stack<ExtendList<SkeletonPartGroup>>();
     private readonly Stack<float[]> _skeletonVertsPool = new Stack<float[]>();
-    private readonly Stack<Vector2[]> _skeletonVertorsPool = new Stack<Vector2[]>();
+    private readonly Stack<Vector2[]> _skeletonVectorsPool = new Stack<Vector2[]>();
 
     protected override void OnInit()
     {
@@ -172,17 +172,17 @@ public class DataUtils : SingletonData<DataUtils>
         _skeletonVertsPool.Push(verts);
     }
 
-    public Vector2[] popSkeletonVertors()
+    public Vector2[] popSkeletonVectors()
     {
-        return _skeletonVertorsPool.Count > 0 ? _skeletonVertorsPool.Pop() : new Vector2[4];
+        return _skeletonVectorsPool.Count > 0 ? _skeletonVectorsPool.Pop() : new Vector2[4];
     }
 
-    public void pushSkeletonVertors(Vector2[] vectors, bool clear)
+    public void pushSkeletonVectors(Vector2[] vectors, bool clear)
     {
         if (clear)
         {
             Array.Clear(vectors, 0, vectors.Length);
         }
-        _skeletonVertorsPool.Push(vectors);
+        _skeletonVectorsPool.Push(vectors);
     }
 }

@@ -70,7 +70,7 @@ public class SkeletonPartFixture
         _currentDelay = _delay;
 
         _verts = SingletonData<DataUtils>.Instance.popSkeletonVerts();
-        _vectors = SingletonData<DataUtils>.Instance.popSkeletonVertors();
+        _vectors = SingletonData<DataUtils>.Instance.popSkeletonVectors();
     }
 
     //  创建碰撞体
@@ -267,7 +267,7 @@ public class SkeletonPartFixture
         SingletonData<DataUtils>.Instance.pushSkeletonVerts(_verts, true);
         _verts = null;
 
-        SingletonData<DataUtils>.Instance.pushSkeletonVertors(_vectors, true);
+        SingletonData<DataUtils>.Instance.pushSkeletonVectors(_vectors, true);
         _vectors = null;
     }
 }
