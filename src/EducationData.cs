@@ -2329,7 +2329,7 @@ public class EducationData
     /// <param name="rewardId">奖励的id</param>
     public void claimRewardId(int rewardId)
     {
-        claimRewardIdByParamters(rewardId, ClaimRewardParameters.Default);
+        claimRewardIdByParameters(rewardId, ClaimRewardParameters.Default);
     }
     
     /// <summary>
@@ -2337,7 +2337,7 @@ public class EducationData
     /// </summary>
     /// <param name="rewardId"></param>
     /// <param name="parameters"></param>
-    public void claimRewardIdByParamters(int rewardId, ClaimRewardParameters parameters)
+    public void claimRewardIdByParameters(int rewardId, ClaimRewardParameters parameters)
     {
         // 大部分两项，分别是exp、钻石、金币、人类数量加成、输出产出加成
         claimRewardListByParameters(ConfigHandler<RewardDataHandler>.Instance.GetRewardList(rewardId), parameters);
@@ -2413,7 +2413,7 @@ public class EducationData
         DataHandler<ShopDataHandler>.Instance.shopProductDatas[productConfig.ProductId].currentCount += 1;
 
         // 占用奖励列表
-        claimRewardIdByParamters(productConfig.RewardId, default);
+        claimRewardIdByParameters(productConfig.RewardId, default);
         
         addCacheData("shop");
     }
