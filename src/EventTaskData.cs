@@ -24,15 +24,15 @@ public class EventTaskData
     }
 
     // 通过参数重新加载数据
-    public void reloadData(Dictionary<string, object> paramsters, EventTaskConfig config)
+    public void reloadData(Dictionary<string, object> parameters, EventTaskConfig config)
     {
-        if (paramsters == null)
+        if (parameters == null)
         {
             reloadDataByConfig(config);
         }
         else
         {
-            reloadDataByData(paramsters, config);
+            reloadDataByData(parameters, config);
         }
     }
 
@@ -44,12 +44,12 @@ public class EventTaskData
         expiredTime = 0;
     }
 
-    private void reloadDataByData(Dictionary<string, object> paramsters, EventTaskConfig config)
+    private void reloadDataByData(Dictionary<string, object> parameters, EventTaskConfig config)
     {
         this.config = config;
-        this.complete = DictionaryConvert.boolValue(paramsters, "complete", false);
-        this.time = DictionaryConvert.floatValue(paramsters, "time", 0);
-        this.expiredTime = DictionaryConvert.doubleValue(paramsters, "expiredTime", 0);
+        this.complete = DictionaryConvert.boolValue(parameters, "complete", false);
+        this.time = DictionaryConvert.floatValue(parameters, "time", 0);
+        this.expiredTime = DictionaryConvert.doubleValue(parameters, "expiredTime", 0);
     }
 
     public void upgradeTime(float dt)
