@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 
 /// <summary>
-/// Numeric states used by EventData.status; the handler compares against the literals 1 and 2.
+/// Numeric states used by EventData.status.
 /// </summary>
 public class EventStatus
 {
@@ -103,12 +103,12 @@ public sealed class EventDataHandler : DataHandler<EventDataHandler>
     {
         // Only a locked event (1) can unlock; every other status returns false and nothing is
         // saved.
-        if (eventData.status != 1)
+        if (eventData.status != EventStatus.Lock)
         {
             return false;
         }
 
-        eventData.status = 2;
+        eventData.status = EventStatus.Unlock;
         SaveCacheData();
         return true;
     }
@@ -147,7 +147,7 @@ public sealed class EventDataHandler : DataHandler<EventDataHandler>
         {
             if (data == ed)
             {
-                if (data.status == 2)
+                if (data.status == EventStatus.Unlock)
                 {
                     var lastOfflineTime = data.lastOfflineTime;
                     if (lastOfflineTime == 0)
@@ -188,7 +188,7 @@ public sealed class EventDataHandler : DataHandler<EventDataHandler>
         {
             if (data == ed)
             {
-                if (data.status == 2)
+                if (data.status == EventStatus.Unlock)
                 {
                     data.lastOfflineTime = now;
                 }
