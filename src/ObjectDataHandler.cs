@@ -206,7 +206,7 @@ public sealed class ObjectDataHandler : ConfigHandler<ObjectDataHandler>
             }
         }
 		
-		if( !result && (int)code == 0)
+		if( !result && code == ServerErrorCode.NO_ERROR)
 		{
 			code = ServerErrorCode.OBJECT_NOT_ENOUGH;
 		}
