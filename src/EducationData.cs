@@ -1767,7 +1767,7 @@ public class EducationData
     {
         get
         {
-            return DataHandler<ResourceDataHandler>.Instance.GetCacheData(2).count;
+            return DataHandler<ResourceDataHandler>.Instance.GetCacheData(ResourceData.ResourceGem).count;
         }
     }
 
@@ -2112,11 +2112,11 @@ public class EducationData
     /// </summary>
     public void addGem(double count)
     {
-        ResourceData resourceData = DataHandler<ResourceDataHandler>.Instance.GetCacheData(2);
+        ResourceData resourceData = DataHandler<ResourceDataHandler>.Instance.GetCacheData(ResourceData.ResourceGem);
         // Gem adds also floor at 0, so a negative count cannot go below zero.
         resourceData.ReloadCount(Mathd.Max(resourceData.count + count, 0));
         
-        saveResource(2);
+        saveResource(ResourceData.ResourceGem);
     }
 
     /// <summary>
@@ -2124,11 +2124,11 @@ public class EducationData
     /// </summary>
     public ServerErrorCode costGem(double count)
     {
-        ResourceData resourceData = DataHandler<ResourceDataHandler>.Instance.GetCacheData(2);
+        ResourceData resourceData = DataHandler<ResourceDataHandler>.Instance.GetCacheData(ResourceData.ResourceGem);
         // This always returns NO_ERROR. Use checkGemEnough before charging.
         resourceData.ReloadCount(Mathd.Max(resourceData.count - count, 0));
         
-        saveResource(2);
+        saveResource(ResourceData.ResourceGem);
         
         return ServerErrorCode.NO_ERROR;
     }
@@ -2157,7 +2157,7 @@ public class EducationData
     /// <returns></returns>
     public bool checkGemEnough(double cost)
     {
-        return DataHandler<ResourceDataHandler>.Instance.CheckEnough(2, cost);
+        return DataHandler<ResourceDataHandler>.Instance.CheckEnough(ResourceData.ResourceGem, cost);
     }
     
     /// <summary>
@@ -2166,7 +2166,7 @@ public class EducationData
     /// <returns></returns>
     public double getGemLackCount(double cost)
     {
-        return DataHandler<ResourceDataHandler>.Instance.GetLackCount(2, cost);
+        return DataHandler<ResourceDataHandler>.Instance.GetLackCount(ResourceData.ResourceGem, cost);
     }
     
     public void saveResource(int id)
