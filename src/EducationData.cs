@@ -2041,7 +2041,7 @@ public class EducationData
     {
         getTotalGold += count;
         
-        addCacheResourceEvent((int)ResourceMultipleData.MultipleType.Output);
+        addCacheResourceEvent(ResourceData.ResourceGold);
     }
     
     /// <summary>
@@ -2083,7 +2083,7 @@ public class EducationData
             addUIGold(count);    
         }
         
-        saveResource((int)ResourceMultipleData.MultipleType.Output);
+        saveResource(ResourceData.ResourceGold);
     }
 
     /// <summary>
@@ -2100,7 +2100,7 @@ public class EducationData
         // 减少UI数据
         getTotalGold = Mathd.Max(getTotalGold - count, 0);
         
-        saveResource((int)ResourceMultipleData.MultipleType.Output);
+        saveResource(ResourceData.ResourceGold);
         
         // This always returns NO_ERROR even if the balance is short. Check with checkGoldEnough
         // first.
