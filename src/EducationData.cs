@@ -897,11 +897,11 @@ public class EducationData
             // 0 drives speed and type 1 drives sti.
             disaster.ad.updateExpiredTime(data.type, 0);
 
-            if (data.type == 0)
+            if (data.type == DisasterAdType.Speedup)
             {
                 disaster.speedMulObj.set("ad", 1);
             }
-            else if (data.type == 1)
+            else if (data.type == DisasterAdType.Skill)
             {
                 disaster.stiMulObj.set("ad", 1);
             }
@@ -912,11 +912,11 @@ public class EducationData
             // config.cons for that type.
             disaster.ad.updateExpiredTime(data.type, data.expireTime);
 
-            if (data.type == 0)
+            if (data.type == DisasterAdType.Speedup)
             {
                 disaster.speedMulObj.set("ad", disaster.ad.config.cons[data.type].rate);
             }
-            else if (data.type == 1)
+            else if (data.type == DisasterAdType.Skill)
             {
                 disaster.stiMulObj.set("ad", 0.001f);
             }
