@@ -365,7 +365,7 @@ public class EducationData
     public AdFreeUpgradeUIData getFreeUpgradeUIData(int id)
     {
         // This returns null for an unknown id instead of throwing.
-        AdFreeUpgradeUIData data = DictionaryConvert.objectValue(freeUpgradeUIDatas, id, (AdFreeUpgradeUIData)null);
+        AdFreeUpgradeUIData data = DictionaryConvert.objectValue(freeUpgradeUIDatas, id, null);
         return data;
     }
 
@@ -376,7 +376,7 @@ public class EducationData
     
     public AdFreeUpgradeOtherUIData getFreeUpgradeUIMoreOtherData(int id)
     {
-        AdFreeUpgradeOtherUIData data = DictionaryConvert.objectValue(freeUpgradeUIMoreOtherDatas, id, (AdFreeUpgradeOtherUIData)null);
+        AdFreeUpgradeOtherUIData data = DictionaryConvert.objectValue(freeUpgradeUIMoreOtherDatas, id, null);
         return data;
     }
     

@@ -49,7 +49,7 @@ public class ShopProductConfig
 
     public ShopLevelRewardConfig GetLevelReward(int level)
     {
-        return LevelRewards.objectValue(level, (ShopLevelRewardConfig) null);
+        return LevelRewards.objectValue(level, null);
     }
 
     public void ReloadConfig(Dictionary<string, object> config)

@@ -103,6 +103,6 @@ public class UnlockSystemConfig
             return null;
         }
 
-        return DictionaryConvert.objectValue(Configs, key, (UnlockSystemConfig)null);
+        return DictionaryConvert.objectValue(Configs, key, null);
     }
 }

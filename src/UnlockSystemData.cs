@@ -78,7 +78,7 @@ public class UnlockSystemData
     /// <returns></returns>
     public UnlockSystemData GetChildSystem(string key)
     {
-        return DictionaryConvert.objectValue(_childSystems, key, (UnlockSystemData)null);
+        return DictionaryConvert.objectValue(_childSystems, key, null);
     }
     #endregion
 

@@ -136,7 +136,7 @@ public sealed class UnlockSystemDataHandler : DataHandler<UnlockSystemDataHandle
             return defaultValue;
         }
 
-        UnlockSystemData data = DictionaryConvert.objectValue(_systemDatas, parent ?? system, (UnlockSystemData)null);
+        UnlockSystemData data = DictionaryConvert.objectValue(_systemDatas, parent ?? system, null);
         if (data != null && parent != null)
         {
             data = data.GetChildSystem(system);
