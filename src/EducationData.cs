@@ -773,29 +773,29 @@ public class EducationData
         data.upgradeLevel(key, level);
         saveDisaster();
 
-        OnUpgradeDisaster lockEvent = null;
+        OnUpgradeDisaster upgradeEvent = null;
         // Keys must be "count", "speed", "skill" or "output". Any other key still upgrades and
         // saves but raises no event.
         if (key == "count")
         {
-            lockEvent = upgradeDisasterCountEvent;
+            upgradeEvent = upgradeDisasterCountEvent;
         }
         else if (key == "speed")
         {
-            lockEvent = upgradeDisasterSpeedEvent;
+            upgradeEvent = upgradeDisasterSpeedEvent;
         }
         else if (key == "skill")
         {
-            lockEvent = upgradeDisasterSkillEvent;
+            upgradeEvent = upgradeDisasterSkillEvent;
         }
         else if (key == "output")
         {
-            lockEvent = upgradeDisasterOutputEvent; 
+            upgradeEvent = upgradeDisasterOutputEvent; 
         }
         
-        if (lockEvent != null)
+        if (upgradeEvent != null)
         {
-            lockEvent(data);
+            upgradeEvent(data);
         }
     }
     
