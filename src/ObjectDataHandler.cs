@@ -160,14 +160,14 @@ public sealed class ObjectDataHandler : ConfigHandler<ObjectDataHandler>
 		var config = GetObjectConfig(item.Key);
 	    var type = config.Type;
 	    var fid = config.Fid;
-		var curCount = 0.0;
+		var lackCount = 0.0;
 
         if (type == ObjectTypeResource)
 	    {
-			curCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount(fid, item.Count);
+			lackCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount(fid, item.Count);
 	    }
 		
-		return curCount;
+		return lackCount;
 	}
 	
     // 检查是否有足够的材料
