@@ -203,16 +203,16 @@ public class EducationData
     private void OnApplicationPause(bool pauseStatus)
     {
         Debug.Log("OnApplicationPause:" + pauseStatus);
-        pauseMultipTime(pauseStatus);
+        pauseMultipleTime(pauseStatus);
     }
     
     private void playAdEndResultEvent(bool result)
     {
         // Any ad end, success or not, resumes the paused timers.
-        pauseMultipTime(false);
+        pauseMultipleTime(false);
     }
 
-    public void pauseMultipTime(bool pauseStatus)
+    public void pauseMultipleTime(bool pauseStatus)
     {
         // On pause the remaining time is stored in pauseTime. On resume it is restored and
         // pauseTime goes back to 0, so a pauseTime above 0 marks a paused timer. A timer with

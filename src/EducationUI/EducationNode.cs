@@ -50,7 +50,7 @@ namespace EducationUI
             // them running and is returned to the caller.
             if(loaded)
             {
-                mainData.pauseMultipTime(true);
+                mainData.pauseMultipleTime(true);
             }
 
             return loaded;
