@@ -93,19 +93,19 @@ public class CoinLocus : Locus
         base.resetElapsed(parameters);
         status = CoinLocusStatus.Prepare;
     }
-    public override void swipBegin(Rect box)
+    public override void swipeBegin(Rect box)
     {
-        base.swipBegin(box);
+        base.swipeBegin(box);
         checkContact(box);
     }
-    public override void swipMove(Rect box)
+    public override void swipeMove(Rect box)
     {
-        base.swipMove(box);
+        base.swipeMove(box);
         checkContact(box);
     }
-    public override void swipEnd(Rect box)
+    public override void swipeEnd(Rect box)
     {
-        base.swipEnd(box);
+        base.swipeEnd(box);
         checkContact(box);
     }
     public override void clickEnd(Rect box)

@@ -341,9 +341,9 @@ public class HumanLocus : HumanBase, ReboundObjectDelegate
 
 
 
-    public override void swipBegin(Rect box)
+    public override void swipeBegin(Rect box)
     {
-        base.swipBegin(box);
+        base.swipeBegin(box);
 
         if(_status == HumanLocusStatus.Prepare)
         {
@@ -351,14 +351,14 @@ public class HumanLocus : HumanBase, ReboundObjectDelegate
         }
     }
 
-    public override void swipMove(Rect box)
+    public override void swipeMove(Rect box)
     {
-        base.swipMove(box);
+        base.swipeMove(box);
     }
 
-    public override void swipEnd(Rect box)
+    public override void swipeEnd(Rect box)
     {
-        base.swipEnd(box);
+        base.swipeEnd(box);
     }
 
     public override void clickEnd(Rect box)

@@ -68,15 +68,15 @@ public class SkillInterval
     {
     }
 
-    public virtual void swipBegin(Rect box)
+    public virtual void swipeBegin(Rect box)
     {
     }
 
-    public virtual void swipMove(Rect box)
+    public virtual void swipeMove(Rect box)
     {
     }
 
-    public virtual void swipEnd(Rect box)
+    public virtual void swipeEnd(Rect box)
     {
     }
 

@@ -196,19 +196,19 @@ public class SkillManager
         forEachSkill(skill => skill.clickEnd(box));
     }
 
-    public void swipBegin(Rect box)
+    public void swipeBegin(Rect box)
     {
-        forEachSkill(skill => skill.swipBegin(box));
+        forEachSkill(skill => skill.swipeBegin(box));
     }
 
-    public void swipMove(Rect box)
+    public void swipeMove(Rect box)
     {
-        forEachSkill(skill => skill.swipMove(box));
+        forEachSkill(skill => skill.swipeMove(box));
     }
 
-    public void swipEnd(Rect box)
+    public void swipeEnd(Rect box)
     {
-        forEachSkill(skill => skill.swipEnd(box));
+        forEachSkill(skill => skill.swipeEnd(box));
     }
 
     public void dragEnd()

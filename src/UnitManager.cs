@@ -326,33 +326,33 @@ public class UnitManager
     /// <summary>
     /// Input boxes go to every unit in every group; each skill manager decides whether it responds.
     /// </summary>
-    public void swipBegin(Rect box)
+    public void swipeBegin(Rect box)
     {
         foreach (ExtendList<Unit> items in _units)
         {
             foreach (Unit item in items.ToArray)
             {
-                item.skillManager.swipBegin(box);
+                item.skillManager.swipeBegin(box);
             }
         }
     }
-    public void swipMove(Rect box)
+    public void swipeMove(Rect box)
     {
         foreach (ExtendList<Unit> items in _units)
         {
             foreach (Unit item in items.ToArray)
             {
-                item.skillManager.swipMove(box);
+                item.skillManager.swipeMove(box);
             }
         }
     }
-    public void swipEnd(Rect box)
+    public void swipeEnd(Rect box)
     {
         foreach (ExtendList<Unit> items in _units)
         {
             foreach (Unit item in items.ToArray)
             {
-                item.skillManager.swipEnd(box);
+                item.skillManager.swipeEnd(box);
             }
         }
     }

@@ -1543,7 +1543,7 @@ namespace EducationUI
         void onBegin(EventContext eventContext)
         {
             updateSwipeBox(eventContext);
-            unitMgr.swipBegin(swipeBox);
+            unitMgr.swipeBegin(swipeBox);
             if(parentNode != null)
             {
                 parentNode.touchGuideEvent();
@@ -1553,14 +1553,14 @@ namespace EducationUI
         void onMove(EventContext eventContext)
         {
             updateSwipeBox(eventContext);
-            unitMgr.swipMove(swipeBox);
+            unitMgr.swipeMove(swipeBox);
             swipeExtraMove(eventContext);
         }
 
         void onEnd(EventContext eventContext)
         {
             updateSwipeBox(eventContext);
-            unitMgr.swipEnd(swipeBox);
+            unitMgr.swipeEnd(swipeBox);
         }
 
         void updateSwipeBox(EventContext eventContext)
