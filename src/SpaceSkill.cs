@@ -53,7 +53,7 @@ public class SpaceSkill : SkillInterval
     /// Where the next hit lands, in world node coordinates: within the skill's range around the
     /// tapped centre, or anywhere in the world while nothing is aimed.
     /// </summary>
-    protected Vector2 getPostion()
+    protected Vector2 getPosition()
     {
         if (_center == Vector2.zero)
         {

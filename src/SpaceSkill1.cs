@@ -109,7 +109,7 @@ public class SpaceSkill1 : SpaceSkill
         var node = EducationUI.FallingStoneNode.CreateInstance();
         mainNode.worldNode.AddChild(node);
 
-        node.xy = getPostion();
+        node.xy = getPosition();
 
         node.playMove(() => {
             node.playBoom();

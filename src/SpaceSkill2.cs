@@ -110,7 +110,7 @@ public class SpaceSkill2 : SpaceSkill
         node.index = _createIndex % 5;
         mainNode.worldNode.AddChild(node);
 
-        node.xy = getPostion();
+        node.xy = getPosition();
 
         node.playMove(() => {
             node.playBoom();

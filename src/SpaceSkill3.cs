@@ -108,7 +108,7 @@ public class SpaceSkill3 : SpaceSkill
         var node = EducationUI.BigBombNode.CreateInstance();
         mainNode.worldNode.AddChild(node);
 
-        node.xy = getPostion();
+        node.xy = getPosition();
 
         node.playMove(() => {
             node.playBoom();

@@ -137,7 +137,7 @@ public class SpaceSkill4 : SpaceSkill
     {
         var node = EducationUI.JiGuangNode.CreateInstance();
         mainNode.worldNode.AddChild(node);
-        node.xy = getPostion();
+        node.xy = getPosition();
 
         node.playMove(() =>
         {
