@@ -83,18 +83,18 @@ public class HumanAppearRuleObject
 		var left = mainNode.x - space;
 		var top = mainNode.y - space;
 		var right = mainNode.x + mainNode.actualWidth + space;
-		var botttom = mainNode.y + mainNode.actualHeight + space;
+		var bottom = mainNode.y + mainNode.actualHeight + space;
 		
 		_appearObjects = new List<HumanAppearObject>();
 		
 		// Five fixed points on the left and right edges, used in turn; the index wraps around by
 		// modulo.
 		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(60), new Vector2(left, top)));
-		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(340), new Vector2(left, top + (botttom - top) * 0.7f)));
-		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(240), new Vector2(right, top + (botttom - top) * 0.6f)));
+		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(340), new Vector2(left, top + (bottom - top) * 0.7f)));
+		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(240), new Vector2(right, top + (bottom - top) * 0.6f)));
 		
-		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(340), new Vector2(left, top + (botttom - top) * 0.4f)));
-		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(200), new Vector2(right, top + (botttom - top) * 0.6f)));
+		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(340), new Vector2(left, top + (bottom - top) * 0.4f)));
+		_appearObjects.Add(new HumanAppearObject(FloatConvert.toRadian(200), new Vector2(right, top + (bottom - top) * 0.6f)));
 		
 		status = HumanAppearRuleStatus.Prepare;
 	}

@@ -24,15 +24,15 @@ public class HumanRule : Rule
         var left = mainNode.x - space;
         var top = mainNode.y - space;
         var right = mainNode.x + mainNode.actualWidth + space;
-        var botttom = mainNode.y + mainNode.actualHeight + space;;
+        var bottom = mainNode.y + mainNode.actualHeight + space;;
         
         _boxs = new Dictionary<int, Vector4>();
         
         // Boxes 0 to 3 lie just outside the top, left, bottom and right edges.
         _boxs[0] = new Vector4(left, top, right - left, space);
-        _boxs[1] = new Vector4(left, top, space, botttom - top);
-        _boxs[2] = new Vector4(left, botttom - space, right - left, space);
-        _boxs[3] = new Vector4(right - space, top, space, botttom - top);
+        _boxs[1] = new Vector4(left, top, space, bottom - top);
+        _boxs[2] = new Vector4(left, bottom - space, right - left, space);
+        _boxs[3] = new Vector4(right - space, top, space, bottom - top);
 
         // Both handlers run once here so the rule starts from the current values before any
         // upgrade event.
