@@ -112,24 +112,24 @@ public class HumanAppearRule : HumanRule
 	public override void getStartAndTargetXY(out Vector2 sp, out Vector2 tp)
 	{
 		// The target is always the box paired with the start: 0 with 3 and 1 with 2, each way.
-		int rewardHumanIndex = IntConvert.toCCRandomIndex(4);
+		int startIndex = IntConvert.toCCRandomIndex(4);
 
 		int targetIndex = 0;
-		if (rewardHumanIndex == 0)
+		if (startIndex == 0)
 		{
 			targetIndex = 3;
-		}else if (rewardHumanIndex == 1)
+		}else if (startIndex == 1)
 		{
 			targetIndex = 2;
-		}else if (rewardHumanIndex == 2)
+		}else if (startIndex == 2)
 		{
 			targetIndex = 1;
-		}else if (rewardHumanIndex == 3)
+		}else if (startIndex == 3)
 		{
 			targetIndex = 0;
 		}
 
-		sp = getXY(rewardHumanIndex);
+		sp = getXY(startIndex);
 		tp = getXY(targetIndex);
 	}
 }

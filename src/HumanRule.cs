@@ -62,16 +62,16 @@ public class HumanRule : Rule
 
     public virtual void getStartAndTargetXY(out Vector2 sp, out Vector2 tp)
     {
-        int rewardHumanIndex = IntConvert.toCCRandomIndex(4);
+        int startIndex = IntConvert.toCCRandomIndex(4);
         int targetIndex = IntConvert.toCCRandomIndex(3);
         // Shifting values at or above the start makes the target one of the other three boxes,
         // chosen evenly.
-        if (targetIndex >= rewardHumanIndex)
+        if (targetIndex >= startIndex)
         {
             targetIndex++;
         }
 
-        sp = getXY(rewardHumanIndex);
+        sp = getXY(startIndex);
         tp = getXY(targetIndex);
     }
     
