@@ -96,9 +96,9 @@ public class HumanLocus : HumanBase, ReboundObjectDelegate
                 }
 
                 // Gold = output * global multiplier * rate set at contact, e.g. 10 * 2 * 3 = 60.
-                double ouput = human.humanData.output * mainData.multipleOutput * _outputRate;
-                mainData.outputAddGold(ouput, false, false);
-                mainNode.topNode.playDropGoldAni(ouput);
+                double output = human.humanData.output * mainData.multipleOutput * _outputRate;
+                mainData.outputAddGold(output, false, false);
+                mainNode.topNode.playDropGoldAni(output);
 
                 // Waits 46 frames at 30 fps for the death animation before recycling.
                 _delay = 46f / 30f;
