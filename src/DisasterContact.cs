@@ -16,7 +16,7 @@ public class DisasterContact : DisasterBase
 
         _contactHouseObject = new ContactObject();
         // Watches for collisions against unitMgr.units[3], which is used here as the house list.
-        _contactHouseObject.start(unitMgr.units[3], this.unit, false);
+        _contactHouseObject.start(unitMgr.units[UnitGroup.HouseIndex], this.unit, false);
         _contactHouseObject.beginContact += beginContactWithHouse;
     }
 

@@ -169,7 +169,7 @@ public class HumanLocus : HumanBase, ReboundObjectDelegate
         _checkContainsBox = unitMgr.activeHumanCount > Human.MaxStayCount;
         
         _contactHouseObject = new ContactObject();
-        _contactHouseObject.start(unitMgr.units[3], this.unit, false);
+        _contactHouseObject.start(unitMgr.units[UnitGroup.HouseIndex], this.unit, false);
         _contactHouseObject.beginContact += beginContactWithHouse;
         // A freshly spawned person ignores its first house contact, so it can leave the house it
         // came from.
