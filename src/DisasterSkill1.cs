@@ -63,7 +63,7 @@ public class DisasterSkill1 : DisasterSkill
                     var p = disasterNode.xy;
                     foreach (House value in unitMgr.houses)
                     {
-                        if (value.houseData.status == 3)
+                        if (value.houseData.status == HouseStatus.Unlock)
                         {
                             var distance = Vector2.Distance(p, value.node.xy);
                             if (minDistance < distance)

@@ -154,7 +154,7 @@ public class HouseProduce : HouseBase
     {
         base.update(dt);
 
-        if (houseData.status != 3)
+        if (houseData.status != HouseStatus.Unlock)
         {
             return;
         }
@@ -327,7 +327,7 @@ public class HouseProduce : HouseBase
 
     private void checkContact(Rect box)
     {
-        if (houseData.status != 3)
+        if (houseData.status != HouseStatus.Unlock)
         {
             return;
         }
