@@ -13,7 +13,7 @@ public class UnitValueConfig : NSObject
     public int effectType { get; private set; }
     public int unlockLevel { get; private set; }
 
-    public virtual void initialize(Dictionary<string, object> parameters, int costType = 1, int effectType = 3)
+    public virtual void initialize(Dictionary<string, object> parameters, int costType = UnitCalculate.CostContainsBuy, int effectType = UnitCalculate.EffectAddMultiply)
     {
         // The defaults 1 and 3 apply only when a caller passes no types. Effect type 3 is linear
         // and 4 is geometric; any other type makes getEffect return 0.
@@ -40,13 +40,13 @@ public class UnitValueConfig : NSObject
     //  获取值
     public double getEffect(int level)
     {
-        if (this.effectType == 3)
+        if (this.effectType == UnitCalculate.EffectAddMultiply)
         {
             // This is linear growth. With base 5, extra 2 and reference level 1, level 4 gives 5 +
             // 2*3 = 11.
             return this.effect.baseValue + this.effect.extraValue * (level - this.level);
         }
-        else if (this.effectType == 4)
+        else if (this.effectType == UnitCalculate.EffectMultiplyPow)
         {
             // This is geometric growth. With base 5, extra 2 and reference level 1, level 4 gives
             // 5*2^3 = 40.
