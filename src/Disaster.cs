@@ -294,8 +294,8 @@ public class Disaster : Unit
         ignoreHomingFollow = false;
         ignoreNodeScaleX = false;
 
-        speedMulObj = new MultiplyObjectByFloat(1.0f, 6);
-        skillSpeedMulObj = new MultiplyObjectByFloat(1.0f, 6);
+        speedMulObj = new MultiplyObjectByFloat(1.0f, UnitCalculate.Mul);
+        skillSpeedMulObj = new MultiplyObjectByFloat(1.0f, UnitCalculate.Mul);
     }
     public void stopSkill()
     {
