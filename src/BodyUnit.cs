@@ -489,7 +489,7 @@ public class BodyUnit : Unit
 
     protected virtual int unitLayer
     {
-        get { return 8; }
+        get { return UnitLayer.ControlBody; }
     }
 
     public virtual Vector2 position
