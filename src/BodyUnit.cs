@@ -102,16 +102,16 @@ public class BodyUnit : Unit
     /// </summary>
     public void invokeContact(string func, Contact contact)
     {
-        System.Action<Contact> deleagte = null;
+        System.Action<Contact> handler = null;
 
-        if (_contactDelegates.TryGetValue(func, out deleagte) == false)
+        if (_contactDelegates.TryGetValue(func, out handler) == false)
         {
             MethodInfo methodInfo = DataUtils.getMethod(this, func, true);
             if (methodInfo != null)
-                deleagte = System.Delegate.CreateDelegate(typeof(System.Action<Contact>), this, methodInfo) as System.Action<Contact>;
-            _contactDelegates[func] = deleagte;
+                handler = System.Delegate.CreateDelegate(typeof(System.Action<Contact>), this, methodInfo) as System.Action<Contact>;
+            _contactDelegates[func] = handler;
         }
-        deleagte?.Invoke(contact);
+        handler?.Invoke(contact);
     }
 
     /// <summary>
@@ -123,19 +123,19 @@ public class BodyUnit : Unit
         bool result = false;
         if (ps == null || ps.Length == 0)
         {
-            var deleagte = getDelegate0(func, ps);
-            if (deleagte != null)
+            var handler = getDelegate0(func, ps);
+            if (handler != null)
             {
-                deleagte();
+                handler();
                 result = true;
             }
         }
         else if (ps.Length == 1)
         {
-            var deleagte1 = getDelegate1(func, ps);
-            if (deleagte1 != null)
+            var handler1 = getDelegate1(func, ps);
+            if (handler1 != null)
             {
-                deleagte1(ps[0]);
+                handler1(ps[0]);
                 result = true;
             }
         }
@@ -160,15 +160,15 @@ public class BodyUnit : Unit
     /// </summary>
     private T getDelegate<T>(string func, object[] ps, Dictionary<string, T> delegates) where T : class
     {
-        T deleagte = null;
-        if (delegates.TryGetValue(func, out deleagte) == false)
+        T handler = null;
+        if (delegates.TryGetValue(func, out handler) == false)
         {
             MethodInfo methodInfo = DataUtils.getMethod(this, func, ps);
             if (methodInfo != null)
-                deleagte = System.Delegate.CreateDelegate(typeof(T), this, methodInfo) as T;
-            delegates[func] = deleagte;
+                handler = System.Delegate.CreateDelegate(typeof(T), this, methodInfo) as T;
+            delegates[func] = handler;
         }
-        return deleagte;
+        return handler;
     }
 
 
