@@ -296,7 +296,7 @@ public class BodyUnit : Unit
             bool needDeleteThisCollider = true;
             if (!deleteAll)
             {
-                needDeleteThisCollider = !appendcolliderTable.Contains(collider);
+                needDeleteThisCollider = !appendColliderTable.Contains(collider);
             }
 
             if (needDeleteThisCollider)
@@ -309,7 +309,7 @@ public class BodyUnit : Unit
         colliderTable = keepColliders;
 
         if (deleteAll)
-            appendcolliderTable.Clear();
+            appendColliderTable.Clear();
     }
 
     public virtual void forceDestroyAllFixtures()
@@ -320,7 +320,7 @@ public class BodyUnit : Unit
         }
 
         colliderTable.Clear();
-        appendcolliderTable.Clear();
+        appendColliderTable.Clear();
     }
 
     /// <summary>
@@ -396,7 +396,7 @@ public class BodyUnit : Unit
     }
 
     public Dictionary<Collider2D, string> colliderTable { get; private set; }
-    public ExtendList<Collider2D> appendcolliderTable { get; private set; }
+    public ExtendList<Collider2D> appendColliderTable { get; private set; }
 
     public virtual Rigidbody2D body
     {
@@ -524,7 +524,7 @@ public class BodyUnit : Unit
         colliderTable = new Dictionary<Collider2D, string>();
         // The list comes from a shared pool and goes back to it in OnDestroy; it must not be used
         // afterwards.
-        appendcolliderTable = SingletonData<DataUtils>.Instance.popCollider2D();
+        appendColliderTable = SingletonData<DataUtils>.Instance.popCollider2D();
         OnInitDelegate();
     }
 
@@ -600,7 +600,7 @@ public class BodyUnit : Unit
         collider.offset = shape.offset;
         colliderTable[collider] = userData;
         if (append)
-            appendcolliderTable.Add(collider);
+            appendColliderTable.Add(collider);
         return collider;
     }
 
@@ -619,7 +619,7 @@ public class BodyUnit : Unit
         collider.offset = shape.offset;
         colliderTable[collider] = userData;
         if (append)
-            appendcolliderTable.Add(collider);
+            appendColliderTable.Add(collider);
         return collider;
     }
 
@@ -635,9 +635,9 @@ public class BodyUnit : Unit
     {
         if (colliderTable.ContainsKey(collider))
             colliderTable.Remove(collider);
-        int index = appendcolliderTable.IndexOf(collider);
+        int index = appendColliderTable.IndexOf(collider);
         if (IntConvert.isNotFound(index) == false)
-            appendcolliderTable.RemoveAt(index);
+            appendColliderTable.RemoveAt(index);
     }
 
     protected override void deleteExtraParts()
@@ -671,8 +671,8 @@ public class BodyUnit : Unit
 
     protected override void OnDestroy()
     {
-        SingletonData<DataUtils>.Instance.pushCollider2D(appendcolliderTable, true);
-        appendcolliderTable = null;
+        SingletonData<DataUtils>.Instance.pushCollider2D(appendColliderTable, true);
+        appendColliderTable = null;
         base.OnDestroy();
     }
 
