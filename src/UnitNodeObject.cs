@@ -380,7 +380,7 @@ public class UnitNodeObject {
     {
         if(type == UnitNodeObjectType.Node)
         {
-            return this.playMoveClipAni(key, repeat);
+            return this.playMovieClipAni(key, repeat);
         }
         else if(type == UnitNodeObjectType.Sa)
         {
@@ -390,7 +390,7 @@ public class UnitNodeObject {
         return 0;
     }
 
-    public float playMoveClipAni(string key, bool repeat = true)
+    public float playMovieClipAni(string key, bool repeat = true)
     {
         string newKey = getMovieClipKey(key);
         // The controller page must have the same name as the clip child.
