@@ -9,8 +9,8 @@ public class ReboundObject
 {
     public ReboundObjectDelegate listener;
     bool _needRebound;
-    int _reboundString;
-    int _prevReboundString;
+    int _reboundHashCode;
+    int _prevReboundHashCode;
     public Unit unit;
 
     public float reboundTRadian
@@ -56,7 +56,7 @@ public class ReboundObject
             listener.reboundSucc();
         }
         _needRebound = false;
-        _reboundString = 0;
+        _reboundHashCode = 0;
     }
     bool checkRebound()
     {
@@ -67,19 +67,19 @@ public class ReboundObject
         // from.
         int angle = (ObjectConvert.toInt(FloatConvert.toAngle(radian)) + 180) % 360;
         int reboundMAngle = 0;
-        if (_reboundString == HashCode.Left)
+        if (_reboundHashCode == HashCode.Left)
         {
             reboundMAngle = 0;
         }
-        else if (_reboundString == HashCode.Right)
+        else if (_reboundHashCode == HashCode.Right)
         {
             reboundMAngle = 180;
         }
-        else if (_reboundString == HashCode.Top)
+        else if (_reboundHashCode == HashCode.Top)
         {
             reboundMAngle = 270;
         }
-        else if (_reboundString == HashCode.Bottom)
+        else if (_reboundHashCode == HashCode.Bottom)
         {
             reboundMAngle = 90;
         }
@@ -99,7 +99,7 @@ public class ReboundObject
 
         // The wall just bounced off is remembered, so a contact with the same wall is ignored
         // until a different wall is hit.
-        _prevReboundString = _reboundString;
+        _prevReboundHashCode = _reboundHashCode;
 
         this.reboundMAngle = reboundMAngle;
         this.reboundTRadian = reboundTRadian;
@@ -110,10 +110,10 @@ public class ReboundObject
 
     public void checkContactSpace(int hashCode)
     {
-        if(hashCode != _prevReboundString || (_reboundString == 0 && _prevReboundString == 0))
+        if(hashCode != _prevReboundHashCode || (_reboundHashCode == 0 && _prevReboundHashCode == 0))
         {
             _needRebound = true;
-            _reboundString = hashCode;
+            _reboundHashCode = hashCode;
         }
     }
 }
