@@ -61,17 +61,17 @@ public class ContactObject
                 {
                     _contactUnits.Add(target);
 
-                    var index = true;
+                    var report = true;
                     // The first ignoreContactCount new contacts are recorded but do not fire a
                     // callback. With a count of 2, the third new contact is the first one
                     // reported.
                     if (ignoreContactCount > 0 && _currentIgnoreContactCount < ignoreContactCount)
                     {
-                        index = false;
+                        report = false;
                         ++_currentIgnoreContactCount;
                     }
 
-                    if (index)
+                    if (report)
                     {
                         float sr = 0;
                         float er = 0;
