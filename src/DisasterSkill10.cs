@@ -204,23 +204,23 @@ public class DisasterSkill10 : DisasterSkill
         // 50, 150, 250, 350.
         var count = 4;
 
-        var a = 1f / count;
+        var density = 1f / count;
 
-        var kx = disaster.moveBox.minX;
-        var ky = disaster.moveBox.minY;
-        var canMoveWidth = disaster.moveBox.maxX;
-        var canMoveHeight = disaster.moveBox.maxY;
+        var minX = disaster.moveBox.minX;
+        var minY = disaster.moveBox.minY;
+        var maxX = disaster.moveBox.maxX;
+        var maxY = disaster.moveBox.maxY;
         for (int i = 0; i <= count; i++)
         {
             var value = new DisasterSkill10Object();
             value.type = 1;
-            value.vector = new Vector2(kx, ky + (canMoveHeight - ky) * i * a);
+            value.vector = new Vector2(minX, minY + (maxY - minY) * i * density);
             _points1.Add(value);
             if (i != count)
             {
                 var value1 = new DisasterSkill10Object();
                 value1.type = 2;
-                value1.vector = new Vector2(canMoveWidth, ky + (canMoveHeight - ky) * (i + 0.5f) * a);
+                value1.vector = new Vector2(maxX, minY + (maxY - minY) * (i + 0.5f) * density);
                 _points1.Add(value1);
             }
         }
@@ -229,13 +229,13 @@ public class DisasterSkill10 : DisasterSkill
         {
             var value = new DisasterSkill10Object();
             value.type = 1;
-            value.vector = new Vector2(canMoveWidth, ky + (canMoveHeight - ky) * i * a);
+            value.vector = new Vector2(maxX, minY + (maxY - minY) * i * density);
             _points2.Add(value);
             if (i != count)
             {
                 var value1 = new DisasterSkill10Object();
                 value1.type = 2;
-                value1.vector = new Vector2(kx, ky + (canMoveHeight - ky) * (i + 0.5f) * a);
+                value1.vector = new Vector2(minX, minY + (maxY - minY) * (i + 0.5f) * density);
                 _points2.Add(value1);
             }
         }
