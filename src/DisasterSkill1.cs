@@ -57,8 +57,8 @@ public class DisasterSkill1 : DisasterSkill
                 // the top hole if the house produces upward, for skillDelay seconds. If no such
                 // house exists, the current heading is kept.
                 disaster.ignoreHomingFollow = true;
-                final(float.MaxValue, default, null);
-                void final(float minDistance, Vector2 point, House target)
+                aimAtNearestHouse(float.MaxValue, default, null);
+                void aimAtNearestHouse(float minDistance, Vector2 point, House target)
                 {
                     var p = disasterNode.xy;
                     foreach (House value in unitMgr.houses)

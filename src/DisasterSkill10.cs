@@ -82,8 +82,8 @@ public class DisasterSkill10 : DisasterSkill
 
                 // Finds the nearest appear point, then mirrors it to the opposite side at the same
                 // height, so the disaster reappears across the map.
-                final(float.MaxValue);
-                void final(float minDistance)
+                pickAppearPoint(float.MaxValue);
+                void pickAppearPoint(float minDistance)
                 {
                     _sp = unit.node.xy;
                     DisasterSkill10Object curPoint = null;
