@@ -105,10 +105,10 @@ public class DisasterSkill12:DisasterSkill
 
 		if (_test)
 		{
-			EducationUI.UnitCollideNode she = EducationUI.UnitCollideNode.CreateInstance();
-			disasterNode.parent.AddChild(she);
-			she.visible = false;
-			o.node = she;
+			EducationUI.UnitCollideNode collideNode = EducationUI.UnitCollideNode.CreateInstance();
+			disasterNode.parent.AddChild(collideNode);
+			collideNode.visible = false;
+			o.node = collideNode;
 		}
 	}
 

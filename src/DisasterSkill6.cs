@@ -140,10 +140,10 @@ public class DisasterSkill6:DisasterSkill
 
 			if (_test)
 			{
-				EducationUI.UnitCollideNode she = EducationUI.UnitCollideNode.CreateInstance();
-				disasterNode.parent.AddChild(she);
-				she.visible = false;
-				o.node = she;
+				EducationUI.UnitCollideNode collideNode = EducationUI.UnitCollideNode.CreateInstance();
+				disasterNode.parent.AddChild(collideNode);
+				collideNode.visible = false;
+				o.node = collideNode;
 			}
 		}
 
