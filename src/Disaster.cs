@@ -164,8 +164,7 @@ public class Disaster : Unit
         startAnime();
         startContact();
 
-        var disasterUnitMgr = unitMgr;
-        var space = (Space)disasterUnitMgr.space;
+        var space = (Space)unitMgr.space;
         // A disaster with a given position starts inside the space. Without one, it spawns outside
         // and has to walk in.
         if (_config.ContainsKey("pos"))
