@@ -402,8 +402,7 @@ public class UnitNodeObject {
 
         // Repeat -1 loops forever, 0 plays once.
         ani.SetPlaySettings(0, -1, repeat ? -1 : 0, 0);
-        float duration = getMovieClipDuration(newKey);
-        return duration;
+        return getMovieClipDuration(newKey);
     }
 
     public virtual string getMovieClipKey(string key)
