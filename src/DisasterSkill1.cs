@@ -10,7 +10,7 @@ public class DisasterSkill1 : DisasterSkill
     /// </summary>
     public static bool Disaster1IsShowTips;  //是否展示第一次技能的Tips提示
     public static bool Disaster1EndShowTips = false;
-    public static int Disaster1touchCount = 0;
+    public static int Disaster1TouchCount = 0;
 
     private float _currentDelay;
     private float _delay;
@@ -164,7 +164,7 @@ public class DisasterSkill1 : DisasterSkill
         {
             status = DisasterSkill1Status.Prepare;
 
-            Disaster1touchCount += 1;
+            Disaster1TouchCount += 1;
 
             if (_tipsNode != null)
             {
@@ -186,7 +186,7 @@ public class DisasterSkill1 : DisasterSkill
         {
             return;
         }
-        if (Disaster1touchCount <= 10 && Disaster1IsShowTips && disasterNode.uiNode.buffStatus.selectedIndex == 0)
+        if (Disaster1TouchCount <= 10 && Disaster1IsShowTips && disasterNode.uiNode.buffStatus.selectedIndex == 0)
         {
             if (_tipsNode == null)
             {
@@ -199,7 +199,7 @@ public class DisasterSkill1 : DisasterSkill
         }
         else
         {
-            if (Disaster1IsShowTips && Disaster1touchCount > 10)
+            if (Disaster1IsShowTips && Disaster1TouchCount > 10)
             {
                 Disaster1IsShowTips = false;
             }

@@ -341,10 +341,10 @@ public class CorePlayTests
         Assert.True(Vector2.Distance(start + by, disaster.node.xy) < 0.01f);
         Assert.DoesNotContain("dead", Clip(person));
 
-        int taps = DisasterSkill1.Disaster1touchCount;
+        int taps = DisasterSkill1.Disaster1TouchCount;
         Stage.inst.TouchEnd(p.x + by.x, p.y + by.y);
         Assert.False(disaster.dragging);
-        Assert.Equal(taps, DisasterSkill1.Disaster1touchCount);
+        Assert.Equal(taps, DisasterSkill1.Disaster1TouchCount);
         GameHost.Step(GameRun.Dt);
         Assert.EndsWith("dead", Clip(person));
     }
@@ -407,13 +407,13 @@ public class CorePlayTests
     {
         Start();
         bool show = DisasterSkill1.Disaster1IsShowTips, end = DisasterSkill1.Disaster1EndShowTips;
-        int count = DisasterSkill1.Disaster1touchCount;
+        int count = DisasterSkill1.Disaster1TouchCount;
         Disaster disaster = Create(Main.mainData.disasterDatas.First(d => d.id == 1), new Vector2(440, 900));
         try
         {
             DisasterSkill1.Disaster1IsShowTips = true;
             DisasterSkill1.Disaster1EndShowTips = false;
-            DisasterSkill1.Disaster1touchCount = 0;
+            DisasterSkill1.Disaster1TouchCount = 0;
             disaster.skillManager.onClick();
             Assert.True(GameRun.Until(() => !disaster.isSkill, 15));
             GObject node = disaster.node;
@@ -429,7 +429,7 @@ public class CorePlayTests
                 Remove(disaster);
             DisasterSkill1.Disaster1IsShowTips = show;
             DisasterSkill1.Disaster1EndShowTips = end;
-            DisasterSkill1.Disaster1touchCount = count;
+            DisasterSkill1.Disaster1TouchCount = count;
         }
     }
 
