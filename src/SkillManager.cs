@@ -30,11 +30,11 @@ public class SkillManager
     }
 
     /// <summary>
-    /// Starts skill t under tag. If a skill of the same class is already running it is kept, and
+    /// Starts skill className under tag. If a skill of the same class is already running it is kept, and
     /// needReset hands it the new parameters through resetElapsed. needRemove first stops every
     /// skill with the same tag. Skills run in ascending priority order.
     /// </summary>
-    public void triggerSkillInterval(string t, string tag, bool needReset, Dictionary<string, object> parameters,
+    public void triggerSkillInterval(string className, string tag, bool needReset, Dictionary<string, object> parameters,
         int priority, bool needRemove)
     {
         if (needRemove)
@@ -42,7 +42,7 @@ public class SkillManager
             removeSkillByTag(tag);
         }
 
-        SkillEntry running = _entries.Find(x => x.name == t);
+        SkillEntry running = _entries.Find(x => x.name == className);
         if (running != null)
         {
             if (needReset)
@@ -55,7 +55,7 @@ public class SkillManager
         SkillConfigObject config = null;
         if (_skillConfigs != null)
         {
-            _skillConfigs.TryGetValue(t, out config);
+            _skillConfigs.TryGetValue(className, out config);
         }
 
         if (config != null && config.canPreventByExist)
@@ -82,9 +82,9 @@ public class SkillManager
 
         SkillEntry entry = new SkillEntry
         {
-            skill = SingletonData<DataUtils>.Instance.getObject<SkillInterval>(t),
-            name = t,
-            id = t.GetHashCode(),
+            skill = SingletonData<DataUtils>.Instance.getObject<SkillInterval>(className),
+            name = className,
+            id = className.GetHashCode(),
             tag = tag,
             priority = priority,
             config = config,

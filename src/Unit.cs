@@ -231,10 +231,10 @@ public class Unit : NSObject
         _otherInfo.Remove(key);
     }
 
-    public void triggerSkillInterval(string t, string tag, bool needReset, Dictionary<string, object> parameters = null
+    public void triggerSkillInterval(string className, string tag, bool needReset, Dictionary<string, object> parameters = null
         , bool needRemove = false)
     {
-        skillManager.triggerSkillInterval(t, tag, needReset, parameters, 0, needRemove);
+        skillManager.triggerSkillInterval(className, tag, needReset, parameters, 0, needRemove);
     }
 
     public void removeSkillByTag(string tag)
