@@ -112,19 +112,17 @@ public class DisasterSkill4:DisasterSkill
 		// and the bottom half.
 		_midY = (_originMoveBox.maxY - _originMoveBox.minY) * 0.5f + _originMoveBox.minY;
 
-		SpaceMoveBox tempTopMoveBox = new SpaceMoveBox();
-		tempTopMoveBox.minX = _originMoveBox.minX;
-		tempTopMoveBox.maxX = _originMoveBox.maxX;
-		tempTopMoveBox.minY = _originMoveBox.minY;
-		tempTopMoveBox.maxY = _midY;
-		_topMoveBox = tempTopMoveBox;
+		_topMoveBox = new SpaceMoveBox();
+		_topMoveBox.minX = _originMoveBox.minX;
+		_topMoveBox.maxX = _originMoveBox.maxX;
+		_topMoveBox.minY = _originMoveBox.minY;
+		_topMoveBox.maxY = _midY;
 		
-		SpaceMoveBox tempBotMoveBox = new SpaceMoveBox();
-		tempBotMoveBox.minX = _originMoveBox.minX;
-		tempBotMoveBox.maxX = _originMoveBox.maxX;
-		tempBotMoveBox.minY = _midY;
-		tempBotMoveBox.maxY = _originMoveBox.maxY;
-		_botMoveBox = tempBotMoveBox;
+		_botMoveBox = new SpaceMoveBox();
+		_botMoveBox.minX = _originMoveBox.minX;
+		_botMoveBox.maxX = _originMoveBox.maxX;
+		_botMoveBox.minY = _midY;
+		_botMoveBox.maxY = _originMoveBox.maxY;
 
 		status = DisasterSkill4Status.Prepare;
 	}
