@@ -7,7 +7,7 @@ public class HumanRule : Rule
     /// <summary>
     /// Border boxes stored as x, y, width, height, keyed 0 to 3.
     /// </summary>
-    protected Dictionary<int, Vector4> _boxs;
+    protected Dictionary<int, Vector4> _boxes;
     protected virtual float space
     {
         get { return 50; }
@@ -26,13 +26,13 @@ public class HumanRule : Rule
         var right = mainNode.x + mainNode.actualWidth + space;
         var bottom = mainNode.y + mainNode.actualHeight + space;;
         
-        _boxs = new Dictionary<int, Vector4>();
+        _boxes = new Dictionary<int, Vector4>();
         
         // Boxes 0 to 3 lie just outside the top, left, bottom and right edges.
-        _boxs[0] = new Vector4(left, top, right - left, space);
-        _boxs[1] = new Vector4(left, top, space, bottom - top);
-        _boxs[2] = new Vector4(left, bottom - space, right - left, space);
-        _boxs[3] = new Vector4(right - space, top, space, bottom - top);
+        _boxes[0] = new Vector4(left, top, right - left, space);
+        _boxes[1] = new Vector4(left, top, space, bottom - top);
+        _boxes[2] = new Vector4(left, bottom - space, right - left, space);
+        _boxes[3] = new Vector4(right - space, top, space, bottom - top);
 
         // Both handlers run once here so the rule starts from the current values before any
         // upgrade event.
@@ -77,7 +77,7 @@ public class HumanRule : Rule
     
     protected Vector2 getXY(int id)
     {
-        var v = _boxs[id];
+        var v = _boxes[id];
         // A uniform random point inside the box.
         var x = FloatConvert.toCCRandom01(v.z) + v.x;
         var y = FloatConvert.toCCRandom01(v.w) + v.y;
