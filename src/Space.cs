@@ -18,14 +18,14 @@ public class Space : Unit {
     public Rect containsBox;
 
     private Dictionary<int, SpaceMoveBox> _moveBoxes;
-    private Dictionary<int, Vector4> _outsideBoxs;
+    private Dictionary<int, Vector4> _outsideBoxes;
 
 
     protected override void prepareCreate()
     {
         base.prepareCreate();
         _moveBoxes = new Dictionary<int, SpaceMoveBox>();
-        _outsideBoxs = new Dictionary<int, Vector4>();
+        _outsideBoxes = new Dictionary<int, Vector4>();
     }
 
     protected override void createNode()
@@ -56,9 +56,9 @@ public class Space : Unit {
         float maxY = world.y + world.actualHeight + gap;
         // Three strips 200 wide just outside the world: top, left and right; there is no strip
         // along the fourth side.
-        _outsideBoxs[0] = new Vector4(minX, minY, maxX-minX, gap);
-        _outsideBoxs[1] = new Vector4(minX, minY, gap, maxY-minY);
-        _outsideBoxs[2] = new Vector4(maxX - gap, minY, gap, maxY-minY);
+        _outsideBoxes[0] = new Vector4(minX, minY, maxX-minX, gap);
+        _outsideBoxes[1] = new Vector4(minX, minY, gap, maxY-minY);
+        _outsideBoxes[2] = new Vector4(maxX - gap, minY, gap, maxY-minY);
     }
 
     protected override void createExtraParts()
@@ -99,8 +99,8 @@ public class Space : Unit {
     public Vector2 getOutsideXY()
     {
         // Picks a random strip, then a random point inside it.
-        int index = IntConvert.toCCRandomIndex(_outsideBoxs.Count);
-        Vector4 box = _outsideBoxs[index];
+        int index = IntConvert.toCCRandomIndex(_outsideBoxes.Count);
+        Vector4 box = _outsideBoxes[index];
         float x = box.x + FloatConvert.toCCRandom01(box.z);
         float y = box.y + FloatConvert.toCCRandom01(box.w);
         return new Vector2(x, y);
