@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class MultiplyObjectByFloat
 {
-    Dictionary<string, float> _ps;
+    Dictionary<string, float> _values;
 
     public float result;
     private float _baseValue;
@@ -18,13 +18,13 @@ public class MultiplyObjectByFloat
     {
         _baseValue = baseValue;
         _calculate = calculate;
-        _ps = new Dictionary<string, float>();
+        _values = new Dictionary<string, float>();
         this.reset();
     }
 
     public void set(string key, float value)
     {
-        _ps[key] = value;
+        _values[key] = value;
         this.reset();
     }
 
@@ -33,7 +33,7 @@ public class MultiplyObjectByFloat
         // Recomputes from the base on every change, so a replaced key never leaves its old value
         // in the total.
         this.result = _baseValue;
-        foreach (var item in _ps)
+        foreach (var item in _values)
         {
             // Any mode other than Plus or Multiply leaves result equal to the base value.
             if (_calculate == (Int32)CalculateType.Plus)
@@ -53,7 +53,7 @@ public class MultiplyObjectByFloat
 /// </summary>
 public class MultiplyObjectByInt
 {
-    Dictionary<string, Int32> _ps;
+    Dictionary<string, Int32> _values;
 
     public Int32 result;
     private Int32 _baseValue;
@@ -64,20 +64,20 @@ public class MultiplyObjectByInt
     {
         _baseValue = baseValue;
         _calculate = calculate;
-        _ps = new Dictionary<string, Int32>();
+        _values = new Dictionary<string, Int32>();
         this.reset();
     }
 
     public void set(string key, Int32 value)
     {
-        _ps[key] = value;
+        _values[key] = value;
         this.reset();
 
     }
     void reset()
     {
         this.result = _baseValue;
-        foreach (var item in _ps)
+        foreach (var item in _values)
         {
             if (_calculate == (Int32)CalculateType.Plus)
             {
@@ -97,7 +97,7 @@ public class MultiplyObjectByInt
 /// </summary>
 public class MultiplyObjectByBool
 {
-    Dictionary<string, Boolean> _ps;
+    Dictionary<string, Boolean> _values;
 
     public Boolean result;
     private Boolean _baseValue;
@@ -108,20 +108,20 @@ public class MultiplyObjectByBool
     {
         _baseValue = baseValue;
         _calculate = calculate;
-        _ps = new Dictionary<string, Boolean>();
+        _values = new Dictionary<string, Boolean>();
         this.reset();
     }
 
     public void set(string key, Boolean value)
     {
-        _ps[key] = value;
+        _values[key] = value;
         this.reset();
     }
 
     void reset()
     {
         this.result = _baseValue;
-        foreach (var item in _ps)
+        foreach (var item in _values)
         {
             if (_calculate == (Int32)CalculateType.Plus)
             {
