@@ -279,8 +279,7 @@ public class DisasterLocus : DisasterBase, HomingFollowDelegate, ReboundObjectDe
         }
 
         //没有物体
-        var count1 = area.Count;
-        if (count1 == 0)
+        if (area.Count == 0)
         {
             return false;
         }
