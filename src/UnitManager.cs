@@ -243,15 +243,15 @@ public class UnitManager
 
         // Counts live disasters that share this data; once item.count is reached, no more are
         // placed.
-        int s = 0;
+        int count = 0;
         foreach (Unit unit in disasters)
         {
             if (((Disaster)unit).disasterData == item)
             {
-                s += 1;
+                count += 1;
             }
         }
-        if (s >= item.count)
+        if (count >= item.count)
         {
             return;
         }
