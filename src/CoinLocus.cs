@@ -33,14 +33,14 @@ public class CoinLocus : Locus
 
                 mainData.addGold(coin.coinCount, false, true);
 
-                CoinShowNode t = CoinShowNode.CreateInstance();
-                t.countLabel.text = string.Format("+{0}", coin.coinCount);
-                mainNode.AddChild(t);
-                t.xy = coin.node.xy;
-                t.TweenFade(0, 1);
+                CoinShowNode showNode = CoinShowNode.CreateInstance();
+                showNode.countLabel.text = string.Format("+{0}", coin.coinCount);
+                mainNode.AddChild(showNode);
+                showNode.xy = coin.node.xy;
+                showNode.TweenFade(0, 1);
                 // The "+N" label rises 100 units and fades over 1 second, then removes itself.
-                t.TweenMoveY(t.y - 100, 1).OnComplete(() => {
-                    t.RemoveFromParent();
+                showNode.TweenMoveY(showNode.y - 100, 1).OnComplete(() => {
+                    showNode.RemoveFromParent();
                 });
             }
             else if (_status == CoinLocusStatus.Over)
