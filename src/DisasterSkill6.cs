@@ -121,10 +121,10 @@ public class DisasterSkill6:DisasterSkill
 	{
 		base.startWithUnit(unit);
 
-		GGraph c = disasterNode.GetChild("backGraph").asGraph;
-		c.visible = true;
+		GGraph backGraph = disasterNode.GetChild("backGraph").asGraph;
+		backGraph.visible = true;
 		
-		_ballSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("disaster6ball",1f,c);
+		_ballSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("disaster6ball",1f,backGraph);
 		_ballSa.graph.visible = false;
 
 		// Builds one beam for each bone from box1 to box4. Each beam is rooted at the "Dragonball"
