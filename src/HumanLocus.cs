@@ -243,17 +243,17 @@ public class HumanLocus : HumanBase, ReboundObjectDelegate
 
     private void updateRebound(float dt, float rate = 1f)
     {
-        int moveType = 0;
+        int hitDirect = 0;
         Vector2 p = this.unit.node.xy + _speedVec * dt * rate;
 
         // Wall clamping and bouncing only apply when the person is not marked for removal by
         // leaving the space.
         if (_checkContainsBox == false)
         {
-            _moveBox.getMoveXY(ref p, ref moveType);
-            if (moveType != 0)
+            _moveBox.getMoveXY(ref p, ref hitDirect);
+            if (hitDirect != 0)
             {
-                _reboundObject.checkContactSpace(moveType);
+                _reboundObject.checkContactSpace(hitDirect);
             }
 
             _reboundObject.update(dt);
