@@ -476,12 +476,11 @@ public class UnitNodeObject {
 
     public Vector2 getXYByGGraph(GGraph graph)
     {
-        GObject t = graph;
-        GComponent p = t.parent;
+        GComponent p = graph.parent;
         // Removes the parent's pivot offset when the pivot acts as anchor before converting into
         // the node's parent space.
-        float x = t.x - (p.pivotAsAnchor ? p.pivotX * p.width : 0);
-        float y = t.y - (p.pivotAsAnchor ? p.pivotY * p.height : 0);
+        float x = graph.x - (p.pivotAsAnchor ? p.pivotX * p.width : 0);
+        float y = graph.y - (p.pivotAsAnchor ? p.pivotY * p.height : 0);
 
         return p.TransformPoint(new Vector2(x, y), _node.parent);
     }
