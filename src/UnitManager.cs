@@ -262,7 +262,7 @@ public class UnitManager
         });
     }
 
-    public void createHuman(Vector2 p1, HumanLocusData locusData, int gender = Human.GenderMan)
+    public void createHuman(Vector2 pos, HumanLocusData locusData, int gender = Human.GenderMan)
     {
         // The check is strict, so one more than MaxProduceCount can be active.
         if (activeHumanCount > Human.MaxProduceCount)
@@ -272,7 +272,7 @@ public class UnitManager
         Dictionary<string, object> parameters = new Dictionary<string, object>
         {
             { "data", mainNode.mainData.humanData },
-            { "pos", p1 },
+            { "pos", pos },
             { "gender", gender },
             { "locus", new Dictionary<string, object>
                 {
