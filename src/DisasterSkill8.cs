@@ -149,18 +149,18 @@ public class DisasterSkill8 : DisasterSkill
         for (int i = 0; i <= count; i++)
         {
 
-            DisasterSkill8Object size1 = new DisasterSkill8Object();
-            size1.type = 1;
-            size1.vector = new Vector2(minX, minY + (maxY - minY) * i * density);
-            _points1.Add(size1);
+            DisasterSkill8Object point = new DisasterSkill8Object();
+            point.type = 1;
+            point.vector = new Vector2(minX, minY + (maxY - minY) * i * density);
+            _points1.Add(point);
 
             if (i != count)
             {
 
-                DisasterSkill8Object halfSize1 = new DisasterSkill8Object();
-                halfSize1.type = 2;
-                halfSize1.vector = new Vector2(maxX, minY + (maxY - minY) * (i + 0.5f) * density);
-                _points1.Add(halfSize1);
+                DisasterSkill8Object halfPoint = new DisasterSkill8Object();
+                halfPoint.type = 2;
+                halfPoint.vector = new Vector2(maxX, minY + (maxY - minY) * (i + 0.5f) * density);
+                _points1.Add(halfPoint);
             }
         }
 
@@ -168,18 +168,18 @@ public class DisasterSkill8 : DisasterSkill
         for (int i = 0; i <= count; i++)
         {
 
-            DisasterSkill8Object size1 = new DisasterSkill8Object();
-            size1.type = 1;
-            size1.vector = new Vector2(maxX, minY + (maxY - minY) * i * density);
-            _points2.Add(size1);
+            DisasterSkill8Object point = new DisasterSkill8Object();
+            point.type = 1;
+            point.vector = new Vector2(maxX, minY + (maxY - minY) * i * density);
+            _points2.Add(point);
 
             if (i != count)
             {
 
-                DisasterSkill8Object halfSize1 = new DisasterSkill8Object();
-                halfSize1.type = 2;
-                halfSize1.vector = new Vector2(minX, minY + (maxY - minY) * (i + 0.5f) * density);
-                _points2.Add(halfSize1);
+                DisasterSkill8Object halfPoint = new DisasterSkill8Object();
+                halfPoint.type = 2;
+                halfPoint.vector = new Vector2(minX, minY + (maxY - minY) * (i + 0.5f) * density);
+                _points2.Add(halfPoint);
             }
         }
 

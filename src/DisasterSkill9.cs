@@ -202,36 +202,36 @@ public class DisasterSkill9 : DisasterSkill
         for (int i = 0; i <= count; i++)
         {
 
-            DisasterSkill9Object size1 = new DisasterSkill9Object();
-            size1.type = 1;
-            size1.vector = new Vector2(minX + (maxX - minX) * i * density, minY);
-            _points1.Add(size1);
+            DisasterSkill9Object point = new DisasterSkill9Object();
+            point.type = 1;
+            point.vector = new Vector2(minX + (maxX - minX) * i * density, minY);
+            _points1.Add(point);
 
             if (i != count)
             {
 
-                DisasterSkill9Object halfSize1 = new DisasterSkill9Object();
-                halfSize1.type = 2;
-                halfSize1.vector = new Vector2(minX + (maxX - minX) * (i + 0.5f) * density, maxY);
-                _points1.Add(halfSize1);
+                DisasterSkill9Object halfPoint = new DisasterSkill9Object();
+                halfPoint.type = 2;
+                halfPoint.vector = new Vector2(minX + (maxX - minX) * (i + 0.5f) * density, maxY);
+                _points1.Add(halfPoint);
             }
         }
 
         for (int i = 0; i <= count; i++)
         {
 
-            DisasterSkill9Object size1 = new DisasterSkill9Object();
-            size1.type = 1;
-            size1.vector = new Vector2(minX + (maxX - minX) * i * density, maxY);
-            _points2.Add(size1);
+            DisasterSkill9Object point = new DisasterSkill9Object();
+            point.type = 1;
+            point.vector = new Vector2(minX + (maxX - minX) * i * density, maxY);
+            _points2.Add(point);
 
             if (i != count)
             {
 
-                DisasterSkill9Object halfSize1 = new DisasterSkill9Object();
-                halfSize1.type = 2;
-                halfSize1.vector = new Vector2(minX + (maxX - minX) * (i + 0.5f) * density, minY);
-                _points2.Add(halfSize1);
+                DisasterSkill9Object halfPoint = new DisasterSkill9Object();
+                halfPoint.type = 2;
+                halfPoint.vector = new Vector2(minX + (maxX - minX) * (i + 0.5f) * density, minY);
+                _points2.Add(halfPoint);
             }
         }
 
