@@ -29,9 +29,9 @@ public class HumanAppearRule : HumanRule
 	public override void stop()
 	{
 		// Iterates a snapshot so that stopping an object cannot change the list during the loop.
-		foreach (var human in _objs.ToArray)
+		foreach (var obj in _objs.ToArray)
 		{
-			human.stop();
+			obj.stop();
 		}
 
 		base.stop();
@@ -41,13 +41,13 @@ public class HumanAppearRule : HumanRule
 	{
 		var needRemove = false;
 		
-		foreach (var human in _objs.ToArray)
+		foreach (var obj in _objs.ToArray)
 		{
-			human.update(dt);
+			obj.update(dt);
 
 			// Removal waits until an object flagged deleteLater reaches PrepareStay, so a group in
 			// progress finishes first.
-			if (human.deleteLater && human.status == HumanAppearRuleStatus.PrepareStay)
+			if (obj.deleteLater && obj.status == HumanAppearRuleStatus.PrepareStay)
 			{
 				needRemove = true;
 			}
