@@ -329,10 +329,10 @@ public class BodyUnit : Unit
     /// </summary>
     public void updateFixturesSensor(bool sensor, List<string> keys = null)
     {
-        foreach (var deleteCollider in colliderTable)
+        foreach (var entry in colliderTable)
         {
-            Collider2D collider = deleteCollider.Key;
-            string key = deleteCollider.Value;
+            Collider2D collider = entry.Key;
+            string key = entry.Value;
 
             if (keys != null && keys.Contains(key) == false)
             {
