@@ -52,10 +52,10 @@ public class UnitAnimeObject
             List<string> strings = new List<string>();
 
             // Each element is cast to string, so a non-string entry throws.
-            foreach (string next in t)
+            foreach (string name in t)
             {
-                if (next != null && StringConvert.equals(next, Lowercase.None) == false)
-                    strings.Add(next);
+                if (name != null && StringConvert.equals(name, Lowercase.None) == false)
+                    strings.Add(name);
             }
 
             if (strings.Count > 0)
