@@ -753,10 +753,10 @@ public class DisasterConfig : UnitConfig
 {
     public static UnitValueType[] Types = new UnitValueType[]
     {
-        new UnitValueType("count", 2, 3, "UnitValueConfig"),
-        new UnitValueType("speed", 2, 3, "UnitValueConfig"),
-        new UnitValueType("skill", 2, 4, "DisasterSkillValueConfig"),
-        new UnitValueType("output", 2, 3, "UnitValueConfig"),
+        new UnitValueType("count", UnitCalculate.CostIgnoreBuy, UnitCalculate.EffectAddMultiply, "UnitValueConfig"),
+        new UnitValueType("speed", UnitCalculate.CostIgnoreBuy, UnitCalculate.EffectAddMultiply, "UnitValueConfig"),
+        new UnitValueType("skill", UnitCalculate.CostIgnoreBuy, UnitCalculate.EffectMultiplyPow, "DisasterSkillValueConfig"),
+        new UnitValueType("output", UnitCalculate.CostIgnoreBuy, UnitCalculate.EffectAddMultiply, "UnitValueConfig"),
     };
 
     public override UnitValueType[] types
@@ -1104,8 +1104,8 @@ public class DisasterData : UnitData<DisasterConfig>
     protected override void updateValue()
     {
         base.updateValue();
-        speedMulObj = new MultiplyObjectByFloat(1, 6);
-        stiMulObj = new MultiplyObjectByFloat(1, 6);
+        speedMulObj = new MultiplyObjectByFloat(1, UnitCalculate.Mul);
+        stiMulObj = new MultiplyObjectByFloat(1, UnitCalculate.Mul);
         updateOutputAddition();
     }
 

@@ -699,8 +699,8 @@ public class EducationData
         _disasterUIDatas = new Dictionary<int, DisasterUIData>();
         
         // Both disaster multipliers start neutral at 1.
-        disasterSpeedMulObj = new MultiplyObjectByFloat(1f, 6);
-        disasterSTIMulObj = new MultiplyObjectByFloat(1f, 6);
+        disasterSpeedMulObj = new MultiplyObjectByFloat(1f, UnitCalculate.Mul);
+        disasterSTIMulObj = new MultiplyObjectByFloat(1f, UnitCalculate.Mul);
         
         // This is computed before the loop so the addition exists before any disaster timer fires.
         updateDisasterOutputAddition();
@@ -1428,7 +1428,7 @@ public class EducationData
         _humanLocusDataStack = new Stack<HumanLocusData>();
         
         // The human extra count is additive-style and starts at 0, not 1.
-        humanExtraCountMulObj = new MultiplyObjectByInt(0, 5);
+        humanExtraCountMulObj = new MultiplyObjectByInt(0, UnitCalculate.Add);
     }
 
     private void updateHuman(float dt)
@@ -1897,8 +1897,8 @@ public class EducationData
         _saveCacheResourceEvents = new Dictionary<int, int>();
 
         // Output starts from the event's Extra, and speed starts neutral.
-        outputMultipleObject = new MultiplyObjectByFloat(currentEventData.config.Extra, 6);
-        speedMultipleObject = new MultiplyObjectByFloat(1f, 6);
+        outputMultipleObject = new MultiplyObjectByFloat(currentEventData.config.Extra, UnitCalculate.Mul);
+        speedMultipleObject = new MultiplyObjectByFloat(1f, UnitCalculate.Mul);
         
         _multipleDatas = new Dictionary<int, ResourceMultipleData>();
         

@@ -10,9 +10,9 @@ public class HumanConfig : UnitConfig
 {
     public static UnitValueType[] Types = new UnitValueType[]
     {
-        new UnitValueType("speed", 2, 3, "UnitValueConfig"),
-        new UnitValueType("output", 2, 3, "UnitValueConfig"),
-        new UnitValueType("extraCount", 2, 3, "HumanExtraCountValueConfig"),
+        new UnitValueType("speed", UnitCalculate.CostIgnoreBuy, UnitCalculate.EffectAddMultiply, "UnitValueConfig"),
+        new UnitValueType("output", UnitCalculate.CostIgnoreBuy, UnitCalculate.EffectAddMultiply, "UnitValueConfig"),
+        new UnitValueType("extraCount", UnitCalculate.CostIgnoreBuy, UnitCalculate.EffectAddMultiply, "HumanExtraCountValueConfig"),
     };
 
     public override UnitValueType[] types
